@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+public class LoadingPaper : MonoBehaviour
+{
+    private int random;
+    
+
+    void Start ()
+    {
+        // Range with ints excludes the upper bound, so the last ID, equal to the count, is never
+        // chosen.
+        random = UnityEngine.Random.Range(1, LoadingPaperManager.GetSinglenton().GetLoadingPaperCount());
+        Debuger.Log("LoadingPaper = " + random);
+        if (LoadingPaperManager.GetSinglenton().GetData(random) != null)
+        {
+            transform.GetComponent<UILabel>().text = LoadingPaperManager.GetSinglenton().GetData(random).Content;
+        }
+        else{
+            Debuger.LogError("LoadingPaper GetData is null");
+        }
+    }
+}

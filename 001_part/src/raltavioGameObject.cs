@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty MonoBehaviour with no behaviour of its own.
+/// </summary>
+public class raltavioGameObject : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+}
