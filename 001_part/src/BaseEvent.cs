@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClassLibrary1;
 /// <summary>
 /// 事件基类
 /// </summary>

@@ -43,9 +43,9 @@ public class CookBookNetData
     {
         int prize = 0;
         
-        int Smell = m_cookBook[ECookBook.Smell.GetHashCode()];
-        int Quiet = m_cookBook[ECookBook.Quiet.GetHashCode()];
-        int Bubble = m_cookBook[ECookBook.Bubble.GetHashCode()];
+        int Smell = m_cookBook[ECookBook.Odour.GetHashCode()];
+        int Quiet = m_cookBook[ECookBook.Color.GetHashCode()];
+        int Bubble = m_cookBook[ECookBook.Taste.GetHashCode()];
 
 
      

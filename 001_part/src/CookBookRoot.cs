@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using bv.model.btom;
 
 public class CookBookRoot : MonoBehaviour
 {
@@ -962,7 +961,7 @@ public class CookBookRoot : MonoBehaviour
 
     public void CreateStore(GameObject param)
     {
-        MessageBox.singleton.Show(EMessageBox.PropBuy, Convert.ToInt32(param.name));
+        MessageBox.singleton.Show(EMessageBox.PropBuy, Convert.ToInt32(param.name), string.Empty);
         currentClickTiaoWeiJi = param.transform;
     }
 

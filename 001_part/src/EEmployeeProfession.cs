@@ -7,5 +7,7 @@ public enum EEmployeeProfession
 	Kitchener,
 	Waiter,
 	Cashier,
-	Greeter
+	Greeter,
+	Manager,
+	Cleaner
 }

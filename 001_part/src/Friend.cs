@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using Neptune.EventDispatch;
 
 public enum EFriendState
 {
@@ -26,7 +25,7 @@ public enum EFriendState
 /// <summary>
 /// 修改FriendFoodMatchData要先改这个枚举 并且按顺序给id
 /// </summary>
-public enum EFriendFoodMach
+public enum EFriendFoodMachRID
 {
     /// <summary>
     /// The numeric values of these members are used as array indexes in FriendFoodMatchData, so
@@ -58,10 +57,6 @@ public enum EFriendFoodMach
 }
 public class FriendFoodMatchData
 {
-    /// <summary>
-    /// Only 5 slots exist, but the enum has 8 members. Passing RID_14, RID_15 or RID_16 (values 5
-    /// to 7) throws IndexOutOfRangeException.
-    /// </summary>
     private int[] m_foodScore= new int[5] ;
     private string m_friendName= string.Empty;
 

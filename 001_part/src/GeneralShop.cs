@@ -315,9 +315,9 @@ public class GeneralShop : INetWork
         // filled.
         yield return new WaitForSeconds(1.5f);
         int index = 0;
-        // Each EGeneralShop value from ID1 up to Loop maps to the child slot of the same index.
+        // Each EGeneralShop value from ID1 up to Max maps to the child slot of the same index.
         // Slots with id 0 stay hidden, but index still advances so the positions stay aligned.
-        for (EGeneralShop type = EGeneralShop.ID1; type < EGeneralShop.Loop; type++)
+        for (EGeneralShop type = EGeneralShop.ID1; type < EGeneralShop.Max; type++)
         {
             int id = SystemDataManager.m_generalShop.GetIntInfo(type);
             if (id > 0)

@@ -10,11 +10,11 @@ public class GeneralShopData
     /// <summary>
     /// One int per EGeneralShop slot, indexed by the enum's integer value.
     /// </summary>
-    private int[] m_shopData = new int[EGeneralShop.max.GetHashCode()];
+    private int[] m_shopData = new int[EGeneralShop.Max.GetHashCode()];
 
     public GeneralShopData()
     {
-        for (int i = 0; i < EGeneralShop.max.GetHashCode(); i++)
+        for (int i = 0; i < EGeneralShop.Max.GetHashCode(); i++)
         {
             m_shopData[i] = 0;
         }
@@ -81,7 +81,7 @@ public class GeneralShopDAO : SuperDAO
         {
             JsonArray ja = (JsonArray)info;
             GeneralShopData generalShopList = new GeneralShopData();
-            for (EGeneralShop etype = EGeneralShop.ID1; etype < EGeneralShop.max; etype += 1)
+            for (EGeneralShop etype = EGeneralShop.ID1; etype < EGeneralShop.Max; etype += 1)
             {
                 // Short arrays are allowed: slots past the end of ja are set to 0 instead of
                 // throwing.

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using NodeAndPath;
 
 /// <summary>
 /// A dish order for one desk; the three flags below track its progress from cooked to served.

@@ -27,7 +27,7 @@ public class NetSyncFactory
                     int Key = (ats[0] as NetSyncAttribute).NetAttrID;
                     // A repeated NetAttrID makes Add throw, which CreateOrGetFactory catches and
                     // logs.
-                    Properties.Add(Key,prope);
+                    Properties.Add(Key, prope.DeclaringType.GetProperty(prope.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance));
                 }
                 else
                     if (ats.Length > 1)

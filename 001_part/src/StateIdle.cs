@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void DelDo();
 
 public class StateIdle : IStateBase
 {

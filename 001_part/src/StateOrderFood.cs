@@ -50,4 +50,7 @@ public class StateOrderFood : IStateBase {
         host.HostRestaurant.AddMenu(menu);
         host.OnLeaveState();
     }
+    public override void Interrupt()
+    {
+    }
 }

@@ -50,4 +50,7 @@ public class StateSendFood : IStateBase {
         menu.handler = null;
         host.OnLeaveState();
     }
+    public override void Interrupt()
+    {
+    }
 }

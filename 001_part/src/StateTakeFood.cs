@@ -38,4 +38,7 @@ public class StateTakeFood : IStateBase {
         }
         host.OnLeaveState();
     }
+    public override void Interrupt()
+    {
+    }
 }

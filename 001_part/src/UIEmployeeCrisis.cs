@@ -1,4 +1,3 @@
-using ClassLibrary1;
 using UnityEngine;
 using SimpleJson;
 using System.Collections.Generic;
@@ -260,11 +259,11 @@ public class UIEmployeeCrisis : INetWork
         {
             SetSprite(m_clothes, prefix + "1");
         }
-        else if (InState == (int)EEmployeeProfession.Cook)
+        else if (InState == (int)EEmployeeProfession.Kitchener)
         {
             SetSprite(m_clothes, prefix + "3");
         }
-        else if (InState == (int)EEmployeeProfession.None)
+        else if (InState == (int)EEmployeeProfession.Null)
         {
             SetSprite(m_clothes, prefix + "0");
         }

@@ -1,4 +1,3 @@
-using ClassLibrary1;
 using UnityEngine;
 using SimpleJson;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using ClassLibrary1;
 using UnityEngine;
 using System.Collections;
 using SimpleJson;
@@ -172,7 +171,7 @@ public class UIEmployeeInformation : INetWork
             var state = (EEmployeeProfession)InEmployee.State;
             // Idle employees are listed across all restaurants. Working employees are listed only
             // within their own restaurant and profession.
-            if (state == EEmployeeProfession.None)
+            if (state == EEmployeeProfession.Null)
             {
                 ShowList = raltavioGameGlobal.Singleton.Player.GetEmployeeByProfession(state);
             }
@@ -336,7 +335,7 @@ public class UIEmployeeInformation : INetWork
         // The browse list is rebuilt because a state change can move the employee into a different
         // group.
         var state = (EEmployeeProfession)EmployeeRaltavioData.State;
-        if (state == EEmployeeProfession.None)
+        if (state == EEmployeeProfession.Null)
         {
             ShowList = raltavioGameGlobal.Singleton.Player.GetEmployeeByProfession(state);
         }
@@ -447,11 +446,11 @@ public class UIEmployeeInformation : INetWork
         {
             SetSprite(clothes, prefix + "1");
         }
-        else if (InState == (int)EEmployeeProfession.Cook)
+        else if (InState == (int)EEmployeeProfession.Kitchener)
         {
             SetSprite(clothes, prefix + "3");
         }
-        else if (InState == (int)EEmployeeProfession.None)
+        else if (InState == (int)EEmployeeProfession.Null)
         {
             SetSprite(clothes, prefix + "0");
         }
@@ -513,7 +512,7 @@ public class UIEmployeeInformation : INetWork
         // The local check runs before the upload flag, so a blocked reason is shown even while a
         // request is pending.
         var checkValue = EmployeeRaltavioData.CanStrengthen();
-        if (checkValue != ECanDoReasons.OK)
+        if (checkValue != ECanDoReasons.Success)
         {
             DealWithCheckResult(checkValue);
         }
@@ -543,7 +542,7 @@ public class UIEmployeeInformation : INetWork
     public void OnClickStimulateButton()
     {
         var checkValue = EmployeeRaltavioData.CanLoyalStrengthen();
-        if (checkValue != ECanDoReasons.OK)
+        if (checkValue != ECanDoReasons.Success)
         {
             DealWithCheckResult(checkValue);
         }
@@ -575,7 +574,7 @@ public class UIEmployeeInformation : INetWork
         if (!uploadingPower)
         {
             ECanDoReasons checkValue = EmployeeRaltavioData.CanAddPower();
-            if (checkValue != ECanDoReasons.OK)
+            if (checkValue != ECanDoReasons.Success)
             {
                 DealWithCheckResult(checkValue);
             }

@@ -88,7 +88,7 @@ public class UIEventManager : INetWork
 
             GameObject one = Resources.Load("UI/CookBook/CookItem") as GameObject;
             one = UnityEngine.GameObject.Instantiate(one) as GameObject;
-            CookBook cp = raltavioGameGlobal.Singleton.Player.GetRestaurantById(id_restaurant).Cookbooks[id];
+            raltavioGameObjectCookbook cp = raltavioGameGlobal.Singleton.Player.GetRestaurantById(id_restaurant).Cookbooks[id];
 
             CookBookRoot.instance.PageOneUpdataData(cp, one);
             one.transform.parent = grid.transform;

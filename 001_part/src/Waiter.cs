@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClassLibrary1;
 
 /// <summary>
 /// Waiter that works through menuList front to back; each frame the three flags of menuList[0]

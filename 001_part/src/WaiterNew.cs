@@ -1,5 +1,3 @@
-using Common;
-using ClassLibrary1;
 using UnityEngine;
 using System.Collections.Generic;
 

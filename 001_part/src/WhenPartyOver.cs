@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using EMoney = ItemDataManager.EMoney;
 
 //活动结束后进入结束界面，发奖
 public class WhenPartyOver : MonoBehaviour

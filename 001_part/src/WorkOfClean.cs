@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleEqualLinkNet;
 using SimpleJson;
 using System.Collections;
 using System;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 using System.Collections.Generic;
-using ClassLibrary1;
 
 /// <summary>
 /// Builds and switches the scene objects for every restaurant. The hierarchy it relies on is this
@@ -393,7 +392,7 @@ public class raltavioDrawGameObject : MonoBehaviour
             go.AddComponent<FriEmployee>().SetRoleID(flist[i].FRoleID);
             go.AddComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
             go.GetComponent<CapsuleCollider>().height = 2;
-            go.AddComponent<SoundYouWantPlay>().youWantPalySound = flist[i].FSexID == 1 ? SoundManager.SoundEnum.GUIDE_FATHER : SoundManager.SoundEnum.GUIDE_MOTHER;
+            go.AddComponent<SoundYouWantPlay>().youWantPalySound = flist[i].FSexID == 1 ? SoundManager.SoundEnum.boy : SoundManager.SoundEnum.girl;
         }
     }
 

@@ -5,10 +5,6 @@ using System.Collections.Generic;
 
 using SimpleJson;
 
-using DalriDex;
-using DalriDex.Net;
-using DalriDex.Net.Tcp;
-using ClassLibrary1.Manager;
 
 public class raltavioGameGlobal : raltavioGameObjectBase
 {

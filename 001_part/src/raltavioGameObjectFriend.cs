@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 
 using SimpleJson;
-using ClassLibrary1.Manager;
 
 /// <summary>
 /// A friend synced from the server; its F-prefixed fields come from a fixed-position array, and a
@@ -97,7 +96,7 @@ public class raltavioGameObjectFriend : raltavioGameObjectPlayer, System.ICompar
                 // 角色碰撞体
                 go.AddComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
                 go.GetComponent<CapsuleCollider>().height = 2;
-                go.AddComponent<SoundYouWantPlay>().youWantPalySound = (FSexID == 1 ? SoundManager.SoundEnum.ta_hello : SoundManager.SoundEnum.tonv_hello);
+                go.AddComponent<SoundYouWantPlay>().youWantPalySound = (FSexID == 1 ? SoundManager.SoundEnum.boy : SoundManager.SoundEnum.girl);
                 
             }
         }

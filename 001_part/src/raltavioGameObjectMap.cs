@@ -1683,7 +1683,7 @@ public class raltavioGameObjectMap : raltavioGameObjectBase
         int seatnum = 1;
         List<CustomerReturn> lscr = new List<CustomerReturn>();
         CustomerReturn CR = null;
-        if (cs == CustomerState.random)//原始状态
+        if (cs == CustomerState.eating)//原始状态
         {
             for (int i = 0; i < num; i++)
             {

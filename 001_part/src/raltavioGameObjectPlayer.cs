@@ -404,7 +404,7 @@ public class raltavioGameObjectPlayer : raltavioGameObjectBase
         int VCurRMBOrGold = VCellData.GetMoneyType() == EMoney.Gold ? this.RoleGold : this.RoleRMB;
         if (VCurRMBOrGold < VCellData.GetMoney())
         {
-            return VCellData.GetMoneyType() == EMoney.Gold ? ECanDoReasons.GoldNotEnough : ECanDoReasons.RMBNotEnough;
+            return VCellData.GetMoneyType() == EMoney.Gold ? ECanDoReasons.GoldLack : ECanDoReasons.RMBLack;
         }
         // The employee cap comes from the highest level among all restaurants, e.g. levels 2 and 5
         // give the level-5 EmployeeMax.

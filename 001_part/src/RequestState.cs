@@ -1,0 +1,7 @@
+/// <summary>
+/// The state of a DAO's request; a DAO starts in Default.
+/// </summary>
+public enum RequestState
+{
+    Default,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The weather that WeatherSystem shows.
+/// </summary>
+public enum WeatherState
+{
+	Sunny,
+	Rain,
+	Snow
+}

@@ -1,0 +1,57 @@
+// Stand-in for the Unity engine (not rebuilt): WWW, asset bundles and the Android bridge — they fetch, load and
+// call nothing: a download is done at once, and an asset asked of a bundle is a blank placeholder of its type.
+using System;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		public WWW(string url) { this.url = url; }
+
+		public string url { get; }
+		public bool isDone { get { return true; } }
+		public string error { get { return null; } }
+		public AssetBundle assetBundle { get { return new AssetBundle { name = url ?? "" }; } }
+
+		public void Dispose() { }
+	}
+
+	public class AssetBundle : Object
+	{
+		internal AssetBundle() { }
+
+		public AssetBundleRequest LoadAsync(string name, Type type)
+		{
+			return new AssetBundleRequest(Resources.Placeholder(name, type));
+		}
+
+		public void Unload(bool unloadAllLoadedObjects) { }
+	}
+
+	public class AssetBundleRequest : AsyncOperation
+	{
+		internal AssetBundleRequest(Object asset) { this.asset = asset; }
+
+		public Object asset { get; }
+	}
+
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+
+		public void Call(string methodName, params object[] args) { }
+
+		public FieldType GetStatic<FieldType>(string fieldName)
+		{
+			if (typeof(FieldType) == typeof(AndroidJavaObject)) return (FieldType)(object)new AndroidJavaObject(fieldName);
+			return default(FieldType);
+		}
+
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}
