@@ -7,19 +7,6 @@ using LitJson;
 /// </summary>
 public class ItemDataManager
 {
-    /// <summary>
-    /// Money kinds by their item ID, the same values as the global EMoney.
-    /// </summary>
-    public enum EMoney
-    {
-        RMB = 6,
-        Gold,
-        MeiShiJiJin,
-        Wood,
-        Stone,
-        QinMiDu = 20
-    }
-
     private static ItemDataManager m_singlenton;
 
     private Dictionary<int, ItemData> m_ItemDic;
