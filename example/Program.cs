@@ -1,4 +1,5 @@
-// The start of the game, with this program in the engine's place: it builds what the first scene holds (the sound
+// The start of the game, with this program in the engine's place: it registers the prefabs the draw loads and makes
+// the UI scene's objects (tests/Game.Tests/Scene.cs), builds what the first scene holds (the sound
 // manager, whose Awake readies the game's saved settings, and the boot behaviour GameManager), points the game-server
 // stand-in at a world file (default: world.json next to this program), runs frames and prints what the game logs,
 // then what the game holds. Usage: dotnet run --project example [world.json] [frames]
@@ -19,7 +20,9 @@ static class Program
         GameServer.Current.Load(world);
         Console.WriteLine("== server stand-in: " + world);
 
-        // The first scene.
+        // The art the draw loads and the UI scene's objects (see Scene.cs); then the first scene.
+        Scene.Register();
+        Scene.UI();
         GameObject sound = new GameObject("SoundManager");
         sound.AddComponent<AudioSource>();
         sound.AddComponent<SoundManager>();
@@ -84,7 +87,7 @@ static class Program
         Console.WriteLine("== drawn: " + (scene == null ? "nothing" : ""));
         if (scene != null)
         {
-            PrintTree(scene.transform, "  ", 3);
+            PrintTree(scene.transform, "  ", 4);
         }
         Console.WriteLine();
         Console.WriteLine("== load end sent: " + (GameServer.Current.RequestsTo(RequestRoute.LOAD_END).Count > 0));

@@ -9,7 +9,9 @@ public class BranchViewManager : MonoBehaviour {
     public GameObject MainView;
 	// Use this for initialization
 	void Start () {
-
+        foreach (raltavioGameObjectRestaurant restaurant in raltavioGameGlobal.Singleton.Player.GetRestaurantsList()) {
+            restaurant.RegisterPropertyChanged("LevelNum", _CheckOpen_WhenLevelNumChanged);
+        }
     }
 
     /// <summary>

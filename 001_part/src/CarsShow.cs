@@ -48,6 +48,11 @@ public class CarsShow : MonoBehaviour
 		}
 		currentCars = Instantiate(Resources.Load(prefebName),Vector3.zero,Quaternion.identity) as GameObject;
 		currentCars.transform.parent = gameObject.transform;	
+		// Each car of the set drives one of the restaurant's car roads (map data "Car/<rest>_<level>").
+		raltavioGameObjectMap map = raltavioDrawGameObject.Singleton.CurrentRestaurant.Map;
+		CarAlone[] cars = currentCars.GetComponentsInChildren<CarAlone>();
+		for (int i = 0; map != null && map.CarRoad != null && map.CarRoad.Length > 0 && i < cars.Length; i++)
+			cars[i].Init(map.CarRoad[i % map.CarRoad.Length]);
 		// Invoke by name calls the parameterless overload, which rereads the current level. That
 		// keeps the cycle going until DeleteCars cancels it.
 		Invoke("InitCars",35f);

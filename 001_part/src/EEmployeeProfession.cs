@@ -7,7 +7,5 @@ public enum EEmployeeProfession
 	Kitchener,
 	Waiter,
 	Cashier,
-	Greeter,
-	Manager,
-	Cleaner
+	Greeter
 }

@@ -528,13 +528,11 @@ public class FoodContest : INetWork
         // returns.
         allRest = raltavioGameGlobal.Singleton.Player.GetRestaurantsList();
 
+        // The default is the owned cookbook with the highest Prize over all restaurants. Nothing
+        // resets defaultCookbookID here, so with no owned cookbooks it keeps its previous value.
+        int prize = 0;
         for (int i = 0; i < allRest.Count; i++)
         {
-            // The prize baseline is reset for each restaurant but defaultCookbookID is not. A
-            // later restaurant can replace the default with a lower Prize than an earlier
-            // restaurant's best. Nothing resets defaultCookbookID here, so with no owned cookbooks
-            // it keeps its previous value.
-            int prize = 0;
             raltavioGameObjectRestaurant tempRest = allRest[i];
             foreach (KeyValuePair<int, raltavioGameObjectCookbook> temp in tempRest.Cookbooks)
             {
@@ -1064,7 +1062,8 @@ public class FoodContest : INetWork
         {
             process.value += per;
             UILabel scorelabal = score.GetComponent<UILabel>();
-            int text = (int)(scoreNum * process.value);
+            // The number counts up to the score as the bar reaches its share max.
+            int text = Mathf.RoundToInt(scoreNum * Mathf.Min(process.value / max, 1f));
             scorelabal.text = text.ToString() + "分";
             score.transform.localPosition = new Vector3(10 + process.value * 60, 0, 0);
 

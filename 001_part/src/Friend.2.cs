@@ -312,9 +312,9 @@ public class Friend : INetWork {
         }
         else if (m_request == RequestState.SendMsg)
         {
+            GameObject.Find("Panel_Message").transform.FindChild("Input_Message").GetComponent<UIInput>().value = string.Empty;
             GUIManager.singleton.UISkip(GameObject.Find("Panel_Message"));
             MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "消息发送成功！！！！！", null, null);
-            GameObject.Find("Panel_Message").transform.FindChild("Input_Message").GetComponent<UIInput>().value = string.Empty;
             m_request = RequestState.Default;
         }
         islocked = false;

@@ -284,7 +284,7 @@ public class GeneralShop : INetWork
         }
         else
         {
-            GUIManager.singleton.UISkip(gameObject, true, true, true);
+            GUIManager.singleton.UISkip(transform.Find("Generalshop").gameObject, true, true, true);
             RechargeAndVipManager.singleton.OpenRecAndVipUI();
         }
     }

@@ -242,6 +242,10 @@ public class Login
             player.SC_CreateRestaurant(Cache(EJsonOrder.onRestaurantList));
             player.SC_CreateEmployees(Cache(EJsonOrder.onEmployeeList));
             player.SC_CreateCookbook(Cache(EJsonOrder.onCookbookList));
+            // The recipe screens also read the recipes' server records, which the list push keeps (CookBookDao).
+            JsonObject cookbookList = new JsonObject();
+            cookbookList.Add("cookbookList", Cache(EJsonOrder.onCookbookList));
+            new CookBookDao().UpdateAll(cookbookList);
             JsonArray sauces = Cache(EJsonOrder.onSauceList);
             player.SC_CreateSauceList(sauces);
             for (int i = 0; i < sauces.Count; i++)

@@ -245,21 +245,21 @@ public class UIEmployeeCrisis : INetWork
     private void SetClothes(int InState, ESex InSex)
     {
         // The sprite name is sex prefix plus profession digit. For example, a male cook gives
-        // "ygyf_1" + "3" = "ygyf_13".
+        // "ygyf_1" + "4" = "ygyf_14".
         string prefix = InSex == ESex.Male ? "ygyf_1" : "ygyf_0";
         if (InState == (int)EEmployeeProfession.Waiter)
         {
             SetSprite(m_clothes, prefix + "2");
         }
-        else if (InState == (int)EEmployeeProfession.Manager)
+        else if (InState == (int)EEmployeeProfession.Kitchener)
         {
             SetSprite(m_clothes, prefix + "4");
         }
-        else if (InState == (int)EEmployeeProfession.Cleaner)
+        else if (InState == (int)EEmployeeProfession.Cashier)
         {
             SetSprite(m_clothes, prefix + "1");
         }
-        else if (InState == (int)EEmployeeProfession.Kitchener)
+        else if (InState == (int)EEmployeeProfession.Greeter)
         {
             SetSprite(m_clothes, prefix + "3");
         }

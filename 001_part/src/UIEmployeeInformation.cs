@@ -438,15 +438,15 @@ public class UIEmployeeInformation : INetWork
         {
             SetSprite(clothes, prefix + "2");
         }
-        else if (InState == (int)EEmployeeProfession.Manager)
+        else if (InState == (int)EEmployeeProfession.Kitchener)
         {
             SetSprite(clothes, prefix + "4");
         }
-        else if (InState == (int)EEmployeeProfession.Cleaner)
+        else if (InState == (int)EEmployeeProfession.Cashier)
         {
             SetSprite(clothes, prefix + "1");
         }
-        else if (InState == (int)EEmployeeProfession.Kitchener)
+        else if (InState == (int)EEmployeeProfession.Greeter)
         {
             SetSprite(clothes, prefix + "3");
         }

@@ -22,6 +22,7 @@ public class VisitPrizeManager {
         if (null == m_singleton)
         {
             m_singleton = new VisitPrizeManager();
+            m_singleton.InitData("Data/VisitPrize");
         }
         return m_singleton;
     }

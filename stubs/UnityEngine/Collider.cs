@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not rebuilt): colliders (plain holders; no physics).
+// Stand-in for the Unity engine (not rebuilt): colliders (plain shapes; Physics and Physics2D in Camera.cs test them).
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -19,4 +19,10 @@ namespace UnityEngine
 	}
 
 	public class Collider2D : Behaviour { }
+
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 offset { get; set; }
+		public Vector2 size { get; set; } = Vector2.one;
+	}
 }

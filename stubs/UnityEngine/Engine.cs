@@ -33,8 +33,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs one frame of the given length: time advances; Start runs for scripts that have not started,
-		/// then Update, due Invoke/InvokeRepeating calls, coroutines, LateUpdate; objects destroyed during the frame
-		/// go at its end.</summary>
+		/// then Update, due Invoke/InvokeRepeating calls, coroutines, LateUpdate, OnGUI; objects destroyed during the
+		/// frame go at its end.</summary>
 		public static void Step(float seconds)
 		{
 			if (stepping) throw new InvalidOperationException("Engine.Step called during a frame");
@@ -68,6 +68,9 @@ namespace UnityEngine
 				RunCoroutines();
 				foreach (MonoBehaviour mb in scripts)
 					if (mb.Updating && mb.started) Messages.Call(mb, "LateUpdate");
+				foreach (MonoBehaviour mb in scripts)
+					if (mb.Updating && mb.started) Messages.Call(mb, "OnGUI");
+				GUI.Reset();
 				ProcessDestroys();
 			}
 			finally
@@ -77,8 +80,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Destroys every live object (their OnDisable/OnDestroy run), forgets timers, coroutines, registered
-		/// resources, input, player prefs, the files in the default persistentDataPath and errors, and sets time
-		/// back to zero.</summary>
+		/// resources, input, player prefs, the files in the default persistentDataPath, errors and the loaded scene,
+		/// and sets time back to zero.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in live.ToArray())
@@ -90,10 +93,13 @@ namespace UnityEngine
 			resources.Clear();
 			Resources.ClearCache();
 			Input.Reset();
+			GUI.Reset();
 			PlayerPrefs.DeleteAll();
 			Application.ClearTempFolder();
 			Random.seed = 0;
 			Application.levelToLoad = null;
+			Application.loadedLevel = 0;
+			Application.loadedLevelName = "";
 			clock = 0;
 			realClock = 0;
 			Time.deltaTime = 0f;

@@ -21,6 +21,7 @@ public static class GameWorld
     public static GameServer NewServer(string worldFile)
     {
         Engine.Reset();
+        Scene.NewGame();
         Server = new GameServer();
         GameServer.Current = Server;
         if (worldFile != null)

@@ -1,0 +1,117 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 16: the buy box, the money bar's tips and the recharge entry.</summary>
+public class BuyTests
+{
+    [Fact]
+    public void BuyBoxBuysTheCountChosenAndTheMoneyBarExplainsAndOpensRecharge()
+    {
+        raltavioGameObjectPlayer player = Scene.Start();
+        ScreenKit.Screens();
+        Transform bar = MoneyBar();
+        GameObject coins = ScreenKit.Child(bar.Find("Gold/Icon"), "Jinbi(Clone)").gameObject;
+        GameWorld.Steps(1);
+
+        // A screen asks for the sauce's buy box (as the recipe book does): 5 RMB a piece.
+        MessageBox.singleton.Show(EMessageBox.PropBuy, 6001, string.Empty);
+        Transform box = MessageBox.singleton.propBuy.transform;
+        Assert.True(box.gameObject.activeSelf);
+        Assert.Equal("秘制酱料", Text(box, "LabelProperty/Name"));
+        Assert.Equal(MoneySprite.RMB, box.Find("SpriteProperty/Gold").GetComponent<UISprite>().spriteName);
+        Assert.Equal("5", Text(box, "LabelProperty/TotalCost"));
+        // The main UI hides under the box, and the coins left flying at the gold icon go with it.
+        GameWorld.Steps(1);
+        Assert.True(coins == null);
+
+        GameWorld.Click(box.Find("Add").gameObject);
+        GameWorld.Click(box.Find("Add").gameObject);
+        GameWorld.Click(box.Find("Subtract").gameObject);
+        Assert.Equal("2", Text(box, "LabelProperty/Num"));
+        Assert.Equal("10", Text(box, "LabelProperty/TotalCost"));
+        GameWorld.Click(box.Find("Buy").gameObject);
+        GameWorld.Steps(2);
+        SimpleJson.JsonObject buy = GameWorld.Server.RequestsTo("cs.handler.buyItem")[0].Msg;
+        Assert.Equal(6001, System.Convert.ToInt32(buy["shopID"]));
+        Assert.Equal(2, System.Convert.ToInt32(buy["itemNum"]));
+        Assert.False(box.gameObject.activeSelf);
+        Assert.True(GUIManager.singleton.MainUIGo.activeSelf);
+
+        // The money bar: a tap on a currency explains it, a tap on the text closes it.
+        GameWorld.Click(bar.Find("Diamond").gameObject);
+        GameObject word = bar.Find("Diamond/TipWord").gameObject;
+        Assert.True(word.activeSelf);
+        Assert.StartsWith("一种昂贵的货币", word.GetComponent<UILabel>().text);
+        GameWorld.Click(word);
+        Assert.False(word.activeSelf);
+
+        // The recharge entry opens the recharge screen once; it buys nothing by itself.
+        GameObject recharge = GameObject.Find("UISystem").transform.Find("RechargeAndVip").gameObject;
+        GameWorld.Click(bar.Find("Recharge").gameObject);
+        Assert.True(recharge.activeSelf);
+        GUIManager.singleton.UISkip(recharge);
+        GameWorld.Click(bar.Find("Recharge").gameObject);
+        Assert.False(recharge.activeSelf);
+        GameWorld.Steps(5);
+        Assert.Equal(20, player.RoleRMB);
+        Assert.Equal(0, player.VipLevel);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void BuyBoxSendsNothingTheWalletCannotPay()
+    {
+        raltavioGameObjectPlayer player = ScreenKit.StartWith(join => ScreenKit.Role(join)[(int)ERole.RoleGold] = 100);
+        ScreenKit.Screens();
+        Transform box = MessageBox.singleton.propBuy.transform;
+        Transform dialog = MessageBox.singleton.dialogBox.transform;
+
+        // 200 gold for a table with 100: the box says so and stays.
+        MessageBox.singleton.Show(EMessageBox.PropBuy, 3001, string.Empty);
+        Assert.Equal(MoneySprite.Gold, box.Find("SpriteProperty/Gold").GetComponent<UISprite>().spriteName);
+        GameWorld.Click(box.Find("Buy").gameObject);
+        Assert.Equal(Tips.lackGold, Text(dialog, "Label"));
+        Assert.True(box.gameObject.activeSelf);
+        GUIManager.singleton.GoBackToMainUI();
+
+        // 3 x 10 RMB with 20: the box gives way to the recharge screen, and RMB and VIP stay.
+        MessageBox.singleton.Show(EMessageBox.PropBuy, 8001, string.Empty);
+        GameWorld.Click(box.Find("Add").gameObject);
+        GameWorld.Click(box.Find("Add").gameObject);
+        GameWorld.Click(box.Find("Buy").gameObject);
+        GameWorld.Steps(5);
+        Assert.False(box.gameObject.activeSelf);
+        Assert.True(GameObject.Find("UISystem").transform.Find("RechargeAndVip").gameObject.activeSelf);
+        Assert.Empty(GameWorld.Server.RequestsTo("cs.handler.buyItem"));
+        Assert.Equal(20, player.RoleRMB);
+        Assert.Equal(0, player.VipLevel);
+    }
+
+    static string Text(Transform t, string path)
+    {
+        return t.Find(path).GetComponent<UILabel>().text;
+    }
+
+    /// <summary>The main UI's money bar: gold, diamond (RMB) and fund, each with its tip text, and the
+    /// recharge button.</summary>
+    static Transform MoneyBar()
+    {
+        Transform bar = ScreenKit.Child(GUIManager.singleton.MainUIGo.transform, "Money", false);
+        MoneyTip tip = bar.gameObject.AddComponent<MoneyTip>();
+        foreach (string money in new[] { "Gold", "Diamond", "Fund" })
+        {
+            Transform m = ScreenKit.Child(bar, money);
+            GameObject word = ScreenKit.Child(m, "TipWord", false).gameObject;
+            word.AddComponent<UILabel>();
+            EventDelegate show = new EventDelegate(tip, "ShowTip");
+            show.parameters[0].value = word;
+            m.gameObject.AddComponent<UIButton>().onClick.Add(show);
+            Transform icon = ScreenKit.Child(m, "Icon");
+            icon.gameObject.AddComponent<UIPlayTween>();
+            icon.gameObject.AddComponent<OnUIDisable>();
+        }
+        ScreenKit.Child(bar, "Recharge").gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(tip, "OpenRecharge"));
+        bar.gameObject.SetActive(true);
+        return bar;
+    }
+}

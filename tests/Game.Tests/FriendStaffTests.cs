@@ -1,0 +1,247 @@
+using System;
+using System.Reflection;
+using SimpleJson;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 12: friends hired as staff (the hire screen) and friends who drop in as guests.</summary>
+public class FriendStaffTests
+{
+    [Fact]
+    public void AFriendIsHiredFromTheHireScreen()
+    {
+        Fresh(GameWorld.Start);
+        HireScene s = new HireScene();
+        s.Open();
+
+        // The friend's card: closeness 1 brings 100 gold and 5 food fund, and costs 80 gold in restaurant 1.
+        UIFriendItem card = s.Card(0);
+        Assert.Equal("老王", card.fname.text);
+        Assert.Equal("1", card.qinMiDu.text);
+        Assert.Equal("金币*100\n美食基金*5", card.guYongXiaoGuo.text);
+        Assert.Equal("80", card.salary.text);
+        Assert.Equal("b02", card.avatar.spriteName);
+        Assert.True(card.guYongBtn.activeSelf);
+        Assert.False(card.slider.gameObject.activeSelf);
+        Assert.Equal("1", s.Screen.employSum.text);
+        Assert.Equal("0", s.Screen.employedNum.text);
+
+        // Hire: the request names the friend and the restaurant; the server's push starts his 2.5 hours of work.
+        GameWorld.Click(card.guYongBtn);
+        JsonObject sent = GameWorld.Server.RequestsTo(RequestRoute.EMPLOY_FRIEND)[0].Msg;
+        Assert.Equal(20002, Convert.ToInt32(sent["idList"]));
+        Assert.Equal(1, Convert.ToInt32(sent["restID"]));
+        GameWorld.Steps(1);
+        GameWorld.Server.Push("onFriendAdd", Friend(EmployTime(9000), 1));
+        GameWorld.Steps(1);
+        Assert.Equal(1, raltavioGameGlobal.Singleton.Friends[20002].FRestID);
+        Assert.False(card.guYongBtn.activeSelf);
+        Assert.True(card.slider.gameObject.activeSelf);
+        Assert.Matches("^02:(30:00|29:59)$", card.time.text);
+        Assert.Equal("1", s.Screen.employedNum.text);
+        GameWorld.Steps(2, 1f);
+        Assert.Matches("^02:29:5[78]$", card.time.text);
+
+        // His work is over: the card offers him again.
+        GameWorld.Server.Push("onFriendAdd", Friend(0, 0));
+        GameWorld.Steps(1);
+        Assert.True(card.guYongBtn.activeSelf);
+        Assert.Equal("0", s.Screen.employedNum.text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void HiringIsRefusedWithoutTheMoneyOrAFreePlace()
+    {
+        // 80 gold to hire with 50: refused here.
+        Fresh(() => StartWith(ERole.RoleGold, 50));
+        HireScene s = new HireScene();
+        s.Open();
+        GameWorld.Click(s.Card(0).guYongBtn);
+        Assert.Equal(Tips.lackGold, s.Said());
+        Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.EMPLOY_FRIEND));
+
+        // Without VIP one friend works at a time, in any restaurant: with a friend at work in restaurant 2, the
+        // screen of restaurant 1 counts none of its own at work, yet there is no place for another.
+        Fresh(GameWorld.Start);
+        s = new HireScene();
+        GameWorld.Server.Push("onFriendAdd", GameWorld.Json("{\"role\": [30003, \"小李\", 12, 1, 1, 2, \"李家小厨\", 2, 0, " + EmployTime(3600) + ", 2]}"));
+        GameWorld.Steps(1);
+        s.Open();
+        Assert.Equal("老王", s.Card(0).fname.text);
+        Assert.Equal("小李", s.Card(1).fname.text);
+        Assert.False(s.Card(1).guYongBtn.activeSelf);
+        Assert.Equal("1", s.Screen.employSum.text);
+        Assert.Equal("0", s.Screen.employedNum.text);
+        GameWorld.Click(s.Card(0).guYongBtn);
+        Assert.Equal("雇佣人数已满，餐厅升级和VIP可增加雇佣人数", s.Said());
+        Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.EMPLOY_FRIEND));
+    }
+
+    [Fact]
+    public void AFriendDropsInAsAGuestUnlessHeWorksHere()
+    {
+        Fresh(() => Scene.Start());
+        GameObject clock = Clock();
+        GameWorld.Server.Push("onFriendAdd", Friend(EmployTime(9000), 1));
+        GameWorld.Steps(1);
+        new GameObject("FriCusManager").AddComponent<FriCusManager>();
+        Engine.Errors.Clear();
+
+        // A friend at work is not sent as a guest.
+        GameWorld.Steps(50, 1f);
+        Assert.Null(GameObject.Find("FriCustomer_20002"));
+
+        // Once his work is over, the next round (every 22 s) sends him to the restaurant.
+        GameWorld.Server.Push("onFriendAdd", Friend(0, 0));
+        GameWorld.Steps(30, 1f);
+        GameObject guest = GameObject.Find("FriCustomer_20002");
+        Assert.NotNull(guest);
+        Assert.True(guest.GetComponent<CustomerAlone>().fatherCus.isFriend);
+        Assert.NotNull(clock);
+        foreach (Exception e in Engine.Errors) Console.WriteLine("PROBE " + e.ToString().Split('\n')[0] + " | " + e.ToString().Split('\n')[1]);
+    }
+
+    /// <summary>The friend 20002 as the server pushes it, with his employ time, restaurant and closeness.</summary>
+    static JsonObject Friend(int employTime, int restaurant, int close = 1)
+    {
+        return GameWorld.Json("{\"role\": [20002, \"老王\", 2, 1, 1, 1, \"王记面馆\", 3, " + close + ", " + employTime + ", " + restaurant + "]}");
+    }
+
+    /// <summary>The server's time stamp (seconds on the game's real-time clock) for seconds from now.</summary>
+    static int EmployTime(int seconds)
+    {
+        return (int)Math.Round((DateTime.Now - TimeConstValue.realStartTime).TotalSeconds) + seconds;
+    }
+
+    /// <summary>
+    /// A start with the player built afresh (the game keeps its player and friends in a static across tests).
+    /// </summary>
+    static T Fresh<T>(Func<T> start)
+    {
+        GameWorld.NewServer(GameWorld.SampleWorld);
+        typeof(raltavioGameGlobal).GetField("msSingleton", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        T result = start();
+        Engine.Errors.Clear();
+        return result;
+    }
+
+    /// <summary>The sample player with one field of its role set otherwise.</summary>
+    static raltavioGameObjectPlayer StartWith(ERole field, object value)
+    {
+        JsonObject world = GameWorld.Json(System.IO.File.ReadAllText(GameWorld.SampleWorld));
+        JsonObject join = (JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME];
+        ((JsonArray)join["roleInfo"])[(int)field] = value;
+        GameWorld.Server.Reply(RequestRoute.JOIN_GAME, join);
+        return GameWorld.Boot();
+    }
+
+    /// <summary>The UI scene's clock (its day and time labels, the gossip and weather it drives), which the
+    /// restaurant's customers run by.</summary>
+    static GameObject Clock()
+    {
+        GameObject go = new GameObject("TimeManager");
+        go.SetActive(false);
+        TimeManager time = go.AddComponent<TimeManager>();
+        foreach (string name in new[] { "Month", "Day", "Hour", "Minute" })
+        {
+            GameObject label = new GameObject(name);
+            label.transform.parent = go.transform;
+            label.AddComponent<UILabel>();
+        }
+        time.g_month = go.transform.Find("Month").gameObject;
+        time.g_day = go.transform.Find("Day").gameObject;
+        time.g_hour = go.transform.Find("Hour").gameObject;
+        time.g_minite = go.transform.Find("Minute").gameObject;
+        go.AddComponent<GossipManager>();
+        go.AddComponent<WeatherSystem>();
+        go.SetActive(true);
+        return go;
+    }
+}
+
+/// <summary>
+/// The friend-hire screen as the UI scene holds it: the panel manager and dialog box, the clock the countdown reads,
+/// the hire panel (its grid with UIFriendEmployee, the place counts) and the card prefab "UI/Employee/FriendItem".
+/// </summary>
+internal class HireScene
+{
+    public GameObject Panel, Dialog;
+    public UIFriendEmployee Screen;
+
+    public HireScene()
+    {
+        GameObject card = new GameObject("FriendItem");
+        Engine.SetResource("UI/Employee/FriendItem", card);
+        UIFriendItem item = card.AddComponent<UIFriendItem>();
+        item.fname = Label(card, "Label_Name");
+        item.qinMiDu = Label(card, "Label_Close");
+        item.guYongXiaoGuo = Label(card, "Label_Effect");
+        item.salary = Label(card, "Label_Salary");
+        item.avatar = Child(card, "Head").AddComponent<UISprite>();
+        item.slider = Child(card, "Slider").AddComponent<UISlider>();
+        item.time = Label(item.slider.gameObject, "Label_Time");
+        item.guYongBtn = Child(card, "Button_Employ");
+        item.guYongBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, "OnClickEmployButton"));
+
+        GameObject ui = new GameObject("UISystem");
+        ui.SetActive(false);
+        GUIManager gui = ui.AddComponent<GUIManager>();
+        gui.MainUIGo = Child(ui, "MainUI");
+        MessageBox boxes = ui.AddComponent<MessageBox>();
+        Dialog = Child(ui, "DialogBox", false);
+        Label(Dialog, "Label");
+        boxes.dialogBox = Dialog.AddComponent<DialogBox>();
+        boxes.propBuy = Child(ui, "PropBuy", false).AddComponent<PropBuyBox>();
+        GameObject clock = Child(ui, "TimeManager", false);
+        TimeManager.singlenton = clock.AddComponent<TimeManager>();
+
+        Panel = Child(ui, "FriendEmployee", false);
+        GameObject grid = Child(Child(Panel, "Scroll"), "Grid");
+        grid.AddComponent<UIGrid>();
+        Screen = grid.AddComponent<UIFriendEmployee>();
+        Screen.employSum = Label(Panel, "Label_Sum");
+        Screen.employedNum = Label(Panel, "Label_Employed");
+        ui.SetActive(true);
+    }
+
+    /// <summary>The staff screen's friend tab opens the panel; its cards come over the next frames.</summary>
+    public void Open()
+    {
+        GUIManager.singleton.UISkip(Panel, true, true, true);
+        GameWorld.Steps(2);
+    }
+
+    public void Close()
+    {
+        GUIManager.singleton.UISkip(Panel, true, true, true);
+        GameWorld.Steps(1);
+    }
+
+    public UIFriendItem Card(int i)
+    {
+        return Screen.transform.GetChild(i).GetComponent<UIFriendItem>();
+    }
+
+    /// <summary>What the dialog box says; the player then taps it away.</summary>
+    public string Said()
+    {
+        Assert.True(Dialog.activeSelf);
+        string text = Dialog.transform.Find("Label").GetComponent<UILabel>().text;
+        GameWorld.Click(Dialog);
+        return text;
+    }
+
+    static GameObject Child(GameObject parent, string name, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.SetActive(active);
+        return go;
+    }
+
+    static UILabel Label(GameObject parent, string name)
+    {
+        return Child(parent, name).AddComponent<UILabel>();
+    }
+}

@@ -1,0 +1,75 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GmConsoleTests
+{
+    [Fact]
+    public void TheConsoleSendsEachTypedLineAndTheMoneyOrders()
+    {
+        raltavioGameObjectPlayer player = GameWorld.Start();
+        Engine.Errors.Clear();
+        GameObject gm = new GameObject("GM");
+        gm.AddComponent<CommandGM>();
+        TestFPS fps = gm.AddComponent<TestFPS>();
+        // The hidden button that opens the console.
+        UIButtonMessage opener = new GameObject("GMButton").AddComponent<UIButtonMessage>();
+        opener.target = gm;
+        opener.functionName = "OnGmCmd";
+
+        // Closed, the console takes nothing.
+        GUI.ClickButton("Upload");
+        GameWorld.Steps(2);
+        GUI.ClickButton("Upload");
+        GameWorld.Click(opener.gameObject);
+        GUI.TypeText("additem 3001 2\nlevelup");
+        GameWorld.Steps(2);
+        GUI.ClickButton("AddMoney");
+        GameWorld.Steps(2);
+
+        string[] orders = GameWorld.Server.RequestsTo("cs.handler.gmOrder").Select(r => (string)r.Msg["strOrder"]).ToArray();
+        Assert.Equal(new[] { "additem 3001 2", "levelup", "addmoney 6 1073741823", "addmoney 7 1073741823", "addmoney 8 1073741823" }, orders);
+
+        // With a balance already full, AddMoney sends nothing.
+        player.OnNetSyncOne((int)ERole.RoleGold, 1073741823);
+        GUI.ClickButton("AddMoney");
+        GameWorld.Steps(1);
+
+        // "test" starts the frame-rate test instead of sending an order.
+        GUI.TypeText("test");
+        GUI.ClickButton("Upload");
+        GameWorld.Steps(7);
+        Assert.True(fps.isTesting);
+        Assert.InRange(fps.fps, 9.9f, 10.1f);
+        Assert.Equal(5, GameWorld.Server.RequestsTo("cs.handler.gmOrder").Count);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheNumberRollerRollsItsDigitsToTheTypedTotal()
+    {
+        Engine.Reset();
+        Colling roller = new GameObject("Roller").AddComponent<Colling>();
+        for (int i = 0; i < roller.InSprite.Length; i++)
+        {
+            roller.InSprite[i] = new GameObject("Digit" + i).AddComponent<UISprite>();
+            roller.InSprite[i].spriteName = "0";
+            roller.InSprite[i].enabled = false;
+        }
+
+        GUI.TypeText("123");
+        GUI.ClickButton("Upload");
+        GameWorld.Steps(5);
+        Assert.Equal("123", Digits(roller));
+        GUI.TypeText("5");
+        GUI.ClickButton("Upload");
+        GameWorld.Steps(7);
+        Assert.Equal("128", Digits(roller));
+    }
+
+    /// <summary>The shown digits, most significant first (the roller fills its sprites from the lowest place).</summary>
+    static string Digits(Colling roller)
+    {
+        return string.Concat(roller.InSprite.Reverse().Where(s => s.enabled).Select(s => s.spriteName));
+    }
+}

@@ -1,0 +1,477 @@
+using System;
+using System.IO;
+using System.Reflection;
+using SimpleJson;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 10: the staff screen — list, details, train, loyalty, hire, assign, fire — and the staff pushes.</summary>
+public class StaffTests
+{
+    [Fact]
+    public void StaffScreenListsDetailsTrainsRaisesLoyaltyHiresAndFires()
+    {
+        Start(8001, 1);
+        StaffScene s = new StaffScene();
+        s.Open();
+
+        // The waiter tab opens first: the lone waiter at work, nobody in the rest room.
+        Assert.Equal("小丽", s.Work(0).ename.text);
+        Assert.Equal("20", s.Work(0).salary.text);
+        Assert.Equal(0, s.Manager.inRestGrid.transform.childCount);
+
+        // The cook's tab: level 3 earns Pay[0] + Pay[1] * 2 = 30 + 5 * 2.
+        GameWorld.Click(s.Tabs[1]);
+        UIEmployeeItem cook = s.Work(0);
+        Assert.Equal("王师傅", cook.ename.text);
+        Assert.Equal("3", cook.level.text);
+        Assert.Equal("40", cook.salary.text);
+        Assert.True(cook.salary.transform.parent.gameObject.activeSelf);
+        Assert.False(cook.hope.transform.parent.gameObject.activeSelf);
+
+        // Details: one training costs 200 gold and one 培训秘籍 (the player holds one), loyalty 100 gold.
+        GameWorld.Click(cook.gameObject);
+        UIEmployeeInformation info = s.Info;
+        Assert.True(info.gameObject.activeSelf);
+        Assert.Equal("40", info.salary.text);
+        Assert.Equal("厨师", info.hope.text);
+        Assert.Equal("刀工精湛", info.character.text);
+        Assert.Equal("培训秘籍", info.cultivatePropName.text);
+        Assert.Equal("1", info.cultivatePropCount.text);
+        Assert.Equal("200", info.cultivateCost.text);
+        Assert.Equal("ggzy_00011", info.cultivateCostType.spriteName);
+        Assert.Equal("80", info.loyal.text);
+        Assert.Equal("100", info.loyalCost.text);
+        Assert.Equal("yg_jiegu", info.fireOrRest.spriteName);
+        Assert.Equal("ygyf_14", cook.clothes.spriteName);
+        Assert.Equal("ygyf_14", info.clothes.spriteName);
+
+        // Train: the request names the cook; the server pushes the new cooking figure, which counts up.
+        s.Press(info, "Cultivate");
+        Assert.Equal(2001, Convert.ToInt32(GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_INTENSIFY)[0].Msg["employeeID"]));
+        GameWorld.Steps(1);
+        GameWorld.Server.Push("onEmployeeOne", One(2001, 1, 80, 3, 25, 12, 5, 8, 1, 1, 100));
+        GameWorld.Steps(10);
+        Assert.Equal("25", info.cooking.text);
+        Assert.Equal("12", info.develop.text);
+
+        // Loyalty, the same way.
+        s.Press(info, "Stimulate");
+        Assert.Equal(2001, Convert.ToInt32(GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_LOYAL)[0].Msg["employeeID"]));
+        GameWorld.Steps(1);
+        GameWorld.Server.Push("onEmployeeOne", One(2001, 1, 90, 3, 25, 12, 5, 8, 1, 1, 100));
+        GameWorld.Steps(1);
+        Assert.Equal("90", info.loyal.text);
+        s.Press(info, "Close");
+        Assert.False(info.gameObject.activeSelf);
+
+        // A hire: the server pushes a new employee; the screen's new-staff dot lights and the rest room lists him.
+        Assert.False(s.Root.newPoint.activeSelf);
+        GameWorld.Server.Push("onEmployeeOne", One(2005, 0, 60, 1, 5, 5, 15, 10, 0, 0, 90));
+        GameWorld.Steps(1);
+        Assert.True(s.Root.newPoint.activeSelf);
+        GameWorld.Click(s.Tabs[3]);
+        UIEmployeeItem hired = s.Rest(0);
+        Assert.Equal("阿强", hired.ename.text);
+        Assert.Equal("迎宾员", hired.hope.text);
+        Assert.True(hired.hope.transform.parent.gameObject.activeSelf);
+        Assert.True(hired.newPoint.activeSelf);
+
+        // Fire him: the check shows his plea; its OK first sends him off duty, then the dismissal.
+        GameWorld.Click(hired.gameObject);
+        s.Press(info, "FireOrRest");
+        Assert.True(s.FireCheck.gameObject.activeSelf);
+        Assert.Equal("老板，我在这里干得好好的，真的要辞退我吗？", s.FireCheck.m_confessions.text);
+        s.Press(s.FireCheck, "OK");
+        Assert.Equal("0@2005@0@0", GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_STATE)[0].Msg["employeeList"]);
+        GameWorld.Steps(1);
+        Assert.Equal(2005, Convert.ToInt32(GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_FIRE)[0].Msg["employeeID"]));
+        GameWorld.Steps(1);
+        Assert.False(s.FireCheck.gameObject.activeSelf);
+        Assert.False(info.gameObject.activeSelf);
+        Assert.Null(raltavioGameGlobal.Singleton.Player.GetEmployeeById(2005));
+        Assert.Equal(0, s.Manager.inRestGrid.transform.childCount);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void NewHireDraggedToAFreeSlotIsSentWhenTheScreenCloses()
+    {
+        Start();
+        StaffScene s = new StaffScene();
+        GameWorld.Server.Push("onEmployeeOne", One(2005, 0, 60, 1, 5, 5, 15, 10, 0, 0, 90));
+        GameWorld.Steps(1);
+        s.Open();
+
+        // Restaurant 1 has no greeter: his one slot stands empty; the new hire waits in the rest room.
+        GameWorld.Click(s.Tabs[3]);
+        Assert.Equal("0", s.Work(0).name);
+        Assert.True(s.Work(0).inActive.activeSelf);
+        UIEmployeeItem hired = s.Rest(0);
+        Assert.Equal("2005", hired.name);
+
+        // Dragged onto the empty slot, he shows there at once.
+        UICamera.Notify(hired.gameObject, "OnDragStart", null);
+        UICamera.hoveredObject = s.Work(0).gameObject;
+        UICamera.Notify(hired.gameObject, "OnDragEnd", null);
+        Assert.Equal("阿强", s.Work(0).ename.text);
+        Assert.Equal(0, s.Manager.inRestGrid.transform.childCount);
+        Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_STATE));
+
+        // Closing sends the move (restaurant@employee@state@order); the server's push makes it so.
+        s.Close();
+        Assert.Equal("1@2005@4@1", GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_STATE)[0].Msg["employeeList"]);
+        GameWorld.Server.Push("onEmployeeOne", One(2005, 1, 60, 1, 5, 5, 15, 10, 4, 1, 90));
+        GameWorld.Steps(1);
+        raltavioGameObjectEmployee greeter = raltavioGameGlobal.Singleton.Player.GetEmployeeById(2005);
+        Assert.Equal((int)EEmployeeProfession.Greeter, greeter.State);
+        Assert.Equal(1, greeter.RestaurantID);
+
+        // Back on the main UI, the staff button still marks new staff: he never stayed in the rest room at a close.
+        Assert.True(s.Entrance.newPoint.activeSelf);
+        s.Open();
+        GameWorld.Click(s.Tabs[3]);
+        Assert.Equal("阿强", s.Work(0).ename.text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void StaffRulesRefuseWhatThePlayerCannotDo()
+    {
+        raltavioGameObjectPlayer player = Start();
+        StaffScene s = new StaffScene();
+        s.Open();
+        GameWorld.Click(s.Tabs[1]);
+        GameWorld.Click(s.Work(0).gameObject);
+        UIEmployeeInformation info = s.Info;
+
+        // No 培训秘籍: training offers to buy one instead of asking the server.
+        Assert.Equal("0", info.cultivatePropCount.text);
+        s.Press(info, "Cultivate");
+        Assert.True(s.PropBuy.activeSelf);
+        Assert.Equal("培训秘籍", s.PropBuy.transform.Find("LabelProperty/Name").GetComponent<UILabel>().text);
+        GUIManager.singleton.UISkip(s.PropBuy);
+
+        // At the level's caps (cook 30, develop 23, charm 7, speed 12 at level 3) there is nothing to train;
+        // at loyalty 100 nothing to raise.
+        GameWorld.Server.Push("onEmployeeOne", One(2001, 1, 100, 3, 30, 23, 7, 12, 1, 1, 100));
+        GameWorld.Steps(20);
+        s.Press(info, "Cultivate");
+        Assert.Equal(Tips.employeePropertyMax, s.Said());
+        s.Press(info, "Stimulate");
+        Assert.Equal(Tips.employeeOutOfLoyalty, s.Said());
+        Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_INTENSIFY));
+        Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_LOYAL));
+
+        // The lone cook can be neither sent off duty nor dragged to the rest room.
+        s.Press(info, "FireOrRest");
+        s.Press(s.FireCheck, "OK");
+        Assert.Equal("至少有一个在职员工", s.Said());
+        s.Press(s.FireCheck, "Cancel");
+        s.Press(info, "Close");
+        UIEmployeeItem cook = s.Work(0);
+        UICamera.Notify(cook.gameObject, "OnDragStart", null);
+        UICamera.hoveredObject = s.Manager.inRestGrid.gameObject;
+        UICamera.Notify(cook.gameObject, "OnDragEnd", null);
+        Assert.Equal("至少有一个在职员工", s.Said());
+        Assert.Equal("王师傅", s.Work(0).ename.text);
+        Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_STATE));
+
+        // The server refuses to fire a resting employee (busy in the kitchen): he stays.
+        GameWorld.Server.Push("onEmployeeOne", One(2005, 0, 60, 1, 5, 5, 15, 10, 0, 0, 90));
+        GameWorld.Steps(1);
+        GameWorld.Click(s.Tabs[0]);
+        GameWorld.Click(s.Rest(0).gameObject);
+        GameWorld.Server.Reply(RequestRoute.EMPLOYEE_FIRE, GameWorld.Json("{\"code\": 7}"));
+        s.Press(info, "FireOrRest");
+        s.Press(s.FireCheck, "OK");
+        GameWorld.Steps(2);
+        Assert.Equal("厨师正在研发或强化菜谱不能解雇！", s.Said());
+        Assert.NotNull(player.GetEmployeeById(2005));
+
+        // Hiring: each way costs what EmployeeCall says (100 gold; 50 of the player's 20 RMB), and all
+        // restaurants at level 1 hold 8 staff at most.
+        Assert.Equal(ECanDoReasons.Success, player.CanRecruitment(ECallType.online));
+        Assert.Equal(ECanDoReasons.RMBLack, player.CanRecruitment(ECallType.headhunting));
+        JsonArray batch = new JsonArray();
+        for (int id = 2006; id <= 2008; id++)
+        {
+            batch.Add(One(id, 0, 60, 1, 5, 5, 10, 10, 0, 0, 80)["info"]);
+        }
+        JsonObject pushed = new JsonObject();
+        pushed["info"] = batch;
+        GameWorld.Server.Push("onEmployeeBatch", pushed);
+        GameWorld.Steps(1);
+        Assert.Equal(8, player.GetAllEmployee().Count);
+        Assert.Equal(ECanDoReasons.ExtendMaxRecruit, player.CanRecruitment(ECallType.online));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void LowLoyaltyAndTiredStaffRaiseTheCrisisPanels()
+    {
+        Start();
+        StaffScene s = new StaffScene();
+        GameWorld.Steps(1);
+        Assert.False(s.Crisis.crisis.activeSelf);
+
+        // The waiter's loyalty drops to 25: the crisis panel tells who, and what she wishes to be instead.
+        GameWorld.Server.Push("onEmployeeOne", One(2002, 1, 25, 1, 5, 5, 10, 15, 2, 1, 80));
+        GameWorld.Steps(1);
+        Assert.True(s.Crisis.crisis.activeSelf);
+        Assert.Equal("小丽", s.Crisis.m_name.text);
+        Assert.Equal("25", s.Crisis.m_loyal.text);
+        Assert.Equal("老板，这份工作我干得不开心，我更想当服务员。", s.Crisis.m_confessions.text);
+        s.Crisis.SetDisable();
+        Assert.False(s.Crisis.crisis.activeSelf);
+
+        // The cook tires to 4: the refill panel offers all staff back to full for 10 gold a point.
+        GameWorld.Server.Push("onEmployeeOne", One(2001, 1, 80, 3, 20, 10, 5, 8, 1, 1, 4));
+        GameWorld.Steps(1);
+        Assert.True(s.Crisis.addPower.activeSelf);
+        Assert.Equal("960", s.Crisis.m_gold.text);
+        s.Press(s.Crisis, "Add");
+        Assert.Equal(0, Convert.ToInt32(GameWorld.Server.RequestsTo(RequestRoute.EMPLOYEE_POWER)[0].Msg["employeeID"]));
+        GameWorld.Steps(1);
+        Assert.False(s.Crisis.addPower.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>
+    /// GameWorld.Start with a player built afresh (the game keeps its player in a static across tests), holding the
+    /// given sauces besides the sample's; the start's own errors (the restaurants' draw) are left to job 1.
+    /// </summary>
+    static raltavioGameObjectPlayer Start(params int[] itemAndCount)
+    {
+        GameWorld.NewServer(GameWorld.SampleWorld);
+        typeof(raltavioGameGlobal).GetField("msSingleton", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        JsonObject world = GameWorld.Json(File.ReadAllText(GameWorld.SampleWorld));
+        JsonObject join = (JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME];
+        for (int i = 0; i < itemAndCount.Length; i += 2)
+        {
+            ((JsonArray)join["sauceList"]).Add(new JsonArray { 10001, itemAndCount[i], itemAndCount[i + 1] });
+        }
+        GameWorld.Server.Reply(RequestRoute.JOIN_GAME, join);
+        raltavioGameObjectPlayer player = GameWorld.Boot();
+        Engine.Errors.Clear();
+        return player;
+    }
+
+    /// <summary>An employee push: the row in EEmployee order, for role 10001.</summary>
+    static JsonObject One(int id, int restaurant, int loyal, int level, int cook, int develop, int charm, int speed,
+        int state, int upOrder, int power)
+    {
+        JsonObject data = new JsonObject();
+        data["info"] = new JsonArray { 10001, id, restaurant, loyal, level, 0, cook, develop, charm, speed, state, upOrder, 0, power };
+        return data;
+    }
+}
+
+/// <summary>
+/// The staff screens as the UI scene and its prefabs hold them: the panel manager and message boxes, the main UI's
+/// staff button (UIEmployeeEntrance), the staff panel (UIEmployeeRoot, UIEmployeeDragUpload) with its manager (the
+/// four profession tabs, the work and rest grids), the details panel and the fire check, the crisis panels, and the
+/// staff card prefab "UI/Employee/EItem". Widgets an editor sets on a behaviour are children named after its fields.
+/// </summary>
+internal class StaffScene
+{
+    public UIEmployeeRoot Root;
+    public UIEmployeeManager Manager;
+    public UIEmployeeInformation Info;
+    public UIFireCheck FireCheck;
+    public UIEmployeeCrisis Crisis;
+    public UIEmployeeEntrance Entrance;
+    public GameObject[] Tabs = new GameObject[4];
+    public GameObject PropBuy, Dialog;
+
+    public StaffScene()
+    {
+        Card();
+        GameObject ui = new GameObject("UISystem");
+        ui.SetActive(false);
+        GUIManager gui = ui.AddComponent<GUIManager>();
+        gui.MainUIGo = Go(ui.transform, "MainUI");
+        MessageBox boxes = ui.AddComponent<MessageBox>();
+        Dialog = Go(ui.transform, "DialogBox", false);
+        Go(Dialog.transform, "Label").AddComponent<UILabel>();
+        boxes.dialogBox = Dialog.AddComponent<DialogBox>();
+        PropBuy = Go(ui.transform, "PropBuy", false);
+        foreach (string name in new[] { "TotalCost", "Num", "Name" })
+        {
+            Go(PropBuy.transform, "LabelProperty/" + name).AddComponent<UILabel>();
+        }
+        Go(PropBuy.transform, "SpriteProperty/Sprite").AddComponent<UISprite>();
+        Go(PropBuy.transform, "SpriteProperty/Gold").AddComponent<UISprite>();
+        boxes.propBuy = PropBuy.AddComponent<PropBuyBox>();
+
+        Entrance = Fill(Go(gui.MainUIGo.transform, "Button_Employee").AddComponent<UIEmployeeEntrance>());
+
+        GameObject panel = Go(ui.transform, "Employee", false);
+        Root = panel.AddComponent<UIEmployeeRoot>();
+        Root.startTab = Go(panel.transform, "Tab_Start").AddComponent<UIToggle>();
+        Fill(Root);
+        panel.AddComponent<UIEmployeeDragUpload>();
+        Button(Go(panel.transform, "Button_Close"), Root, "Exit");
+
+        GameObject manage = Go(panel.transform, "Manage");
+        Manager = manage.AddComponent<UIEmployeeManager>();
+        for (int i = 0; i < 4; i++)
+        {
+            Tabs[i] = Go(manage.transform, "Tab " + (i + 1));
+            UIToggle tab = Tabs[i].AddComponent<UIToggle>();
+            EventDelegate click = new EventDelegate(Manager, "OnClickTab");
+            click.parameters[0].value = tab;
+            Tabs[i].AddComponent<UIButton>().onClick.Add(click);
+        }
+        Manager.defaultTab = Tabs[0].GetComponent<UIToggle>();
+        Manager.inWorkGrid = Grid(manage.transform, "WorkScroll/WorkGrid");
+        Manager.inRestGrid = Grid(manage.transform, "RestScroll/RestGrid");
+
+        GameObject check = Go(panel.transform, "FireCheck", false);
+        FireCheck = Fill(check.AddComponent<UIFireCheck>());
+        GameObject details = Go(panel.transform, "Information", false);
+        Info = details.AddComponent<UIEmployeeInformation>();
+        Info.fireCheck = check;
+        Fill(Info);
+        Manager.EmployeeInformation = Info;
+        foreach (string b in new[] { "Close", "Left", "Right", "Cultivate", "Stimulate", "AddPower" })
+        {
+            Button(Go(details.transform, "Button_" + b), Info, "OnClick" + b + "Button");
+        }
+        Button(Go(details.transform, "Button_FireOrRest"), Info, "OnClicFireOrRestButton");
+        Button(Go(check.transform, "Button_OK"), Info, "OnClicRestBtn");
+        Button(Go(check.transform, "Button_Cancel"), Info, "OnClickFireCancel");
+
+        GameObject crisis = Go(ui.transform, "Crisis");
+        Crisis = crisis.AddComponent<UIEmployeeCrisis>();
+        Crisis.crisis = Go(crisis.transform, "Loyal", false);
+        Crisis.addPower = Go(crisis.transform, "AddPower", false);
+        Fill(Crisis);
+        Button(Go(Crisis.addPower.transform, "Button_Add"), Crisis, "OnClickAddButton");
+        Button(Go(Crisis.addPower.transform, "Button_Cancel"), Crisis, "OnClickCancelButton");
+        ui.SetActive(true);
+    }
+
+    /// <summary>The main UI's staff button opens the panel (GUIManager.UISkip, as its onClick is set).</summary>
+    public void Open()
+    {
+        GUIManager.singleton.UISkip(Root.gameObject, true, true, true);
+        GameWorld.Steps(1);
+    }
+
+    public void Close()
+    {
+        Press(Root, "Close");
+        GameWorld.Steps(1);
+    }
+
+    public UIEmployeeItem Work(int i)
+    {
+        return Manager.inWorkGrid.transform.GetChild(i).GetComponent<UIEmployeeItem>();
+    }
+
+    public UIEmployeeItem Rest(int i)
+    {
+        return Manager.inRestGrid.transform.GetChild(i).GetComponent<UIEmployeeItem>();
+    }
+
+    /// <summary>Clicks the button Button_name of the behaviour's panel (its own, else the first one below it).</summary>
+    public void Press(MonoBehaviour panel, string name)
+    {
+        Transform b = panel.transform.Find("Button_" + name);
+        foreach (Transform t in panel.GetComponentsInChildren<Transform>(true))
+        {
+            b = b ?? (t.name == "Button_" + name ? t : null);
+        }
+        GameWorld.Click(b.gameObject);
+    }
+
+    /// <summary>What the dialog box says; the player then taps it away.</summary>
+    public string Said()
+    {
+        Assert.True(Dialog.activeSelf);
+        string text = Dialog.transform.Find("Label").GetComponent<UILabel>().text;
+        GameWorld.Click(Dialog);
+        return text;
+    }
+
+    /// <summary>"UI/Employee/EItem": a staff card, its pay and wish each in a box of their own.</summary>
+    static void Card()
+    {
+        GameObject card = new GameObject("EItem");
+        Engine.SetResource("UI/Employee/EItem", card);
+        UIEmployeeItem item = card.AddComponent<UIEmployeeItem>();
+        item.salary = Go(card.transform, "SalaryBox/salary").AddComponent<UILabel>();
+        item.hope = Go(card.transform, "HopeBox/hope").AddComponent<UILabel>();
+        item.dragScript = card.AddComponent<CustomUIDragDropItem>();
+        Fill(item);
+    }
+
+    static EmployeeGrid Grid(Transform parent, string path)
+    {
+        GameObject grid = Go(parent, path);
+        EmployeeGrid g = grid.AddComponent<EmployeeGrid>();
+        g.mScroll = grid.transform.parent.gameObject.AddComponent<UIScrollView>();
+        g.arrangement = UIBetterGrid.Arrangement.Horizontal;
+        g.cellWidth = 120;
+        return g;
+    }
+
+    /// <summary>Gives each unset widget field a child named after it (panels hidden, star tables with 5 stars).</summary>
+    static T Fill<T>(T behaviour) where T : MonoBehaviour
+    {
+        Transform at = behaviour.transform;
+        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+        {
+            if (f.GetValue(behaviour) != null)
+            {
+                continue;
+            }
+            if (f.FieldType == typeof(GameObject))
+            {
+                f.SetValue(behaviour, Go(at, f.Name, false));
+            }
+            else if (f.FieldType == typeof(UITable) || f.Name == "star")
+            {
+                GameObject stars = Go(at, f.Name);
+                for (int i = 1; i <= 5; i++)
+                {
+                    Go(stars.transform, i.ToString());
+                }
+                UITable table = stars.AddComponent<UITable>();
+                f.SetValue(behaviour, f.FieldType == typeof(UITable) ? (object)table : stars.transform);
+            }
+            else if (f.FieldType == typeof(Transform))
+            {
+                f.SetValue(behaviour, Go(at, f.Name).transform);
+            }
+            else if (typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+            {
+                f.SetValue(behaviour, Go(at, f.Name).AddComponent(f.FieldType));
+            }
+        }
+        return behaviour;
+    }
+
+    static void Button(GameObject go, MonoBehaviour target, string method)
+    {
+        go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+    }
+
+    static GameObject Go(Transform parent, string path, bool active = true)
+    {
+        Transform t = parent;
+        foreach (string name in path.Split('/'))
+        {
+            Transform next = t == null ? null : t.Find(name);
+            if (next == null)
+            {
+                next = new GameObject(name).transform;
+                next.parent = t;
+            }
+            t = next;
+        }
+        t.gameObject.SetActive(active);
+        return t.gameObject;
+    }
+}
