@@ -40,6 +40,7 @@ public class GameManager : MonoBehaviour
         new FriendListDao().On();
         new GeneralShopDAO().On();
         new GiftCPNetDao().On();
+        new PartyDao().On();
 
         if (string.IsNullOrEmpty(ServerConfig.strGuid))
         {

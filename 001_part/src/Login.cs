@@ -135,10 +135,11 @@ public class Login
         JsonArray roles = data.TryGetValue("roleList", out list) ? list as JsonArray : null;
         if (roles == null || roles.Count == 0)
         {
-            // The role is made on CreatRole's screen, which calls CreateRole.
+            // The role is made on the role scene's CreatRole screen, which calls CreateRole.
             hasRole = false;
             isLogging = false;
             Debuger.Log("没有角色, 请创建角色");
+            Application.LoadLevel("Role");
             return;
         }
         hasRole = true;

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (not rebuilt): WWW, asset bundles and the Android bridge — they fetch, load and
-// call nothing: a download is done at once, and an asset asked of a bundle is a blank placeholder of its type.
+// call nothing: a download is done at once, and an asset asked of a bundle is a blank placeholder of its type, unless
+// the host gave it with Engine.SetResource("<bundle file>/<asset name>", asset) (the bundle file is the last part of
+// the URL, e.g. "zhujue_nan_lian.unity3d/rendererobject").
 using System;
 
 namespace UnityEngine
@@ -22,6 +24,10 @@ namespace UnityEngine
 
 		public AssetBundleRequest LoadAsync(string name, Type type)
 		{
+			Object given;
+			string file = this.name.Substring(this.name.LastIndexOf('/') + 1);
+			if (Engine.resources.TryGetValue(file + "/" + name, out given) && given && type.IsInstanceOfType(given))
+				return new AssetBundleRequest(given);
 			return new AssetBundleRequest(Resources.Placeholder(name, type));
 		}
 

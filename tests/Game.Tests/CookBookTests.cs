@@ -30,37 +30,44 @@ public class CookBookTests
         Assert.True(tjs.Find("tj2").gameObject.activeSelf);
         Assert.False(tjs.Find("tj3").gameObject.activeSelf);
 
+        GameWorld.Click(s.Tab(3));
+        Transform sauce = s.Grid("P3_Center").Find("6001");
+        Assert.Equal("秘制酱料", CookBookScene.Text(sauce, "name"));
+        Assert.Equal("5", CookBookScene.Text(sauce, "count"));
+
         GameWorld.Click(s.Tab(2));
         Assert.True(s.Root.DevelopMenu.activeSelf);
-        Transform card = s.Grid("P2_Down").Find("5004");
-        Assert.Equal("300", CookBookScene.Text(card, "down/money/Label"));
+        Transform card = s.Grid("P2_Down").Find("5003");
+        Assert.Equal("800", CookBookScene.Text(card, "down/money/Label"));
         GameWorld.Click(card.Find("down").gameObject);
         Assert.True(s.Root.BuyCookBook.activeSelf);
-        Assert.Equal("宫保鸡丁", CookBookScene.Text(s.Root.BuyCookBook.transform, "LabelInfo/name"));
+        Assert.Equal("红烧肉", CookBookScene.Text(s.Root.BuyCookBook.transform, "LabelInfo/name"));
         GameWorld.Click(s.Root.BuyCookBook.transform.Find("ok").gameObject);
         JsonObject buy = GameWorld.Server.RequestsTo("cs.handler.buyItem")[0].Msg;
-        Assert.Equal(5004L, buy["shopID"]);
+        Assert.Equal(5003L, buy["shopID"]);
         GameWorld.Steps(1);
         Assert.False(s.Root.BuyCookBook.activeSelf);
         Assert.Equal("ctcd_yanfa", card.Find("down/Sprite").GetComponent<UISprite>().spriteName);
 
-        GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5004, 0, 20, 20, 15));
+        GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5003, 0, 25, 30, 30));
         GameWorld.Steps(1);
-        Assert.Equal(0, player.GetRestaurantById(1).Cookbooks[5004].State);
+        Assert.Equal(0, player.GetRestaurantById(1).Cookbooks[5003].State);
         Assert.True(card.Find("new").gameObject.activeSelf);
         Assert.Equal(0f, card.localPosition.x);
 
+        // A two-star recipe comes while the book is shut: it is marked new and sorted before the three-star one.
         s.Close();
-        GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5003, 0, 25, 30, 30));
+        GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5004, 0, 20, 20, 15));
         GameWorld.Steps(1);
         Assert.True(GameObject.Find("GoLeft").transform.Find("tween/Menu/New").gameObject.activeSelf);
         s.Open();
         Assert.True(s.Root.Common.Find("News/New2").gameObject.activeSelf);
         GameWorld.Click(s.Tab(2));
-        Transform fresh = s.Grid("P2_Down").Find("5003");
+        Transform fresh = s.Grid("P2_Down").Find("5004");
         Assert.Equal(0f, fresh.localPosition.x);
         Assert.True(fresh.Find("new").gameObject.activeSelf);
-        Assert.Equal(130f, s.Grid("P2_Down").Find("5004").localPosition.x);
+        Assert.Equal(130f, s.Grid("P2_Down").Find("5003").localPosition.x);
+        Assert.False(s.Grid("P2_Down").Find("5003/new").gameObject.activeSelf);
         Assert.Equal(260f, s.Grid("P2_Down").Find("5005").localPosition.x);
         Assert.Empty(Engine.Errors);
     }
@@ -103,7 +110,6 @@ internal class CookBookScene
 {
     public GameObject UISystem, Panel, Develop, Strengthen, DKitchener, QKitchener;
     public CookBookRoot Root;
-    public UIEventManager Events;
     public CookBookPrompt Prompt;
 
     public static CookBookScene Build()
@@ -111,6 +117,7 @@ internal class CookBookScene
         CookBookScene s = new CookBookScene();
         Engine.Errors.Clear();   // drawing the restaurants is the start's job; the screens' errors are ours
         new GameObject("GUIManager").AddComponent<GUIManager>();
+        // The screens only read the clock's real seconds (NowRealSeconds); its day and night are the clock's job.
         GameObject clock = Go(null, "TimeManager", false);
         TimeManager.singlenton = clock.AddComponent<TimeManager>();
         Go(null, "GoLeft/tween/Menu/New", false);
@@ -149,9 +156,8 @@ internal class CookBookScene
 
         Transform p2Top = Go(root.DevelopMenu.transform, "ScrollViewTop/P2_Top").transform;
         Transform top = Go(p2Top, "top", false).transform;
-        Sprite(top, "qianghua/Sprite");
+        Sprites(top, "", "qianghua/Sprite", "cookbook");
         Label(top, "name");
-        Sprite(top, "cookbook");
         Stars(top, "Grid");
         Transform step = Go(p2Top, "Step", false).transform;
         Label(step, "Label");
@@ -164,15 +170,13 @@ internal class CookBookScene
 
         root.QuikGameObject = Go(r, "Quik", false);
         Transform quik = root.QuikGameObject.transform;
-        Label(quik, "LabelInfo/name");
-        Label(quik, "LabelInfo/money");
-        Sprite(quik, "SpriteInfo/mune");
-        Sprite(quik, "SpriteInfo/type");
+        Labels(quik, "LabelInfo/", "name", "money");
+        Sprites(quik, "SpriteInfo/", "mune", "type");
         Button(quik, "ok", null, null);
         Stars(quik, "Grid");
 
         GameObject events = Go(ui.transform, "UIEvent");
-        UIEventManager em = s.Events = events.AddComponent<UIEventManager>();
+        UIEventManager em = events.AddComponent<UIEventManager>();
         events.AddComponent<DragUpLoad>();
         em.EventLeft = root.EventLeft;
         em.EventRight = root.EventRight;
@@ -181,14 +185,13 @@ internal class CookBookScene
 
         root.BuyCookBook = Go(r, "Buy", false);
         Transform buy = root.BuyCookBook.transform;
-        Label(buy, "LabelInfo/name");
-        Label(buy, "LabelInfo/money");
+        Labels(buy, "LabelInfo/", "name", "money");
         Sprite(buy, "SpriteInfo/mune");
         Button(buy, "ok", em, "BuyCookBook", 0);
         Stars(buy, "Grid");
 
         root.CookBookMesg = Go(r, "Mesg", false);
-        foreach (string n in new[] { "name", "price", "se", "xiang", "wei" }) Label(root.CookBookMesg.transform, "Lableinfo/" + n);
+        Labels(root.CookBookMesg.transform, "Lableinfo/", "name", "price", "se", "xiang", "wei");
         Stars(root.CookBookMesg.transform, "Spriteinfo/Grid");
 
         s.DKitchener = KitchenerList(panel, "DKitchener", "d_Kitchener", grids);
@@ -211,18 +214,15 @@ internal class CookBookScene
     {
         GameObject go = Go(ui, "Develop", false);
         Transform t = go.transform;
-        foreach (string n in new[] { "name", "price", "se", "xiang", "wei", "goldLabel", "chengben", "shicai0", "shicai1", "shicai2" }) Label(t, "Lableinfo/" + n);
-        foreach (string n in new[] { "menuSprite", "shicai0", "shicai1", "shicai2" }) Sprite(t, "Spriteinfo/" + n);
+        Labels(t, "Lableinfo/", "name", "price", "se", "xiang", "wei", "goldLabel", "chengben", "shicai0", "shicai1", "shicai2");
+        Sprites(t, "Spriteinfo/", "menuSprite", "shicai0", "shicai1", "shicai2");
         Label(t, "Introduction/Panel/Grid/Label");
         Stars(t, "Grid");
         Go(t, "Events/yanfaing", false);
         Transform info = Go(t, "Events/kitchenerInfo").transform;
         Button(info, "kitchener", Root, "UIToggleKitchener", DKitchener);
-        Sprite(info, "kitchener/Background");
-        Label(info, "cs_name");
-        Label(info, "cs_yf");
-        Sprite(info, "head");
-        Sprite(info, "body");
+        Sprites(info, "", "kitchener/Background", "head", "body");
+        Labels(info, "", "cs_name", "cs_yf");
         Stars(info, "Grid");
         Animator cook = Go(t, "Cook").AddComponent<Animator>();
         CookDevelopment cd = go.AddComponent<CookDevelopment>();
@@ -237,18 +237,15 @@ internal class CookBookScene
     {
         GameObject go = Go(ui, "Strengthen", false);
         Transform t = go.transform;
-        foreach (string n in new[] { "name", "se", "xiang", "wei", "price", "chengben", "tw_name", "goldLabel", "tw_count", "shicai0", "shicai1", "shicai2" }) Label(t, "Lableinfo/" + n);
-        foreach (string n in new[] { "tiaoweiji", "menuSprite", "shicai0", "shicai1", "shicai2" }) Sprite(t, "Spriteinfo/" + n);
+        Labels(t, "Lableinfo/", "name", "se", "xiang", "wei", "price", "chengben", "tw_name", "goldLabel", "tw_count", "shicai0", "shicai1", "shicai2");
+        Sprites(t, "Spriteinfo/", "tiaoweiji", "menuSprite", "shicai0", "shicai1", "shicai2");
         Label(t, "Introduction/Panel/Grid/Label");
         Stars(t, "Grid");
         Go(t, "Events/qianghuaing", false);
         Transform info = Go(t, "Events/kitchenerInfo").transform;
         Button(info, "kitchener", Root, "UIToggleKitchener", QKitchener);
-        Sprite(info, "kitchener/Background");
-        Label(info, "name");
-        Label(info, "yanfa");
-        Sprite(info, "head");
-        Sprite(info, "body");
+        Sprites(info, "", "kitchener/Background", "head", "body");
+        Labels(info, "", "name", "yanfa");
         Stars(info, "Grid");
         Button(t, "Events/tw_buy", Root, "CreateStore", (GameObject)null);
         Sprite(t, "Events/tw_buy/Background");
@@ -290,7 +287,7 @@ internal class CookBookScene
         Stars(c, "Grid");
         Go(c, "Step1/Qianghua_Level2", false);
         foreach (Transform labels in new[] { p.dev_LabelTran, p.str_LabelTran })
-            foreach (string n in new[] { "name", "price", "oldprice", "se", "oldse", "xiang", "oldxiang", "wei", "oldwei" }) Label(labels, n);
+            Labels(labels, "", "name", "price", "oldprice", "se", "oldse", "xiang", "oldxiang", "wei", "oldwei");
         Sprite(p.dev_SpriteTran, "mune");
         Sprite(p.str_SpriteTran, "mune");
         Button(p.step1, "", p, "Show", p.step1.gameObject, p.tempStep2.gameObject, step3.gameObject);
@@ -313,8 +310,7 @@ internal class CookBookScene
     {
         GameObject go = Go(r, name, false);
         Go(go.transform, "value").AddComponent<UISlider>();
-        Label(go.transform, "time");
-        Label(go.transform, "money");
+        Labels(go.transform, "", "time", "money");
         Sprite(go.transform, "menu");
         Button(r, name, root, "UIToggleQuikGameObject", go);
         return go;
@@ -325,15 +321,13 @@ internal class CookBookScene
     {
         Transform cook = Prefab("UI/CookBook/CookItem");
         cook.gameObject.AddComponent<UISprite>();
-        Label(cook, "name");
-        Label(cook, "price");
+        Labels(cook, "", "name", "price");
         Go(cook, "qhing", false);
         Go(cook, "new", false);
         Stars(cook, "Grid");
 
         Transform dev = Prefab("UI/CookBook/DevelopItem");
-        Sprite(dev, "bg");
-        Sprite(dev, "cookbook");
+        Sprites(dev, "", "bg", "cookbook");
         Label(dev, "name");
         Go(dev, "yfing", false);
         Go(dev, "new", false);
@@ -349,9 +343,8 @@ internal class CookBookScene
 
         Transform chef = Prefab("UI/CookBook/KitchenerItem");
         chef.gameObject.AddComponent<UISprite>();
-        foreach (string n in new[] { "name", "pengren", "speed", "develop", "meili", "leveNum" }) Label(chef, n);
-        Sprite(chef, "head");
-        Sprite(chef, "body");
+        Labels(chef, "", "name", "pengren", "speed", "develop", "meili", "leveNum");
+        Sprites(chef, "", "head", "body");
         Stars(chef, "Grid");
         Go(chef, "Click").AddComponent<BoxCollider>();
 
@@ -376,7 +369,10 @@ internal class CookBookScene
     {
         GameObject box = Go(null, "MessageBox", false);
         MessageBox mb = box.AddComponent<MessageBox>();
-        mb.propBuy = Go(box.transform, "PropBuy", false).AddComponent<PropBuyBox>();
+        GameObject buy = Go(box.transform, "PropBuy", false);
+        Labels(buy.transform, "LabelProperty/", "TotalCost", "Num", "Name");
+        Sprites(buy.transform, "SpriteProperty/", "Sprite", "Gold");
+        mb.propBuy = buy.AddComponent<PropBuyBox>();
         GameObject dialog = Go(box.transform, "Dialog", false);
         UILabel text = Label(dialog.transform, "Label");
         mb.dialogBox = dialog.AddComponent<DialogBox>();
@@ -472,6 +468,16 @@ internal class CookBookScene
     public static UISprite Sprite(Transform parent, string path)
     {
         return Go(parent, path).AddComponent<UISprite>();
+    }
+
+    public static void Labels(Transform parent, string prefix, params string[] names)
+    {
+        foreach (string n in names) Label(parent, prefix + n);
+    }
+
+    public static void Sprites(Transform parent, string prefix, params string[] names)
+    {
+        foreach (string n in names) Sprite(parent, prefix + n);
     }
 
     static UIGrid Grid(Transform parent, string path, float cell, bool enabled)

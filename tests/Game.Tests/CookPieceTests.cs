@@ -48,6 +48,7 @@ public class CookPieceTests
         UICamera.Notify(dragged, "OnDragStart", null);
         UICamera.Notify(dragged, "OnDrag", new Vector2(0, 120));
         UICamera.Notify(dragged, "OnDragEnd", null);
+        UICamera.hoveredObject = null;
         GameWorld.Steps(1);
         Assert.Equal("9002", top.Find("keng_1").GetChild(0).name);
         Assert.Null(list.Find("9002"));
@@ -121,8 +122,8 @@ public class CookPieceTests
         CookBookScene.Sprite(piece, "bg");
         foreach (string view in new[] { "spr", "box" })
         {
-            foreach (string n in new[] { "mycount", "count", "name" }) CookBookScene.Label(piece, view + "/" + n);
-            foreach (string n in new[] { "starcount", "cookbook", "start0" }) CookBookScene.Sprite(piece, view + "/" + n);
+            CookBookScene.Labels(piece, view + "/", "mycount", "count", "name");
+            CookBookScene.Sprites(piece, view + "/", "starcount", "cookbook", "start0");
         }
         CookBookScene.Button(piece, "down", null, null);
         piece.Find("down").gameObject.SetActive(false);
@@ -132,7 +133,7 @@ public class CookPieceTests
         box.AddComponent<dragCp>();
 
         Transform card = CookBookScene.Prefab("UI/CookBook/CookBookCPNew");
-        foreach (string n in new[] { "count", "mycount", "name" }) CookBookScene.Label(card, "cp/" + n);
+        CookBookScene.Labels(card, "cp/", "count", "mycount", "name");
         CookBookScene.Sprite(card, "cp/cookbook");
         CookBookScene.Stars(card, "cp/Grid");
         CookBookScene.Go(card, "cp/my", false);
@@ -148,8 +149,7 @@ public class CookPieceTests
             CookBookScene.Label(slot, "helping/time");
         }
         Transform gift = CookBookScene.Prefab("UI/CookBook/CpGiftItem");
-        CookBookScene.Label(gift, "name");
-        CookBookScene.Label(gift, "count");
+        CookBookScene.Labels(gift, "", "name", "count");
         CookBookScene.Sprite(gift, "head");
         CookBookScene.RegisterPrefabs();
 

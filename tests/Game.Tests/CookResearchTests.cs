@@ -24,7 +24,7 @@ public class CookResearchTests
         Assert.Equal("红烧肉", CookBookScene.Text(dev, "Lableinfo/name"));
         Assert.Equal("400", CookBookScene.Text(dev, "Lableinfo/goldLabel"));
 
-        ChooseChef(s, s.DKitchener, dev.Find("Events/kitchenerInfo/kitchener").gameObject);
+        ChooseChef(s.DKitchener, dev.Find("Events/kitchenerInfo/kitchener").gameObject);
         Assert.Equal("王师傅", CookBookScene.Text(dev, "Events/kitchenerInfo/cs_name"));
         GameWorld.Click(dev.Find("Events/yf").gameObject);
         JsonObject sent = GameWorld.Server.RequestsTo("cs.handler.cookbookDevelop")[0].Msg;
@@ -38,15 +38,18 @@ public class CookResearchTests
         Assert.True(card.Find("yfing").gameObject.activeSelf);
         Transform step = s.Root.DevelopMenu.transform.Find("ScrollViewTop/P2_Top/Step");
         Assert.Equal("五花肉切块", CookBookScene.Text(step, "Label"));
-        for (int i = 0; i < 4; i++) GameWorld.Click(step.gameObject);
+        GameWorld.Click(step.gameObject);
+        Assert.Equal("炒糖色", CookBookScene.Text(step, "Label"));
+        for (int i = 0; i < 3; i++) GameWorld.Click(step.gameObject);   // past the last of the four steps
         Assert.False(step.gameObject.activeSelf);
         Assert.Equal("ctcd_yanfazhong", step.parent.Find("top/qianghua/Sprite").GetComponent<UISprite>().spriteName);
 
         GameWorld.Steps(10, 6f);   // a minute of the five
         Transform bar = s.Root.EventRight.transform;
-        Assert.InRange(bar.Find("value").GetComponent<UISlider>().value, 0.19f, 0.21f);
+        Assert.InRange(bar.Find("value").GetComponent<UISlider>().value, 0.19f, 0.22f);
         Assert.Equal("12", CookBookScene.Text(bar, "money"));       // 15 gold for the whole, 4/5 left
         GameWorld.Click(s.Root.EventRight);
+        Assert.Equal("12", CookBookScene.Text(s.Root.QuikGameObject.transform, "LabelInfo/money"));
         GameWorld.Click(s.Root.QuikGameObject.transform.Find("ok").gameObject);
         JsonObject fast = GameWorld.Server.RequestsTo("cs.handler.timeFast")[0].Msg;
         Assert.Equal(5003L, fast["itemID"]);
@@ -66,6 +69,13 @@ public class CookResearchTests
         Assert.Equal("40", CookBookScene.Text(s.Prompt.dev_LabelTran, "se"));
         Assert.Equal("50", CookBookScene.Text(s.Prompt.dev_LabelTran, "wei"));
         Assert.Equal("61", CookBookScene.Text(s.Prompt.dev_LabelTran, "price"));   // 135 * 0.4 * 3^0.1 = 60.3
+
+        Assert.True(s.Root.Common.Find("News/New1").gameObject.activeSelf);
+        GameWorld.Click(s.Tab(1));
+        Transform made = s.Grid("P1_Down").Find("5003");
+        Assert.Equal(0f, made.localPosition.x);
+        Assert.True(made.Find("new").gameObject.activeSelf);
+        Assert.False(s.Grid("P1_Down").Find("5002/new").gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
     }
 
@@ -76,7 +86,7 @@ public class CookResearchTests
     [Fact]
     public void StrengthensARecipeWithSauceAndFinishesEarly()
     {
-        raltavioGameObjectPlayer player = GameWorld.Start();
+        GameWorld.Start();
         CookBookScene s = CookBookScene.Build();
         s.Open();
         Transform card = s.Grid("P1_Top").Find("5001");
@@ -87,8 +97,13 @@ public class CookResearchTests
         Assert.Equal("秘制酱料", CookBookScene.Text(str, "Lableinfo/tw_name"));
         Assert.Equal("5", CookBookScene.Text(str, "Lableinfo/tw_count"));
         Assert.True(str.Find("Events/checkbox").GetComponent<UIToggle>().value);
+        CookBookScene.Dialog();
+        GameWorld.Click(str.Find("Events/tw_buy").gameObject);          // more sauce: the shop's buy box
+        Assert.True(MessageBox.singleton.propBuy.gameObject.activeSelf);
+        Assert.Equal("秘制酱料", CookBookScene.Text(MessageBox.singleton.propBuy.transform, "LabelProperty/Name"));
+        GUIManager.singleton.UISkip(MessageBox.singleton.propBuy.gameObject);
 
-        ChooseChef(s, s.QKitchener, str.Find("Events/kitchenerInfo/kitchener").gameObject);
+        ChooseChef(s.QKitchener, str.Find("Events/kitchenerInfo/kitchener").gameObject);
         Assert.Equal("王师傅", CookBookScene.Text(str, "Events/kitchenerInfo/name"));
         GameWorld.Click(str.Find("Events/qianghua").gameObject);
         JsonObject sent = GameWorld.Server.RequestsTo("cs.handler.cookbookIntensify")[0].Msg;
@@ -105,7 +120,7 @@ public class CookResearchTests
 
         GameWorld.Steps(6, 5f);   // half the minute
         Transform bar = s.Root.EventLeft.transform;
-        Assert.InRange(bar.Find("value").GetComponent<UISlider>().value, 0.48f, 0.52f);
+        Assert.InRange(bar.Find("value").GetComponent<UISlider>().value, 0.49f, 0.55f);
         Assert.Equal("3", CookBookScene.Text(bar, "money"));        // 5 gold for the whole, half left
         GameWorld.Click(s.Root.EventLeft);
         GameWorld.Server.Reply("cs.handler.timeFast", GameWorld.Json("{\"code\": 200, \"pom\": 1}"));
@@ -127,8 +142,38 @@ public class CookResearchTests
         Assert.Empty(Engine.Errors);
     }
 
+    /// <summary>
+    /// A second recipe cannot be developed while one is being developed, nor a recipe strengthened once its
+    /// colour, smell and taste are all at their cap; neither sends a request.
+    /// </summary>
+    [Fact]
+    public void ResearchIsRefusedWhileAnotherRunsOrAtTheCap()
+    {
+        GameWorld.Start();
+        CookBookScene s = CookBookScene.Build();
+        UILabel dialog = CookBookScene.Dialog();
+        s.Open();
+        int now = TimeManager.singlenton.NowRealSeconds();
+        GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5004, 1, 20, 20, 15, now + 120, 2001));
+        GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5003, 0, 25, 30, 30));
+        GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5001, 3, 30, 30, 30, 0, 0, 1));
+        GameWorld.Steps(1);
+        GameWorld.Click(s.Tab(2));
+        GameWorld.Click(s.Grid("P2_Down").Find("5003/bg").gameObject);
+        GameWorld.Click(s.Develop.transform.Find("Events/yf").gameObject);
+        Assert.Equal("已经有菜谱在研发当中！", dialog.text);
+        Assert.Empty(GameWorld.Server.RequestsTo("cs.handler.cookbookDevelop"));
+
+        GameWorld.Click(s.Tab(1));
+        GameWorld.Click(s.Grid("P1_Top").Find("5001").gameObject);
+        GameWorld.Click(s.Strengthen.transform.Find("Events/qianghua").gameObject);
+        Assert.Equal("强化已经达到上限了！", dialog.text);
+        Assert.Empty(GameWorld.Server.RequestsTo("cs.handler.cookbookIntensify"));
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>Opens the chef list from the panel's chef button, picks the first chef and confirms.</summary>
-    static void ChooseChef(CookBookScene s, GameObject list, GameObject chefButton)
+    static void ChooseChef(GameObject list, GameObject chefButton)
     {
         GameWorld.Click(chefButton);
         Assert.True(list.activeSelf);

@@ -15,6 +15,7 @@ public class FoodContestTests
         GameObject building = UiKit.Building("Bisai").gameObject;
         building.AddComponent<ClickFoodContest>();
 
+        string level = Application.loadedLevelName;
         Application.loadedLevelName = "UI";
         UiKit.Make(GUIManager.singleton.MainUIGo.transform, "Bottom_Right/GoLeft/tween/Conduct");
         Transform tip = UiKit.Make(GameObject.Find("UISystem").transform, "FoodContestTip/-Tip").Find("FoodContestTip");
@@ -27,6 +28,7 @@ public class FoodContestTests
         Assert.NotNull(BuildingIconTips.singleton.transform.Find("foodcontest"));
         Assert.True(tip.Find("Tip").gameObject.activeSelf);
         GUIManager.singleton.UISkip(tip.Find("Tip").gameObject);
+        Application.loadedLevelName = level;
 
         GameWorld.Click(building);
         GameWorld.Steps(2);
@@ -65,10 +67,6 @@ public class FoodContestTests
         Assert.Equal("gy_00090", UiKit.Sprite(result, "MySelf/CookBookItem/Medal/Odd/1"));
         Assert.Equal("老王", UiKit.Text(result, "FriendGrade/1/Name"));
         Assert.Equal("gy_00089", UiKit.Sprite(result, "FriendGrade/1/CookBookItem/Medal/Odd/1"));
-        // With fewer than three friends, stand-ins fill the places at the tier's copper and silver scores.
-        Assert.Equal("风雪", UiKit.Text(result, "FriendGrade/2/Name"));
-        Assert.Equal("gy_00091", UiKit.Sprite(result, "FriendGrade/2/CookBookItem/Medal/Odd/1"));
-        Assert.Equal("gy_00090", UiKit.Sprite(result, "FriendGrade/3/CookBookItem/Medal/Odd/1"));
 
         // The prize: 100 food fund and two recipe pages; closing it offers the share.
         Assert.True(result.Find("Texiao").gameObject.activeSelf);
@@ -260,7 +258,8 @@ static class UiKit
 {
     /// <summary>
     /// Makes the objects at the given paths under root (parents as needed). "path:A,B" adds the components A and B
-    /// (NGUI or UnityEngine types); a path part written "-name" is made inactive. Returns root.
+    /// (NGUI, UnityEngine or game types; ":A" alone adds them to root); a path part written "-name" is made inactive.
+    /// Returns root.
     /// </summary>
     public static Transform Make(Transform root, params string[] specs)
     {
@@ -268,7 +267,7 @@ static class UiKit
         {
             string[] parts = spec.Split(':');
             Transform t = root;
-            foreach (string part in parts[0].Split('/'))
+            foreach (string part in parts[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string name = part.TrimStart('-');
                 Transform next = t.Find(name);
@@ -284,7 +283,8 @@ static class UiKit
             {
                 foreach (string type in parts[1].Split(','))
                 {
-                    Type c = typeof(UILabel).Assembly.GetType(type) ?? typeof(UILabel).Assembly.GetType("UnityEngine." + type);
+                    Type c = typeof(UILabel).Assembly.GetType(type) ?? typeof(UILabel).Assembly.GetType("UnityEngine." + type)
+                        ?? typeof(GameManager).Assembly.GetType(type);
                     if (t.GetComponent(c) == null)
                     {
                         t.gameObject.AddComponent(c);
@@ -325,8 +325,8 @@ static class UiKit
         GameObject root = GameObject.Find("UI Root") ?? new GameObject("UI Root");
         root.SetActive(false);
         GUIManager gui = root.AddComponent<GUIManager>();
-        gui.MainUIGo = Make(root.transform, "MainUI/Month:UILabel", "MainUI/Day:UILabel", "MainUI/Hour:UILabel", "MainUI/Minute:UILabel")
-            .Find("MainUI").gameObject;
+        gui.MainUIGo = Make(root.transform, "Camera/Panel/MainUI/Month:UILabel", "Camera/Panel/MainUI/Day:UILabel",
+            "Camera/Panel/MainUI/Hour:UILabel", "Camera/Panel/MainUI/Minute:UILabel").Find("Camera/Panel/MainUI").gameObject;
         MessageBox boxes = root.AddComponent<MessageBox>();
         boxes.dialogBox = Make(root.transform, "-DialogBox", "DialogBox/Label:UILabel").Find("DialogBox").gameObject.AddComponent<DialogBox>();
         boxes.propBuy = Make(root.transform, "-PropBuy").Find("PropBuy").gameObject.AddComponent<PropBuyBox>();

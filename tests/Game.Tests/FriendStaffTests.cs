@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
@@ -10,7 +9,8 @@ public class FriendStaffTests
     [Fact]
     public void AFriendIsHiredFromTheHireScreen()
     {
-        Fresh(GameWorld.Start);
+        GameWorld.Start();
+        Engine.Errors.Clear();
         HireScene s = new HireScene();
         s.Open();
 
@@ -54,7 +54,7 @@ public class FriendStaffTests
     public void HiringIsRefusedWithoutTheMoneyOrAFreePlace()
     {
         // 80 gold to hire with 50: refused here.
-        Fresh(() => StartWith(ERole.RoleGold, 50));
+        StartWith(ERole.RoleGold, 50);
         HireScene s = new HireScene();
         s.Open();
         GameWorld.Click(s.Card(0).guYongBtn);
@@ -63,7 +63,7 @@ public class FriendStaffTests
 
         // Without VIP one friend works at a time, in any restaurant: with a friend at work in restaurant 2, the
         // screen of restaurant 1 counts none of its own at work, yet there is no place for another.
-        Fresh(GameWorld.Start);
+        GameWorld.Start();
         s = new HireScene();
         GameWorld.Server.Push("onFriendAdd", GameWorld.Json("{\"role\": [30003, \"小李\", 12, 1, 1, 2, \"李家小厨\", 2, 0, " + EmployTime(3600) + ", 2]}"));
         GameWorld.Steps(1);
@@ -81,12 +81,11 @@ public class FriendStaffTests
     [Fact]
     public void AFriendDropsInAsAGuestUnlessHeWorksHere()
     {
-        Fresh(() => Scene.Start());
-        GameObject clock = Clock();
+        Scene.Start();
+        Clock();
         GameWorld.Server.Push("onFriendAdd", Friend(EmployTime(9000), 1));
         GameWorld.Steps(1);
         new GameObject("FriCusManager").AddComponent<FriCusManager>();
-        Engine.Errors.Clear();
 
         // A friend at work is not sent as a guest.
         GameWorld.Steps(50, 1f);
@@ -96,10 +95,12 @@ public class FriendStaffTests
         GameWorld.Server.Push("onFriendAdd", Friend(0, 0));
         GameWorld.Steps(30, 1f);
         GameObject guest = GameObject.Find("FriCustomer_20002");
+        var cm = raltavioGameGlobal.Singleton.Player.GetRestaurantById(1).CusManager;
+        Console.WriteLine("DIAG lvl=" + Application.loadedLevelName + Application.loadedLevel + " deco=" + ConstValue.isDecorateMode + " cm=" + (cm != null) + " fri=" + (cm != null && cm.isFriCustomer) + " time=" + TimeManager.singlenton?.currentTime + " tut=" + TutorialManager.isInTutorialMode + " now=" + raltavioGameGlobal.Singleton.Player.NowReataurantID + " cur=" + raltavioDrawGameObject.Singleton.CurrentRestaurant.RestaurantID + " kids=" + (cm != null ? cm.transform.childCount : -1) + " rtg=" + SystemDataManager.realTimeToGame + " errs=" + Engine.Errors.Count);
+        foreach (var e in Engine.Errors) Console.WriteLine("DIAG " + e.ToString().Split('\n')[0]+ e.ToString().Split('\n')[1]);
         Assert.NotNull(guest);
         Assert.True(guest.GetComponent<CustomerAlone>().fatherCus.isFriend);
-        Assert.NotNull(clock);
-        foreach (Exception e in Engine.Errors) Console.WriteLine("PROBE " + e.ToString().Split('\n')[0] + " | " + e.ToString().Split('\n')[1]);
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>The friend 20002 as the server pushes it, with his employ time, restaurant and closeness.</summary>
@@ -114,31 +115,19 @@ public class FriendStaffTests
         return (int)Math.Round((DateTime.Now - TimeConstValue.realStartTime).TotalSeconds) + seconds;
     }
 
-    /// <summary>
-    /// A start with the player built afresh (the game keeps its player and friends in a static across tests).
-    /// </summary>
-    static T Fresh<T>(Func<T> start)
-    {
-        GameWorld.NewServer(GameWorld.SampleWorld);
-        typeof(raltavioGameGlobal).GetField("msSingleton", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        T result = start();
-        Engine.Errors.Clear();
-        return result;
-    }
-
     /// <summary>The sample player with one field of its role set otherwise.</summary>
     static raltavioGameObjectPlayer StartWith(ERole field, object value)
     {
         JsonObject world = GameWorld.Json(System.IO.File.ReadAllText(GameWorld.SampleWorld));
         JsonObject join = (JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME];
         ((JsonArray)join["roleInfo"])[(int)field] = value;
-        GameWorld.Server.Reply(RequestRoute.JOIN_GAME, join);
+        GameWorld.NewServer(GameWorld.SampleWorld).Reply(RequestRoute.JOIN_GAME, join);
         return GameWorld.Boot();
     }
 
     /// <summary>The UI scene's clock (its day and time labels, the gossip and weather it drives), which the
     /// restaurant's customers run by.</summary>
-    static GameObject Clock()
+    static void Clock()
     {
         GameObject go = new GameObject("TimeManager");
         go.SetActive(false);
@@ -156,7 +145,6 @@ public class FriendStaffTests
         go.AddComponent<GossipManager>();
         go.AddComponent<WeatherSystem>();
         go.SetActive(true);
-        return go;
     }
 }
 

@@ -27,6 +27,7 @@ public class SceneInputTests
     {
         GameWorld.Start();
         Engine.Errors.Clear();
+        DecorateFillGrid.isInDecorateDesk = false; // static: an earlier test may have left decorating on
         // The sound manager as the first scene holds it, its clips set in the editor.
         Object.Destroy(GameObject.Find("SoundManager"));
         GameObject soundGo = new GameObject("SoundManager");

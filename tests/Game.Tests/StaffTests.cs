@@ -237,14 +237,10 @@ public class StaffTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>
-    /// GameWorld.Start with a player built afresh (the game keeps its player in a static across tests), holding the
-    /// given sauces besides the sample's; the start's own errors (the restaurants' draw) are left to job 1.
-    /// </summary>
+    /// <summary>GameWorld.Start, the player holding the given items besides the sample's sauces.</summary>
     static raltavioGameObjectPlayer Start(params int[] itemAndCount)
     {
         GameWorld.NewServer(GameWorld.SampleWorld);
-        typeof(raltavioGameGlobal).GetField("msSingleton", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         JsonObject world = GameWorld.Json(File.ReadAllText(GameWorld.SampleWorld));
         JsonObject join = (JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME];
         for (int i = 0; i < itemAndCount.Length; i += 2)
