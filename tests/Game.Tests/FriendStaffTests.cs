@@ -95,9 +95,6 @@ public class FriendStaffTests
         GameWorld.Server.Push("onFriendAdd", Friend(0, 0));
         GameWorld.Steps(30, 1f);
         GameObject guest = GameObject.Find("FriCustomer_20002");
-        var cm = raltavioGameGlobal.Singleton.Player.GetRestaurantById(1).CusManager;
-        Console.WriteLine("DIAG lvl=" + Application.loadedLevelName + Application.loadedLevel + " deco=" + ConstValue.isDecorateMode + " cm=" + (cm != null) + " fri=" + (cm != null && cm.isFriCustomer) + " time=" + TimeManager.singlenton?.currentTime + " tut=" + TutorialManager.isInTutorialMode + " now=" + raltavioGameGlobal.Singleton.Player.NowReataurantID + " cur=" + raltavioDrawGameObject.Singleton.CurrentRestaurant.RestaurantID + " kids=" + (cm != null ? cm.transform.childCount : -1) + " rtg=" + SystemDataManager.realTimeToGame + " errs=" + Engine.Errors.Count);
-        foreach (var e in Engine.Errors) Console.WriteLine("DIAG " + e.ToString().Split('\n')[0]+ e.ToString().Split('\n')[1]);
         Assert.NotNull(guest);
         Assert.True(guest.GetComponent<CustomerAlone>().fatherCus.isFriend);
         Assert.Empty(Engine.Errors);

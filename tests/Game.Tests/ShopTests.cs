@@ -227,7 +227,7 @@ static class ScreenKit
     {
         JsonObject world = GameWorld.Json(File.ReadAllText(GameWorld.SampleWorld));
         edit((JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME]);
-        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "j15-world-" + System.Environment.ProcessId + ".json");
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "edited-world-" + System.Environment.ProcessId + ".json");
         File.WriteAllText(file, world.ToString());
         return Scene.Start(file);
     }
