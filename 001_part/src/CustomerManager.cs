@@ -643,6 +643,7 @@ public class CustomerManager : MonoBehaviour
         {
             curOnLoadUmbrella[i].RainOrSnowEnd();
             curOnLoadUmbrella.RemoveAt(i);
+            i--;
         }
     }
 

@@ -26,10 +26,9 @@ public class FestivalDAO : SuperDAO
     {
         if (ServerConfig.pclient != null)
         {
-            // The "onHoliday" handler is empty, so UpdateAll is not reached from this
-            // subscription.
             ServerConfig.pclient.on("onHoliday", delegate(JsonObject data)
             {
+                UpdateAll(data);
             });
         }
 

@@ -41,6 +41,15 @@ public class GameManager : MonoBehaviour
         new GeneralShopDAO().On();
         new GiftCPNetDao().On();
         new PartyDao().On();
+        // The role's own data and its restaurants, which no DAO keeps, are pushed in the join's layouts.
+        ServerConfig.pclient.on("onRoleInfo", delegate(JsonObject data)
+        {
+            raltavioGameGlobal.Singleton.SC_CreatePlayer(data["info"] as JsonArray);
+        });
+        ServerConfig.pclient.on("onRestaurantList", delegate(JsonObject data)
+        {
+            raltavioGameGlobal.Singleton.Player.SC_CreateRestaurant(data["info"] as JsonArray);
+        });
 
         if (string.IsNullOrEmpty(ServerConfig.strGuid))
         {

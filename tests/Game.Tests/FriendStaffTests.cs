@@ -100,6 +100,44 @@ public class FriendStaffTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void AHiredFriendWorksInTheRestaurantUnderHisNameTag()
+    {
+        Scene.Start();
+        Application.loadedLevelName = "UI";
+        Transform talk = FigureScene();
+        GameWorld.Steps(20);
+
+        // Hired into restaurant 1: his figure joins its staff, his name over his head.
+        GameWorld.Server.Push("onFriendAdd", Friend(EmployTime(9000), 1));
+        GameWorld.Steps(3, 1f);
+        raltavioGameObjectRestaurant rest = raltavioGameGlobal.Singleton.Player.GetRestaurantById(1);
+        Transform figure = rest.EmployeeGameObjects.transform.Find("FriendEmployee_20002");
+        Assert.NotNull(figure.GetComponent<FriEmployee>());
+        Transform name = talk.Find("20002"), card = talk.Find("FriInfo");
+        Assert.Equal("老王", name.GetComponentInChildren<UILabel>().text);
+        Assert.True(name.gameObject.activeSelf);
+
+        // A tap on him swaps the tag for his card (name, restaurant, level 3 in stars); a tap on it swaps back.
+        GameWorld.Click(figure.gameObject);
+        Assert.True(card.gameObject.activeSelf);
+        Assert.False(name.gameObject.activeSelf);
+        Assert.Equal("王记面馆", card.Find("Label_RestName").GetComponent<UILabel>().text);
+        Assert.True(card.Find("Star/3").gameObject.activeSelf);
+        Assert.False(card.Find("Star/4").gameObject.activeSelf);
+        GameWorld.Click(card.Find("BG").gameObject);
+        Assert.False(card.gameObject.activeSelf);
+        GameWorld.Steps(1);
+        Assert.True(name.gameObject.activeSelf);
+
+        // His work over, he leaves with his tag and card.
+        GameWorld.Server.Push("onFriendAdd", Friend(0, 0));
+        GameWorld.Steps(2);
+        Assert.Null(rest.EmployeeGameObjects.transform.Find("FriendEmployee_20002"));
+        Assert.Equal(0, talk.childCount);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>The friend 20002 as the server pushes it, with his employ time, restaurant and closeness.</summary>
     static JsonObject Friend(int employTime, int restaurant, int close = 1)
     {
@@ -120,6 +158,69 @@ public class FriendStaffTests
         ((JsonArray)join["roleInfo"])[(int)field] = value;
         GameWorld.NewServer(GameWorld.SampleWorld).Reply(RequestRoute.JOIN_GAME, join);
         return GameWorld.Boot();
+    }
+
+    /// <summary>
+    /// What a hired friend's figure needs of the UI scene (Scene.UI's, with more): the UI camera, the panel manager
+    /// with the main UI, UISystem/Communication where his name tag and card go, and their prefabs; and the male role builder with its asset bundles (the base figure, each hair,
+    /// face and body part with its bone names). Returns Communication.
+    /// </summary>
+    static Transform FigureScene()
+    {
+        GameObject uiCamera = new GameObject("UICamera");
+        uiCamera.tag = "UICamera";
+        uiCamera.AddComponent<Camera>();
+        GameObject gui = new GameObject("GUIManager");
+        gui.AddComponent<GUIManager>().MainUIGo = Go(gui.transform, "MainUI");
+        Transform talk = Go(GameObject.Find("UISystem").transform, "Communication").transform;
+
+        GameObject info = new GameObject("FriEmpInfo");
+        Engine.SetResource("Communication/FriEmpInfo", info);
+        Go(info.transform, "Head").AddComponent<UISprite>();
+        Go(info.transform, "Label_Name").AddComponent<UILabel>();
+        Go(info.transform, "Label_RestName").AddComponent<UILabel>();
+        for (int i = 1; i <= 5; i++)
+        {
+            Go(info.transform, "Star/" + i);
+        }
+        Go(info.transform, "Button_Visit");
+        Go(info.transform, "BG");
+        GameObject tag = new GameObject("FriendName");
+        Engine.SetResource("Communication/FriendName", tag);
+        Go(tag.transform, "Label").AddComponent<UILabel>();
+
+        GameObject body = new GameObject("characterbase");
+        Engine.SetResource("zhujue_nan_characterbase.unity3d/characterbase", body);
+        body.AddComponent<Animator>();
+        body.AddComponent<SkinnedMeshRenderer>();
+        Go(body.transform, "Bip01/Bip01_Prop1");
+        foreach (string part in new[] { "toufa", "toufa001", "toufa002", "toufa003", "toufa004", "lian", "shenti", "shenti01", "shenti02", "shenti03", "shenti04", "shenti05" })
+        {
+            string bundle = "zhujue_nan_" + part + ".unity3d/";
+            GameObject mesh = new GameObject("rendererobject");
+            Engine.SetResource(bundle + "rendererobject", mesh);
+            mesh.AddComponent<SkinnedMeshRenderer>();
+            StringHolder bones = new StringHolder();
+            bones.content = new[] { "Bip01" };
+            Engine.SetResource(bundle + "bonenames", bones);
+        }
+        new GameObject("RoleCustomizationNan").AddComponent<RoleCustomizationNan>();
+        return talk;
+    }
+
+    static GameObject Go(Transform parent, string path)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            Transform next = parent.Find(name);
+            if (next == null)
+            {
+                next = new GameObject(name).transform;
+                next.parent = parent;
+            }
+            parent = next;
+        }
+        return parent.gameObject;
     }
 
     /// <summary>The UI scene's clock (its day and time labels, the gossip and weather it drives), which the

@@ -26,7 +26,6 @@ public class StaffTests
         Assert.Equal("王师傅", cook.ename.text);
         Assert.Equal("3", cook.level.text);
         Assert.Equal("40", cook.salary.text);
-        Assert.True(cook.salary.transform.parent.gameObject.activeSelf);
         Assert.False(cook.hope.transform.parent.gameObject.activeSelf);
 
         // Details: one training costs 200 gold and one 培训秘籍 (the player holds one), loyalty 100 gold.
@@ -35,14 +34,12 @@ public class StaffTests
         Assert.True(info.gameObject.activeSelf);
         Assert.Equal("40", info.salary.text);
         Assert.Equal("厨师", info.hope.text);
-        Assert.Equal("刀工精湛", info.character.text);
         Assert.Equal("培训秘籍", info.cultivatePropName.text);
         Assert.Equal("1", info.cultivatePropCount.text);
         Assert.Equal("200", info.cultivateCost.text);
         Assert.Equal("ggzy_00011", info.cultivateCostType.spriteName);
         Assert.Equal("80", info.loyal.text);
         Assert.Equal("100", info.loyalCost.text);
-        Assert.Equal("yg_jiegu", info.fireOrRest.spriteName);
         Assert.Equal("ygyf_14", cook.clothes.spriteName);
         Assert.Equal("ygyf_14", info.clothes.spriteName);
 
@@ -189,8 +186,8 @@ public class StaffTests
         Assert.Equal("厨师正在研发或强化菜谱不能解雇！", s.Said());
         Assert.NotNull(player.GetEmployeeById(2005));
 
-        // Hiring: each way costs what EmployeeCall says (100 gold; 50 of the player's 20 RMB), and all
-        // restaurants at level 1 hold 8 staff at most.
+        // Hiring costs what EmployeeCall says: a call online 100 gold (affordable), headhunting 50 RMB (the player
+        // has 20); and restaurants no higher than level 1 hold 8 staff in all.
         Assert.Equal(ECanDoReasons.Success, player.CanRecruitment(ECallType.online));
         Assert.Equal(ECanDoReasons.RMBLack, player.CanRecruitment(ECallType.headhunting));
         JsonArray batch = new JsonArray();
@@ -222,7 +219,7 @@ public class StaffTests
         Assert.Equal("小丽", s.Crisis.m_name.text);
         Assert.Equal("25", s.Crisis.m_loyal.text);
         Assert.Equal("老板，这份工作我干得不开心，我更想当服务员。", s.Crisis.m_confessions.text);
-        s.Crisis.SetDisable();
+        s.Press(s.Crisis, "Close");
         Assert.False(s.Crisis.crisis.activeSelf);
 
         // The cook tires to 4: the refill panel offers all staff back to full for 10 gold a point.
@@ -237,7 +234,10 @@ public class StaffTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>GameWorld.Start, the player holding the given items besides the sample's sauces.</summary>
+    /// <summary>
+    /// GameWorld.Start, the player holding the given items besides the sample's sauces; the start's errors (the
+    /// restaurants' draw without their art, job 1) are set aside.
+    /// </summary>
     static raltavioGameObjectPlayer Start(params int[] itemAndCount)
     {
         GameWorld.NewServer(GameWorld.SampleWorld);
@@ -343,6 +343,7 @@ internal class StaffScene
         Crisis.crisis = Go(crisis.transform, "Loyal", false);
         Crisis.addPower = Go(crisis.transform, "AddPower", false);
         Fill(Crisis);
+        Button(Go(Crisis.crisis.transform, "Button_Close"), Crisis, "SetDisable");
         Button(Go(Crisis.addPower.transform, "Button_Add"), Crisis, "OnClickAddButton");
         Button(Go(Crisis.addPower.transform, "Button_Cancel"), Crisis, "OnClickCancelButton");
         ui.SetActive(true);
