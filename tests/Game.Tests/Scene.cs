@@ -17,7 +17,6 @@ public static class Scene
     /// </summary>
     public static raltavioGameObjectPlayer Start(string worldFile = null)
     {
-        NewGame();
         GameWorld.NewServer(worldFile ?? GameWorld.SampleWorld);
         Register();
         UI();
@@ -32,6 +31,11 @@ public static class Scene
     public static void NewGame()
     {
         typeof(raltavioGameGlobal).GetField("msSingleton", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // The modes a new run starts out of.
+        ConstValue.isDecorateMode = false;
+        DecorateFillGrid.isInDecorateDesk = false;
+        TutorialManager.isInTutorialMode = false;
+        ProcessInput.isSelectFood = false;
     }
 
     /// <summary>
