@@ -102,11 +102,6 @@ public class CustomerAlone : Person
         }
     }
 
-    public bool IsWalking
-    {
-        get { return walking; }
-    }
-
     public void Play(string InClip)
     {
         if (animator != null)

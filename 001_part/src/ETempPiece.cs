@@ -1,12 +1,11 @@
 /// <summary>
 /// Fields of one help-request slot of a recipe's pieces: state (0 none, 1 asked and waiting, 2 a
 /// friend answered), etime (the request's end time in server seconds), froleId (the friend who
-/// answered); max is the count.
+/// answered).
 /// </summary>
 public enum ETempPiece
 {
 	state,
 	etime,
-	froleId,
-	max
+	froleId
 }

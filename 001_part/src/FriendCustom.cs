@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class FriendCustom : MonoBehaviour
 {
-    public raltavioGameObjectFriend friend;
     public GameObject topTip;
     private bool topTipState = true;
     private Camera mainCamera;
@@ -18,7 +17,6 @@ public class FriendCustom : MonoBehaviour
     /// </summary>
     public void Init(raltavioGameObjectFriend InFriend)
     {
-        friend = InFriend;
         GameObject ui = GameObject.Find("UISystem");
         Transform commuTrans = ui != null ? ui.transform.Find("Communication") : null;
         topTip = Instantiate(Resources.Load("Communication/FriendName")) as GameObject;

@@ -41,6 +41,7 @@ public class GameManager : MonoBehaviour
         new GeneralShopDAO().On();
         new GiftCPNetDao().On();
         new PartyDao().On();
+        new InviteNetDataDAO().On();
         // The role's own data and its restaurants, which no DAO keeps, are pushed in the join's layouts.
         ServerConfig.pclient.on("onRoleInfo", delegate(JsonObject data)
         {

@@ -36,16 +36,6 @@ public class Login
 
     PomeloClient m_LoggingClient;
 
-    /// <summary>
-    /// False when the account has no role yet (CreatRole's screen makes one).
-    /// </summary>
-    public bool hasRole { get; private set; }
-
-    /// <summary>
-    /// The role in play.
-    /// </summary>
-    public int roleID { get; private set; }
-
     PomeloClient Client
     {
         get { return ServerConfig.pclient; }
@@ -136,13 +126,11 @@ public class Login
         if (roles == null || roles.Count == 0)
         {
             // The role is made on the role scene's CreatRole screen, which calls CreateRole.
-            hasRole = false;
             isLogging = false;
             Debuger.Log("没有角色, 请创建角色");
             Application.LoadLevel("Role");
             return;
         }
-        hasRole = true;
         JoinGame(Convert.ToInt32(((JsonArray)roles[0])[0]));
     }
 
@@ -174,14 +162,12 @@ public class Login
             }
             object id;
             data.TryGetValue("roleID", out id);
-            hasRole = true;
             JoinGame(Convert.ToInt32(id));
         });
     }
 
     void JoinGame(int InRoleID)
     {
-        roleID = InRoleID;
         isLogging = true;
         m_LoggingClient = Client;
         JsonObject msg = new JsonObject();

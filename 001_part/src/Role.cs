@@ -9,8 +9,6 @@ public class Role : MonoBehaviour
     /// <summary>The mark over the head; when unset, the child named "GanTanHao" is used.</summary>
     public GameObject ganTanHao;
 
-    public bool IsGanTanHaoActive { get; private set; }
-
     public void ActiveGanTanhHao()
     {
         SetGanTanHao(true);
@@ -23,7 +21,6 @@ public class Role : MonoBehaviour
 
     private void SetGanTanHao(bool InActive)
     {
-        IsGanTanHaoActive = InActive;
         if (ganTanHao == null)
         {
             Transform mark = transform.Find("GanTanHao");

@@ -14,12 +14,6 @@ public class TranslateTo2D : MonoBehaviour
 {
 	private static TranslateTo2D singleton;
 
-	/// <summary>The model on the stage.</summary>
-	public GameObject currentModel;
-
-	/// <summary>The panel the stage is filmed for.</summary>
-	public GameObject currentPanel;
-
 	private GameObject selfRole;
 	private string selfRoleLook;
 	private GameObject otherRole;
@@ -63,7 +57,7 @@ public class TranslateTo2D : MonoBehaviour
 			selfRole = BuildRole(player.SexID, player.HeadModeID, player.ModeID);
 			selfRoleLook = selfRole != null ? look : null;
 		}
-		Show(selfRole, InPanel);
+		Show(selfRole);
 	}
 
 	/// <summary>
@@ -85,7 +79,7 @@ public class TranslateTo2D : MonoBehaviour
 			Place(npc);
 			npcs[InNpcId] = npc;
 		}
-		Show(npc, InPanel);
+		Show(npc);
 	}
 
 	/// <summary>
@@ -108,7 +102,7 @@ public class TranslateTo2D : MonoBehaviour
 			Destroy(otherRole);
 		}
 		otherRole = BuildRole(InSex, InHeadId, InBodyId);
-		Show(otherRole, InPanel);
+		Show(otherRole);
 	}
 
 	private MonoBehaviour Builder(int InSex)
@@ -152,9 +146,8 @@ public class TranslateTo2D : MonoBehaviour
 		InModel.transform.forward = -Vector3.forward;
 	}
 
-	private void Show(GameObject InModel, GameObject InPanel)
+	private void Show(GameObject InModel)
 	{
-		currentPanel = InPanel;
 		foreach (Transform t in transform)
 		{
 			if (InModel == null || t != InModel.transform)
@@ -162,7 +155,6 @@ public class TranslateTo2D : MonoBehaviour
 				t.gameObject.SetActive(false);
 			}
 		}
-		currentModel = InModel;
 		if (InModel != null)
 		{
 			InModel.SetActive(true);

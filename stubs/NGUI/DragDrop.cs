@@ -9,7 +9,7 @@ using UnityEngine;
 /// <summary>An object that can be dragged and dropped onto a UIDragDropContainer.</summary>
 public class UIDragDropItem : MonoBehaviour
 {
-	public enum Restriction { None, Horizontal, Vertical, PressAndHold }
+	public enum Restriction { None, PressAndHold }
 
 	public Restriction restriction = Restriction.None;
 	public bool cloneOnDrag = false;

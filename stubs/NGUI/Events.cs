@@ -38,26 +38,12 @@ public class EventDelegate
 	Callback mCallback;
 	[NonSerialized] MethodInfo mMethod;
 
-	public EventDelegate() { }
-
 	public EventDelegate(Callback call) { mCallback = call; }
 
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;
 		mMethodName = methodName;
-	}
-
-	public MonoBehaviour target
-	{
-		get { return mTarget; }
-		set { mTarget = value; mCallback = null; mMethod = null; }
-	}
-
-	public string methodName
-	{
-		get { return mMethodName; }
-		set { mMethodName = value; mCallback = null; mMethod = null; }
 	}
 
 	/// <summary>One parameter per argument of the target method (null when it takes none).</summary>
@@ -169,7 +155,7 @@ public class EventDelegate
 /// <summary>The UI event camera: sends event messages to objects; keeps the current touch and hovered object.</summary>
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always, BasedOnDelta }
+	public enum ClickNotification { None, Always }
 
 	/// <summary>State of the pointer during an event.</summary>
 	public class MouseOrTouch

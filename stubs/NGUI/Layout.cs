@@ -9,7 +9,7 @@ using UnityEngine;
 /// <summary>Lays out its children in cells.</summary>
 public class UIGrid : UIWidgetContainer
 {
-	public enum Arrangement { Horizontal, Vertical, CellSnap }
+	public enum Arrangement { Horizontal, CellSnap }
 
 	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
@@ -132,8 +132,7 @@ public class UIGrid : UIWidgetContainer
 				if (cellWidth > 0) pos.x = Mathf.Round(pos.x / cellWidth) * cellWidth;
 				if (cellHeight > 0) pos.y = Mathf.Round(pos.y / cellHeight) * cellHeight;
 			}
-			else if (arrangement == Arrangement.Horizontal) pos = new Vector3(cellWidth * x, -cellHeight * y, depth);
-			else pos = new Vector3(cellWidth * y, -cellHeight * x, depth);
+			else pos = new Vector3(cellWidth * x, -cellHeight * y, depth);
 			t.localPosition = pos;
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
@@ -147,13 +146,10 @@ public class UIGrid : UIWidgetContainer
 /// <summary>Lays out its children in rows and columns sized by their widgets.</summary>
 public class UITable : UIWidgetContainer
 {
-	public enum Direction { Down, Up }
-
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
+	public enum Sorting { None, Alphabetic, Horizontal, Vertical }
 
 	/// <summary>Columns per row (0: a single row).</summary>
 	public int columns = 0;
-	public Direction direction = Direction.Down;
 	public Sorting sorting = Sorting.None;
 	public bool hideInactive = true;
 	public Vector2 padding = Vector2.zero;
@@ -242,7 +238,7 @@ public class UITable : UIWidgetContainer
 			for (int r = 0; r < row; ++r) y += rowHeight[r] + padding.y * 2f;
 			Vector3 pos = list[i].localPosition;
 			pos.x = x;
-			pos.y = direction == Direction.Down ? -y : y;
+			pos.y = -y;
 			list[i].localPosition = pos;
 		}
 	}

@@ -21,13 +21,6 @@ public abstract class UITweener : MonoBehaviour
 	[NonSerialized] float mFactor = 0f;
 	[NonSerialized] float mDirection = 1f;
 
-	/// <summary>Where the tween is, from 0 (from) to 1 (to).</summary>
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	void Start() { Update(); }
 
 	void Update()

@@ -21,12 +21,6 @@ namespace Network
 
         public PomeloClient() { }
 
-        public PomeloClient(string host, int port)
-        {
-            this.host = host;
-            this.port = port;
-        }
-
         /// <summary>Connects to host:port; the handshake answer ({"code": 200}) comes on the next frame.</summary>
         public void connect(string host, int port, Action<JsonObject> handshakeCallback)
         {
@@ -64,22 +58,11 @@ namespace Network
             list.Add(handler);
         }
 
-        public void request(string route, JsonObject msg, Action<JsonObject> callback)
-        {
-            request(route, msg, null, callback);
-        }
-
         /// <summary>Sends a request; the server's reply reaches the callback on the next frame.</summary>
         public void request(string route, JsonObject msg, object unused, Action<JsonObject> callback)
         {
             JsonObject reply = GameServer.Current.Receive(this, route, msg);
             if (callback != null) Enqueue(() => callback(reply));
-        }
-
-        /// <summary>Sends a message that gets no reply.</summary>
-        public void notify(string route, JsonObject msg)
-        {
-            GameServer.Current.Receive(this, route, msg);
         }
 
         internal void Deliver(string eventName, JsonObject data)

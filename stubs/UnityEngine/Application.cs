@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+		IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
 	}
 
 	public static class Application
@@ -39,8 +39,6 @@ namespace UnityEngine
 
 		/// <summary>LinuxPlayer unless the host sets another.</summary>
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-
-		public static bool isPlaying { get { return true; } }
 
 		/// <summary>The current scene's index and name (settable by the host).</summary>
 		public static int loadedLevel { get; set; }

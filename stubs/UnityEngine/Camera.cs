@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView { get; set; } = 60f;
-		public float orthographicSize { get; set; } = 5f;
 
 		/// <summary>The running camera tagged "MainCamera", else the first running camera; null if none.</summary>
 		public static Camera main
@@ -34,8 +33,6 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
 
 		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-
-		public Vector3 ViewportToWorldPoint(Vector3 position) { return position; }
 
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
 	}

@@ -45,10 +45,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return owner == null ? null : owner.GetComponent(type); }
 
-		public Component GetComponent(string type) { return owner == null ? null : owner.GetComponent(type); }
-
-		public T[] GetComponents<T>() where T : Component { return owner == null ? new T[0] : owner.GetComponents<T>(); }
-
 		public T GetComponentInChildren<T>() where T : Component { return owner == null ? null : owner.GetComponentInChildren<T>(); }
 
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
@@ -58,16 +54,10 @@ namespace UnityEngine
 			return owner == null ? new T[0] : owner.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { if (owner != null) owner.SendMessage(methodName, value, options); }
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { if (owner != null) owner.BroadcastMessage(methodName, parameter, options); }
 
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { if (owner != null) owner.SendMessageUpwards(methodName, value, options); }
 
 		// Lifecycle hooks the GameObject calls when the component's object becomes active or inactive in the
@@ -91,8 +81,6 @@ namespace UnityEngine
 				EnabledChanged();
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return isEnabled && gameObject != null && gameObject.activeInHierarchy; } }
 
 		internal virtual void EnabledChanged() { }
 	}

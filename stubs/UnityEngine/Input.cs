@@ -83,7 +83,7 @@ namespace UnityEngine
 		public TouchPhase phase { get; }
 	}
 
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+	public enum TouchPhase { Began = 0, Moved = 1, Ended = 3 }
 
 	public static class Screen
 	{

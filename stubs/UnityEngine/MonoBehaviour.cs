@@ -77,11 +77,7 @@ namespace UnityEngine
 
 		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
 
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -90,8 +86,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine, null); }
-
-		public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, null, methodName); }
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}

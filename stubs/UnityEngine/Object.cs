@@ -4,7 +4,7 @@
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -54,8 +54,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
 
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target) { }
 

@@ -18,10 +18,5 @@ namespace UnityEngine
 
 		/// <summary>An int from min (inclusive) to max (exclusive); min if max is not above it.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-
-		/// <summary>A float from min to max, both inclusive.</summary>
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
-
-		public static float value { get { return (float)generator.NextDouble(); } }
 	}
 }

@@ -105,11 +105,6 @@ namespace UnityEngine
 	{
 		private readonly byte[] content;
 
-		public TextAsset() : this(new byte[0]) { }
-
-		/// <summary>A text asset holding this text (for a host's Engine.SetResource).</summary>
-		public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text ?? "")) { }
-
 		internal TextAsset(byte[] content) { this.content = content; }
 
 		public string text
@@ -121,14 +116,10 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] bytes { get { return (byte[])content.Clone(); } }
-
 		public override string ToString() { return text; }
 	}
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 	}
 }

@@ -49,16 +49,6 @@ namespace UnityEngine
 			parentTransform = null;
 		}
 
-		public Transform root
-		{
-			get
-			{
-				Transform t = this;
-				while (!ReferenceEquals(t.parentTransform, null)) t = t.parentTransform;
-				return t;
-			}
-		}
-
 		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index)
@@ -84,18 +74,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) { return Find(name); }
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; !ReferenceEquals(t, null); t = t.parentTransform)
-				if (ReferenceEquals(t, parent)) return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray()) child.parent = null;
-		}
 
 		// Enumerates the children by index, as the engine does (changes made while looping show).
 		public IEnumerator GetEnumerator()
@@ -137,12 +115,6 @@ namespace UnityEngine
 		{
 			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
 		}
 
 		public Vector3 forward

@@ -6,16 +6,12 @@ using System;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		public WWW(string url) { this.url = url; }
 
 		public string url { get; }
-		public bool isDone { get { return true; } }
-		public string error { get { return null; } }
 		public AssetBundle assetBundle { get { return new AssetBundle { name = url ?? "" }; } }
-
-		public void Dispose() { }
 	}
 
 	public class AssetBundle : Object
@@ -41,7 +37,7 @@ namespace UnityEngine
 		public Object asset { get; }
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 
@@ -52,8 +48,6 @@ namespace UnityEngine
 			if (typeof(FieldType) == typeof(AndroidJavaObject)) return (FieldType)(object)new AndroidJavaObject(fieldName);
 			return default(FieldType);
 		}
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -12,8 +12,6 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear }
 
-	public enum LoopType { none }
-
 	Vector3[] mPoints;
 	float[] mLengths;
 	float mTotal;

@@ -27,8 +27,7 @@ public class EventTests
         Assert.Equal("老伯，今天想吃点什么？", s.guestLeft.text);
         Assert.NotNull(s.tips.transform.Find("yanqing"));
         TranslateTo2D stage = TranslateTo2D.GetSinglenton();
-        Assert.Equal(s.guest, stage.currentPanel);
-        SkinnedMeshRenderer look = stage.currentModel.GetComponent<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer look = Shown(stage).GetComponent<SkinnedMeshRenderer>();
         Assert.Equal(3, look.materials.Length);
         Assert.Contains(look.bones, b => b.name == "Bip01");
 
@@ -37,7 +36,7 @@ public class EventTests
         Assert.False(s.guest.activeSelf);
         GameWorld.Click(farmer);
         Assert.Equal("老板，我想请街坊们吃顿饭。", s.guestLeft.text);
-        Assert.Equal("NPC_1", stage.currentModel.name);
+        Assert.Equal("NPC_1", Shown(stage).name);
         GameWorld.Click(s.guestLabel);
         Assert.Equal("没问题，这就给您安排！", s.guestRight.text);
         Assert.True(s.guest.transform.Find("Right").gameObject.activeSelf);
@@ -112,6 +111,19 @@ public class EventTests
     static string Label(GameObject root, string path)
     {
         return root.transform.Find(path).GetComponent<UILabel>().text;
+    }
+
+    /// <summary>The model the stage shows: its one active child.</summary>
+    static GameObject Shown(TranslateTo2D stage)
+    {
+        foreach (Transform t in stage.transform)
+        {
+            if (t.gameObject.activeSelf)
+            {
+                return t.gameObject;
+            }
+        }
+        return null;
     }
 
     /// <summary>

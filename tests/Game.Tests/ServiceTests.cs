@@ -83,13 +83,12 @@ public class ServiceTests
         walker.transform.position = path[0];
         walker.Walk(path, CustomerGroup.CusState.toSeat, false, Vector3.zero);
         int frames = 0;
-        while (walker.IsWalking && frames < 100)
+        while (!walker.finished && frames < 100)
         {
             Engine.Step(0.1f);
             frames++;
             Assert.True(Open(grid, map.WorldPositionToMap(walker.transform.position)), walker.transform.position + " is on a closed cell");
         }
-        Assert.False(walker.IsWalking);
         Assert.True(walker.finished);
         Assert.Equal(path[path.Count - 1], walker.transform.position);
         Assert.InRange(frames, 20, 21);     // 5 m at 2.5 m/s
