@@ -54,12 +54,6 @@ namespace UnityEngine
 			return owner == null ? new T[0] : owner.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { if (owner != null) owner.SendMessage(methodName, value, options); }
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { if (owner != null) owner.BroadcastMessage(methodName, parameter, options); }
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { if (owner != null) owner.SendMessageUpwards(methodName, value, options); }
-
 		// Lifecycle hooks the GameObject calls when the component's object becomes active or inactive in the
 		// running scene, and when the component is destroyed; MonoBehaviour runs the script messages from them.
 		internal virtual void Activated() { }

@@ -100,13 +100,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			List<T> found = new List<T>();

@@ -79,12 +79,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			IEnumerator routine = Messages.CallForEnumerator(this, methodName, value);
-			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
-		}
-
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine, null); }
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }

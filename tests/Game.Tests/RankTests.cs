@@ -44,7 +44,18 @@ public class RankTests
         Assert.Equal("80分", Label(s.result, "YuanGong/Label_Score"));
         Assert.Equal("50分", Label(s.result, "CanTing/Label_Score"));
         Assert.False(s.result.transform.Find("Button_Start").gameObject.activeSelf);
-        Assert.True(s.result.transform.Find("Button_Share").gameObject.activeSelf);
+        GameObject share = s.result.transform.Find("Button_Share").gameObject;
+        Assert.True(share.activeSelf);
+
+        // Shared to the WeChat timeline: when the device reports it done, the share reward is claimed.
+        GameWorld.Click(share);
+        Assert.False(share.activeSelf);
+        s.ui.SendMessage("WXFriCallBack", "Done");
+        GameWorld.Steps(1);
+        var claim = Assert.Single(GameWorld.Server.RequestsTo(RequestRoute.WXINVITEGETAWARDS)).Msg;
+        Assert.Equal((int)WXShare.ShareType.Shopmark, Convert.ToInt32(claim["type"]));
+        Assert.Equal(0, Convert.ToInt32(claim["wRoleID"]));
+        Assert.Equal("领取奖励成功", Label(s.dialog, "Label"));
 
         // Closing shows the top three and the prizes; the icon goes.
         GameWorld.Click(s.result.transform.Find("Button_Close").gameObject);
@@ -94,7 +105,7 @@ public class RankTests
         Scene.NewGame();
         GameWorld.NewServer(GameWorld.SampleWorld);
         Network.GameServer server = GameWorld.Server;
-        SimpleJson.JsonObject join = GameWorld.Json(new System.IO.StreamReader(GameWorld.SampleWorld).ReadToEnd());
+        SimpleJson.JsonObject join = GameWorld.Json(System.IO.File.ReadAllText(GameWorld.SampleWorld));
         SimpleJson.JsonObject reply = (SimpleJson.JsonObject)((SimpleJson.JsonObject)join["routes"])[RequestRoute.JOIN_GAME];
         reply["roleInfo"] = SimpleJson.SimpleJson.DeserializeObject(Role);
         server.Reply(RequestRoute.JOIN_GAME, reply);
@@ -115,13 +126,14 @@ public class RankTests
     /// <summary>
     /// The UI scene's objects: the UI camera; UISystem with the panel manager and the main UI (its gold, diamond
     /// and fund icons, the gold's coin paths P1-P6), the clock (TimeManager and what it calls), the building icons,
-    /// the diamond and fund effects, the share bridge; the promotion meter (HeartNum, Label_Num, Sprite, Butt with
+    /// the diamond and fund effects, the share bridge, the request sender, the message box and the invite screen;
+    /// the promotion meter (HeartNum, Label_Num, Sprite, Butt with
     /// FriHeartNumManager) and its prize panel CuXiaoPanel; the rating window ShopMark (Resualt, Prize) added by
     /// AddShopMark once the clock runs; the rating NPC in the restaurant, and its till's PayGold point.
     /// </summary>
     class Screens
     {
-        public GameObject ui, icons, npc, result, prize, meter, meterButton, promotionPrize, coins;
+        public GameObject ui, dialog, icons, npc, result, prize, meter, meterButton, promotionPrize, coins;
 
         public Screens()
         {
@@ -146,6 +158,17 @@ public class RankTests
             ui.AddComponent<DiamondControll>();
             ui.AddComponent<FundControll>();
             ui.AddComponent<WXShare>();
+            ui.AddComponent<WXSendToServer>();
+            GameObject boxes = Child(ui, "MessageBox", false);
+            MessageBox box = boxes.AddComponent<MessageBox>();
+            dialog = Child(ui, "DialogBox", false);
+            Child(dialog, "Label").AddComponent<UILabel>();
+            box.dialogBox = dialog.AddComponent<DialogBox>();
+            box.propBuy = Child(ui, "PropBuy", false).AddComponent<PropBuyBox>();
+            boxes.SetActive(true);
+            GameObject invite = Child(ui, "WXInvite", false);
+            invite.AddComponent<WXInvite>().awards = Child(invite, "Awards", false);
+            invite.SetActive(true);
 
             TimeManager time = ui.AddComponent<TimeManager>();
             time.g_month = Child(main, "Month");
