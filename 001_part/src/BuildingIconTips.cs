@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// The icons floating over the restaurant's buildings (gossip, ads, food contest, general shop,
 /// party, prize) that tell the player something waits there. Each follows its building on screen.
 /// </summary>
-public class BuildingIconTips : MonoBehaviour
+public class BuildingIconTips : FloatingTips
 {
     public enum BuildName
     {
@@ -30,8 +30,6 @@ public class BuildingIconTips : MonoBehaviour
 
     Dictionary<BuildName, GameObject> tips = new Dictionary<BuildName, GameObject>();
     Dictionary<BuildName, Transform> buildings = new Dictionary<BuildName, Transform>();
-    Camera mainCamera;
-    Camera uiCamera;
 
     void Awake()
     {
@@ -69,11 +67,7 @@ public class BuildingIconTips : MonoBehaviour
             Debuger.LogError("BuildingIconTips: no icon prefab");
             return;
         }
-        tip = Instantiate(tipPrefab) as GameObject;
-        tip.name = name.ToString();
-        tip.transform.parent = transform;
-        tip.transform.localScale = Vector3.one;
-        tip.SetActive(true);
+        tip = NewTip(tipPrefab, name.ToString());
         if (buildingClick != null)
         {
             buildingClick.SetIconClickMethod(tip, name);
@@ -135,21 +129,6 @@ public class BuildingIconTips : MonoBehaviour
         {
             return;
         }
-        if (mainCamera == null)
-        {
-            mainCamera = Camera.main;
-        }
-        if (uiCamera == null)
-        {
-            GameObject ui = GameObject.FindGameObjectWithTag("UICamera");
-            uiCamera = ui != null ? ui.GetComponent<Camera>() : null;
-        }
-        if (mainCamera == null || uiCamera == null)
-        {
-            return;
-        }
-        Vector3 pos = mainCamera.WorldToScreenPoint(building.position + new Vector3(0f, height, 0f));
-        pos.z = 0f;
-        tip.transform.position = uiCamera.ScreenToWorldPoint(pos);
+        PlaceOver(tip, building.position + new Vector3(0f, height, 0f));
     }
 }

@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class ChangeColor : TimeEnvironmentSettings.EnvironmentHandler
 {
-	public string tag;
 	public Color color;
 
 	/// <summary>
@@ -20,21 +19,9 @@ public class ChangeColor : TimeEnvironmentSettings.EnvironmentHandler
 		color = InColor;
 	}
 
-	/// <summary>
-	/// Colours the object; the same at the first showing (1) and on a live change (0).
-	/// </summary>
-	public override void Do(int InFlag)
+	protected override void Apply(GameObject InObject)
 	{
-		if (string.IsNullOrEmpty(tag))
-		{
-			return;
-		}
-		GameObject go = GameObject.FindGameObjectWithTag(tag);
-		if (go == null)
-		{
-			return;
-		}
-		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true))
+		foreach (UIWidget w in InObject.GetComponentsInChildren<UIWidget>(true))
 		{
 			w.color = color;
 		}

@@ -1,15 +1,9 @@
-using UnityEngine;
-
 /// <summary>
-/// Random event 4: a new employee joins. The employee arrives with the server's employee
-/// push; this shows the event's notice as a passive panel, which waits its turn behind other
-/// passive panels.
+/// Random event 4: a new employee joins (with the server's employee push).
 /// </summary>
-public class EmployeeEventManager : BaseEvent
+public class EmployeeEventManager : EventNoticeManager
 {
 	public static EmployeeEventManager singleton;
-	public GameObject eventObj;
-	public UILabel eventContent;
 
 	void Awake()
 	{
@@ -19,39 +13,13 @@ public class EmployeeEventManager : BaseEvent
 	/// <summary>
 	/// 人员获得
 	/// </summary>
-	public override void EventOn()
+	protected override string EventName
 	{
-		Debuger.Log("请注意,人员获得事件发生");
-		if (eventObj == null)
-		{
-			return;
-		}
-		if (eventContent != null)
-		{
-			eventContent.text = "有新员工加入了，快去员工休息室看看吧！";
-		}
-		GUIManager.singleton.UISkip(eventObj, 0, true, true, true, false, null, null);
+		get { return "人员获得"; }
 	}
 
-	/// <summary>
-	/// Takes the notice down, or out of the queue if it has not shown yet.
-	/// </summary>
-	public override void EventOver()
+	protected override string NoticeText
 	{
-		if (eventObj != null)
-		{
-			GUIManager.singleton.DeletePassiveUIInQueue(eventObj);
-		}
-	}
-
-	/// <summary>
-	/// Ons the label click.
-	/// </summary>
-	public void OnLabelClick()
-	{
-		if (eventObj != null && eventObj.activeInHierarchy)
-		{
-			GUIManager.singleton.UISkip(eventObj, true, true, true, null, null);
-		}
+		get { return "有新员工加入了，快去员工休息室看看吧！"; }
 	}
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// chore) that ask the player to click them. One bubble per kind; each follows its object on
 /// screen and goes when the object is destroyed.
 /// </summary>
-public class EventTipsControll : MonoBehaviour
+public class EventTipsControll : FloatingTips
 {
     public enum EventTipType
     {
@@ -26,8 +26,6 @@ public class EventTipsControll : MonoBehaviour
 
     Dictionary<EventTipType, GameObject> tips = new Dictionary<EventTipType, GameObject>();
     Dictionary<EventTipType, GameObject> targets = new Dictionary<EventTipType, GameObject>();
-    Camera mainCamera;
-    Camera uiCamera;
 
     void Awake()
     {
@@ -74,11 +72,7 @@ public class EventTipsControll : MonoBehaviour
                 Debuger.LogError("EventTipsControll: no bubble prefab");
                 return;
             }
-            tip = Instantiate(tipPrefab) as GameObject;
-            tip.name = type.ToString();
-            tip.transform.parent = transform;
-            tip.transform.localScale = Vector3.one;
-            tip.SetActive(true);
+            tip = NewTip(tipPrefab, type.ToString());
             UISprite sprite = tip.GetComponentInChildren<UISprite>();
             if (sprite != null)
             {
@@ -109,21 +103,6 @@ public class EventTipsControll : MonoBehaviour
 
     void Place(GameObject tip, GameObject target)
     {
-        if (mainCamera == null)
-        {
-            mainCamera = Camera.main;
-        }
-        if (uiCamera == null)
-        {
-            GameObject ui = GameObject.FindGameObjectWithTag("UICamera");
-            uiCamera = ui != null ? ui.GetComponent<Camera>() : null;
-        }
-        if (mainCamera == null || uiCamera == null)
-        {
-            return;
-        }
-        Vector3 pos = mainCamera.WorldToScreenPoint(target.transform.position + new Vector3(0f, height, 0f));
-        pos.z = 0f;
-        tip.transform.position = uiCamera.ScreenToWorldPoint(pos);
+        PlaceOver(tip, target.transform.position + new Vector3(0f, height, 0f));
     }
 }

@@ -5,12 +5,10 @@ using UnityEngine;
 /// over its head on the UI's "Communication" node; the tag steps aside (SetTopTipState(false))
 /// while a speech bubble is shown over the friend.
 /// </summary>
-public class FriendCustom : MonoBehaviour
+public class FriendCustom : FloatingTips
 {
     public GameObject topTip;
     private bool topTipState = true;
-    private Camera mainCamera;
-    private Camera uiCamera;
 
     /// <summary>
     /// Makes the name tag (prefab Communication/FriendName) for this friend.
@@ -55,23 +53,8 @@ public class FriendCustom : MonoBehaviour
         {
             return;
         }
-        if (mainCamera == null)
-        {
-            mainCamera = Camera.main;
-        }
-        if (uiCamera == null)
-        {
-            GameObject uiCameraGo = GameObject.FindGameObjectWithTag("UICamera");
-            uiCamera = uiCameraGo != null ? uiCameraGo.GetComponent<Camera>() : null;
-        }
-        if (mainCamera == null || uiCamera == null)
-        {
-            return;
-        }
-        // 3 world units over the figure, projected onto the UI camera's plane.
-        Vector3 posi = mainCamera.WorldToScreenPoint(transform.position + new Vector3(0, 3f, 0));
-        posi.z = 0;
-        topTip.transform.position = uiCamera.ScreenToWorldPoint(posi);
+        // 3 world units over the figure.
+        PlaceOver(topTip, transform.position + new Vector3(0, 3f, 0));
     }
 
     void OnDestroy()

@@ -1,15 +1,9 @@
-using UnityEngine;
-
 /// <summary>
-/// Random event 5: the player gets an item. The item arrives with the server's depot
-/// push; this shows the event's notice as a passive panel, which waits its turn behind other
-/// passive panels.
+/// Random event 5: the player gets an item (with the server's depot push).
 /// </summary>
-public class FurnitureEventManager : BaseEvent
+public class FurnitureEventManager : EventNoticeManager
 {
 	public static FurnitureEventManager singleton;
-	public GameObject eventObj;
-	public UILabel eventContent;
 
 	void Awake()
 	{
@@ -19,39 +13,13 @@ public class FurnitureEventManager : BaseEvent
 	/// <summary>
 	/// 物品获得
 	/// </summary>
-	public override void EventOn()
+	protected override string EventName
 	{
-		Debuger.Log("请注意,物品获得事件发生");
-		if (eventObj == null)
-		{
-			return;
-		}
-		if (eventContent != null)
-		{
-			eventContent.text = "恭喜你获得了新物品，快去仓库里看看吧！";
-		}
-		GUIManager.singleton.UISkip(eventObj, 0, true, true, true, false, null, null);
+		get { return "物品获得"; }
 	}
 
-	/// <summary>
-	/// Takes the notice down, or out of the queue if it has not shown yet.
-	/// </summary>
-	public override void EventOver()
+	protected override string NoticeText
 	{
-		if (eventObj != null)
-		{
-			GUIManager.singleton.DeletePassiveUIInQueue(eventObj);
-		}
-	}
-
-	/// <summary>
-	/// Ons the label click.
-	/// </summary>
-	public void OnLabelClick()
-	{
-		if (eventObj != null && eventObj.activeInHierarchy)
-		{
-			GUIManager.singleton.UISkip(eventObj, true, true, true, null, null);
-		}
+		get { return "恭喜你获得了新物品，快去仓库里看看吧！"; }
 	}
 }

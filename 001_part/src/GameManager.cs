@@ -41,6 +41,7 @@ public class GameManager : MonoBehaviour
         new GeneralShopDAO().On();
         new GiftCPNetDao().On();
         new PartyDao().On();
+        new PieceDao().On();
         new InviteNetDataDAO().On();
         // The role's own data and its restaurants, which no DAO keeps, are pushed in the join's layouts.
         ServerConfig.pclient.on("onRoleInfo", delegate(JsonObject data)
@@ -50,6 +51,11 @@ public class GameManager : MonoBehaviour
         ServerConfig.pclient.on("onRestaurantList", delegate(JsonObject data)
         {
             raltavioGameGlobal.Singleton.Player.SC_CreateRestaurant(data["info"] as JsonArray);
+        });
+        // The server drops this link when the account logs in elsewhere.
+        ServerConfig.pclient.on("onKick", delegate(JsonObject data)
+        {
+            MessageBox.singleton.ShowKickAwayTip();
         });
 
         if (string.IsNullOrEmpty(ServerConfig.strGuid))

@@ -10,12 +10,31 @@ using UnityEngine;
 public class TimeEnvironmentSettings
 {
     /// <summary>
-    /// A scene change run by a season's lists; InFlag 1 applies it at once (first showing of the
-    /// scene), 0 as a live change of time.
+    /// A scene change run by a season's lists on the object tagged tag, with its children; InFlag 1
+    /// applies it at once (first showing of the scene), 0 as a live change of time, both alike.
     /// </summary>
     public abstract class EnvironmentHandler
     {
-        public abstract void Do(int InFlag);
+        public string tag;
+
+        public void Do(int InFlag)
+        {
+            if (string.IsNullOrEmpty(tag))
+            {
+                return;
+            }
+            GameObject go = GameObject.FindGameObjectWithTag(tag);
+            if (go == null)
+            {
+                return;
+            }
+            Apply(go);
+        }
+
+        /// <summary>
+        /// Changes the tagged object found.
+        /// </summary>
+        protected abstract void Apply(GameObject InObject);
     }
 
     public int SeasonMonthStart;

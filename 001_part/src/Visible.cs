@@ -8,7 +8,6 @@ using UnityEngine;
 /// </summary>
 public class Visible : TimeEnvironmentSettings.EnvironmentHandler
 {
-	public string tag;
 	public bool isVisible;
 
 	/// <summary>
@@ -20,21 +19,9 @@ public class Visible : TimeEnvironmentSettings.EnvironmentHandler
 		isVisible = InVisible;
 	}
 
-	/// <summary>
-	/// Shows or hides the object; the same at the first showing (1) and on a live change (0).
-	/// </summary>
-	public override void Do(int InFlag)
+	protected override void Apply(GameObject InObject)
 	{
-		if (string.IsNullOrEmpty(tag))
-		{
-			return;
-		}
-		GameObject go = GameObject.FindGameObjectWithTag(tag);
-		if (go == null)
-		{
-			return;
-		}
-		foreach (Renderer r in go.GetComponentsInChildren<Renderer>(true))
+		foreach (Renderer r in InObject.GetComponentsInChildren<Renderer>(true))
 		{
 			r.enabled = isVisible;
 		}

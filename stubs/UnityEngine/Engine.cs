@@ -246,10 +246,10 @@ namespace UnityEngine
 			invokes.RemoveAll(e => e.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour target, string method)
+		internal static bool IsInvoking(MonoBehaviour target)
 		{
 			foreach (InvokeEntry e in invokes)
-				if (!e.cancelled && ReferenceEquals(e.target, target) && (method == null || e.method == method)) return true;
+				if (!e.cancelled && ReferenceEquals(e.target, target)) return true;
 			return false;
 		}
 
@@ -270,7 +270,7 @@ namespace UnityEngine
 
 		// Coroutines
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (owner.destroyed || owner.gameObject == null || !owner.gameObject.Running)
@@ -278,7 +278,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = owner, root = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, root = routine };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Advance(co);
@@ -325,10 +325,10 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			foreach (Coroutine co in coroutines)
-				if (ReferenceEquals(co.owner, owner) && (routine != null ? ReferenceEquals(co.root, routine) : co.methodName == methodName))
+				if (ReferenceEquals(co.owner, owner) && (routine == null || ReferenceEquals(co.root, routine)))
 					co.done = true;
 		}
 

@@ -195,14 +195,5 @@ namespace UnityEngine
 				if (!child.destroyed) received |= Broadcast(child.gameObject, methodName, parameter);
 			return received;
 		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = ownTransform; !ReferenceEquals(t, null); t = t.parent)
-				received |= Messages.SendTo(t.gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
 	}
 }

@@ -56,7 +56,7 @@ namespace UnityEngine
 			MethodInfo m = Parameterless(target.GetType(), name);
 			if (m == null) return false;
 			object result = Invoke(target, m, null);
-			if (result is IEnumerator routine) Engine.StartCoroutine(target, routine, null);
+			if (result is IEnumerator routine) Engine.StartCoroutine(target, routine);
 			return true;
 		}
 
@@ -105,7 +105,7 @@ namespace UnityEngine
 				if (m == null) continue;
 				received = true;
 				object result = Invoke(mb, m, args);
-				if (result is IEnumerator routine) Engine.StartCoroutine(mb, routine, null);
+				if (result is IEnumerator routine) Engine.StartCoroutine(mb, routine);
 			}
 			return received;
 		}
@@ -115,18 +115,6 @@ namespace UnityEngine
 			object[] args;
 			MethodInfo m = ForValue(target.GetType(), name, value, out args);
 			if (m != null) Invoke(target, m, args);
-		}
-
-		internal static IEnumerator CallForEnumerator(MonoBehaviour target, string name, object value)
-		{
-			object[] args;
-			MethodInfo m = ForValue(target.GetType(), name, value, out args);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-			{
-				Debug.LogError("Coroutine '" + name + "' couldn't be started!");
-				return null;
-			}
-			return Invoke(target, m, args) as IEnumerator;
 		}
 
 		internal static object Invoke(object target, MethodInfo m, object[] args)

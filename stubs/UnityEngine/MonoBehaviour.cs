@@ -75,11 +75,11 @@ namespace UnityEngine
 
 		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
+		public bool IsInvoking() { return Engine.IsInvoking(this); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine, null); }
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
@@ -90,7 +90,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
 		internal IEnumerator root;
 		internal bool done;

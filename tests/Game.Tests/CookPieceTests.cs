@@ -62,7 +62,8 @@ public class CookPieceTests
 
     /// <summary>
     /// The friends page shows each recipe's pieces held over needed and asks a friend for one; the server's gift
-    /// pushes show each friend's gift card and take it away once it is empty.
+    /// pushes show each friend's gift card and take it away once it is empty. The server's piece records show a
+    /// help slot waiting or answered, and a full recipe's combine button; a pushed record redraws its card.
     /// </summary>
     [Fact]
     public void AsksFriendsForPiecesAndShowsTheirGifts()
@@ -71,6 +72,10 @@ public class CookPieceTests
         CookBookScene s = CookBookScene.Build();
         Transform friends = BuildPieceScreens(s);
         GameWorld.Server.Push("onGiftList", GameWorld.Json("{\"info\": [[10001, 20002, \"老王\", 2, [[9003], [9003]]]]}"));
+        int ends = TimeManager.singlenton.NowRealSeconds() + 60;
+        GameWorld.Server.Push("onPieceList", GameWorld.Json("{\"info\": [" + Piece(9004, 8, "[0, 0, 0]")
+            + ", " + Piece(9005, 3, "[1, " + ends + ", 0], [2, 0, 20002]") + "]}"));
+        UILabel dialog = CookBookScene.Dialog();
         GameWorld.Steps(1);
         s.Open();
         GameWorld.Click(s.Tab(5));
@@ -94,7 +99,35 @@ public class CookPieceTests
         GameWorld.Server.Push("onGiftOne", GameWorld.Json("{\"info\": [10001, 20002, \"老王\", 2, []]}"));
         GameWorld.Steps(2);
         Assert.Null(friends.Find("Gifts/20002"));
+
+        Transform wait = cards.Find("9005");
+        Assert.True(wait.Find("1/helping").gameObject.activeSelf);
+        Assert.Contains(CookBookScene.Text(wait, "1/helping/time"), new[] { "00:01:00", "00:00:59" });   // a second may turn
+        Assert.Equal("老王", CookBookScene.Text(wait, "2/name"));
+        Transform full = cards.Find("9004");  // 5002 is owned, 5004 not
+        Assert.Equal("8", CookBookScene.Text(full, "cp/mycount"));
+        Assert.False(full.Find("2").gameObject.activeSelf);
+        Assert.Equal("合成", CookBookScene.Text(full, "1/down/Label"));
+        GameWorld.Click(full.Find("1/down").gameObject);
+        Assert.Equal(9004L, GameWorld.Server.RequestsTo("cs.handler.composeCookbook")[0].Msg["pId"]);
+        GameWorld.Steps(1);
+        Assert.Equal("新菜谱已经合成好了 快去看看吧", dialog.text);
+        GameWorld.Server.Push("onPieceOne", GameWorld.Json("{\"info\": " + Piece(9004, 0, "[0, 0, 0]") + "}"));
+        GameWorld.Steps(1);
+        Assert.Equal("0", CookBookScene.Text(full, "cp/mycount"));
+        Assert.Equal("求助", CookBookScene.Text(full, "1/down/Label"));
+        Assert.True(full.Find("2").gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>A piece record as the server pushes it (EPiece order, then the help slots), unused slots empty.</summary>
+    static string Piece(int pId, int num, string slots)
+    {
+        while (slots.Split('[').Length <= 3)
+        {
+            slots += ", [0, 0, 0]";
+        }
+        return "[10001, " + pId + ", 0, " + num + ", 2, 0, [" + slots + "]]";
     }
 
     /// <summary>The sample world with recipe pieces in the player's sauce list.</summary>
