@@ -49,28 +49,16 @@ public class CusEventManager : MonoBehaviour
 		{
 			case 1:
 			case 2:
-				if (GoldEventManager.singleton != null)
-				{
-					GoldEventManager.singleton.EventOver();
-				}
+				Over(GoldEventManager.singleton);
 				break;
 			case 3:
-				if (CookbookEventManager.singleton != null)
-				{
-					CookbookEventManager.singleton.EventOver();
-				}
+				Over(CookbookEventManager.singleton);
 				break;
 			case 4:
-				if (EmployeeEventManager.singleton != null)
-				{
-					EmployeeEventManager.singleton.EventOver();
-				}
+				Over(EmployeeEventManager.singleton);
 				break;
 			case 5:
-				if (FurnitureEventManager.singleton != null)
-				{
-					FurnitureEventManager.singleton.EventOver();
-				}
+				Over(FurnitureEventManager.singleton);
 				break;
 			case 10000:
 				BuffOver(realId);
@@ -80,6 +68,17 @@ public class CusEventManager : MonoBehaviour
 				break;
 			default:
 				break;
+		}
+	}
+
+	/// <summary>
+	/// Ends the event, when its manager is in the scene.
+	/// </summary>
+	private static void Over(BaseEvent InEvent)
+	{
+		if (InEvent != null)
+		{
+			InEvent.EventOver();
 		}
 	}
 

@@ -44,6 +44,20 @@ public class GUIManager : MonoBehaviour
         public bool overPanels;
         public WhenUIOpenDo open;
         public WhenUICloseDo close;
+
+        public Panel(GameObject go, bool hideMainUI, bool mask, bool tween, WhenUIOpenDo open)
+        {
+            this.go = go;
+            this.hideMainUI = hideMainUI;
+            this.mask = mask;
+            this.tween = tween;
+            this.open = open;
+        }
+
+        public bool Shown
+        {
+            get { return go != null && go.activeSelf; }
+        }
     }
 
     /// <summary>Open panels, in the order they were opened.</summary>
@@ -99,13 +113,7 @@ public class GUIManager : MonoBehaviour
         }
         else
         {
-            Panel p = new Panel();
-            p.go = go;
-            p.hideMainUI = hideMainUI;
-            p.mask = mask;
-            p.tween = tween;
-            p.open = open;
-            Open(p);
+            Open(new Panel(go, hideMainUI, mask, tween, open));
         }
     }
 
@@ -126,14 +134,9 @@ public class GUIManager : MonoBehaviour
         {
             return;
         }
-        Panel p = new Panel();
-        p.go = go;
+        Panel p = new Panel(go, hideMainUI, mask, tween, open);
         p.level = level;
-        p.hideMainUI = hideMainUI;
-        p.mask = mask;
-        p.tween = tween;
         p.overPanels = overPanels;
-        p.open = open;
         p.close = close;
         int at = passiveQueue.Count;
         while (at > 0 && passiveQueue[at - 1].level > level)
@@ -180,7 +183,7 @@ public class GUIManager : MonoBehaviour
         while (opened.Count > 0)
         {
             Panel p = opened[opened.Count - 1];
-            if (p.go != null && p.go.activeSelf)
+            if (p.Shown)
             {
                 Close(p.go, null);
             }
@@ -395,7 +398,7 @@ public class GUIManager : MonoBehaviour
     {
         foreach (Panel p in opened)
         {
-            if (p.hideMainUI && p.go != null && p.go.activeSelf)
+            if (p.hideMainUI && p.Shown)
             {
                 return true;
             }
@@ -428,7 +431,7 @@ public class GUIManager : MonoBehaviour
         }
         for (int i = opened.Count - 1; i >= 0; i--)
         {
-            if (opened[i].mask && opened[i].go != null && opened[i].go.activeSelf)
+            if (opened[i].mask && opened[i].Shown)
             {
                 UIPanel maskPanel = mask.GetComponent<UIPanel>();
                 if (maskPanel != null && opened[i].go.GetComponentsInChildren<UIPanel>(true).Length > 0)
@@ -471,7 +474,7 @@ public class GUIManager : MonoBehaviour
         int top = int.MinValue;
         foreach (Panel p in opened)
         {
-            if (p.go == null || !p.go.activeSelf)
+            if (!p.Shown)
             {
                 continue;
             }
@@ -514,7 +517,7 @@ public class GUIManager : MonoBehaviour
         bool hid = false;
         for (int i = opened.Count - 1; i >= 0; i--)
         {
-            if (opened[i].go == null || !opened[i].go.activeSelf)
+            if (!opened[i].Shown)
             {
                 hid |= opened[i].hideMainUI;
                 opened.RemoveAt(i);

@@ -57,44 +57,40 @@ public class Login
         LoginConstValue.loginState = LoginStatus.Login;
 
         Debuger.Log("连接网关 " + ServerConfig.host + ":" + ServerConfig.port);
-        Client.disconnect();
-        Client.connect(ServerConfig.host, ServerConfig.port, delegate(JsonObject handshake)
-        {
-            JsonObject msg = new JsonObject();
-            msg.Add("uid", InGuid);
-            Client.request(RequestRoute.GET_GATE, msg, null, OnGate);
-        });
+        Connect(ServerConfig.host, ServerConfig.port, InGuid, RequestRoute.GET_GATE, OnGate);
     }
 
     void OnGate(JsonObject data)
     {
-        if (!IsOk(data))
-        {
-            Refused(RequestRoute.GET_GATE, data);
+        if (RefusedAt(RequestRoute.GET_GATE, data))
             return;
-        }
         object host;
         object port;
         string connectorHost = data.TryGetValue("host", out host) ? Convert.ToString(host) : ServerConfig.host;
         int connectorPort = data.TryGetValue("port", out port) ? Convert.ToInt32(port) : ServerConfig.port;
 
         Debuger.Log("连接服务器 " + connectorHost + ":" + connectorPort);
+        Connect(connectorHost, connectorPort, ServerConfig.strGuid, RequestRoute.CONNECTOR, OnConnector);
+    }
+
+    /// <summary>
+    /// Connects to InHost:InPort, then asks InRoute with the uid.
+    /// </summary>
+    void Connect(string InHost, int InPort, string InUid, string InRoute, Action<JsonObject> InNext)
+    {
         Client.disconnect();
-        Client.connect(connectorHost, connectorPort, delegate(JsonObject handshake)
+        Client.connect(InHost, InPort, delegate(JsonObject handshake)
         {
             JsonObject msg = new JsonObject();
-            msg.Add("uid", ServerConfig.strGuid);
-            Client.request(RequestRoute.CONNECTOR, msg, null, OnConnector);
+            msg.Add("uid", InUid);
+            Client.request(InRoute, msg, null, InNext);
         });
     }
 
     void OnConnector(JsonObject data)
     {
-        if (!IsOk(data))
-        {
-            Refused(RequestRoute.CONNECTOR, data);
+        if (RefusedAt(RequestRoute.CONNECTOR, data))
             return;
-        }
         JsonObject msg = new JsonObject();
         msg.Add("guid", ServerConfig.strGuid);
         Client.request(RequestRoute.CHECK_LOGIN, msg, null, OnCheckLogin);
@@ -102,11 +98,8 @@ public class Login
 
     void OnCheckLogin(JsonObject data)
     {
-        if (!IsOk(data))
-        {
-            Refused(RequestRoute.CHECK_LOGIN, data);
+        if (RefusedAt(RequestRoute.CHECK_LOGIN, data))
             return;
-        }
         Debuger.Log("登录成功");
         Client.request(RequestRoute.GET_ROLELIST, new JsonObject(), null, OnRoleList);
     }
@@ -116,11 +109,8 @@ public class Login
     /// </summary>
     void OnRoleList(JsonObject data)
     {
-        if (!IsOk(data))
-        {
-            Refused(RequestRoute.GET_ROLELIST, data);
+        if (RefusedAt(RequestRoute.GET_ROLELIST, data))
             return;
-        }
         object list;
         JsonArray roles = data.TryGetValue("roleList", out list) ? list as JsonArray : null;
         if (roles == null || roles.Count == 0)
@@ -182,11 +172,8 @@ public class Login
     /// </summary>
     void OnJoinGame(JsonObject data)
     {
-        if (!IsOk(data))
-        {
-            Refused(RequestRoute.JOIN_GAME, data);
+        if (RefusedAt(RequestRoute.JOIN_GAME, data))
             return;
-        }
         for (EJsonOrder order = EJsonOrder.onRoleInfo; order < EJsonOrder.max; order++)
         {
             object list;
@@ -291,6 +278,14 @@ public class Login
     static bool IsOk(JsonObject data)
     {
         return Code(data) == 200;
+    }
+
+    bool RefusedAt(string InRoute, JsonObject data)
+    {
+        if (IsOk(data))
+            return false;
+        Refused(InRoute, data);
+        return true;
     }
 
     void Refused(string InRoute, JsonObject data)

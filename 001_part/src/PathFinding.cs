@@ -58,12 +58,7 @@ public class PathFinding
         int heapCount = 0;
         searchId++;
 
-        mark[start] = searchId;
-        gCost[start] = 0;
-        fCost[start] = Heuristic(InStartX, InStartY, InEndX, InEndY);
-        parent[start] = -1;
-        heapPos[start] = -1;
-        Push(heap, ref heapCount, start);
+        Reach(heap, ref heapCount, start, 0, Heuristic(InStartX, InStartY, InEndX, InEndY), -1);
 
         while (heapCount > 0)
         {
@@ -99,11 +94,7 @@ public class PathFinding
                 int g = gCost[current] + (i > 3 ? DIAGONAL : STRAIGHT);
                 if (mark[next] != searchId)
                 {
-                    mark[next] = searchId;
-                    gCost[next] = g;
-                    fCost[next] = g + Heuristic(nx, ny, InEndX, InEndY);
-                    parent[next] = current;
-                    Push(heap, ref heapCount, next);
+                    Reach(heap, ref heapCount, next, g, Heuristic(nx, ny, InEndX, InEndY), current);
                 }
                 else if (heapPos[next] >= 0 && g < gCost[next])
                 {
@@ -147,10 +138,19 @@ public class PathFinding
         return ownHeap;
     }
 
+    // The search reaches cell for the first time (from -1: the start).
+    private void Reach(int[] heap, ref int count, int cell, int g, int h, int from)
+    {
+        mark[cell] = searchId;
+        gCost[cell] = g;
+        fCost[cell] = g + h;
+        parent[cell] = from;
+        Push(heap, ref count, cell);
+    }
+
     private void Push(int[] heap, ref int count, int cell)
     {
-        heap[count] = cell;
-        heapPos[cell] = count;
+        Put(heap, count, cell);
         count++;
         SiftUp(heap, count - 1);
     }
@@ -162,8 +162,7 @@ public class PathFinding
         count--;
         if (count > 0)
         {
-            heap[0] = heap[count];
-            heapPos[heap[0]] = 0;
+            Put(heap, 0, heap[count]);
             SiftDown(heap, count, 0);
         }
         return top;
@@ -179,12 +178,10 @@ public class PathFinding
             {
                 break;
             }
-            heap[i] = heap[up];
-            heapPos[heap[i]] = i;
+            Put(heap, i, heap[up]);
             i = up;
         }
-        heap[i] = cell;
-        heapPos[cell] = i;
+        Put(heap, i, cell);
     }
 
     private void SiftDown(int[] heap, int count, int i)
@@ -205,10 +202,14 @@ public class PathFinding
             {
                 break;
             }
-            heap[i] = heap[child];
-            heapPos[heap[i]] = i;
+            Put(heap, i, heap[child]);
             i = child;
         }
+        Put(heap, i, cell);
+    }
+
+    private void Put(int[] heap, int i, int cell)
+    {
         heap[i] = cell;
         heapPos[cell] = i;
     }

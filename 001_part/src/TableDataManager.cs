@@ -39,4 +39,14 @@ public class TableDataManager
         m_TableDic.TryGetValue(id, out data);
         return data;
     }
+
+    /// <summary>
+    /// The furnishing row of the item kind InTempID (through its item row's AttributeId); null when
+    /// the item table or this one lacks it.
+    /// </summary>
+    public TableData GetDataOfItem(int InTempID)
+    {
+        ItemData item = ItemDataManager.GetSinglenton().GetData(InTempID);
+        return item == null ? null : GetData(item.AttributeId);
+    }
 }

@@ -43,11 +43,7 @@ public class bgoDepotData
     /// </summary>
     public TableData TableDataVar
     {
-        get
-        {
-            ItemData item = ItemDataManager.GetSinglenton().GetData(TempID);
-            return item == null ? null : TableDataManager.GetSinglenton().GetData(item.AttributeId);
-        }
+        get { return TableDataManager.GetSinglenton().GetDataOfItem(TempID); }
     }
 
     /// <summary>

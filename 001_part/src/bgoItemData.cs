@@ -34,10 +34,6 @@ public class bgoItemData
     /// </summary>
     public TableData TableDataVar
     {
-        get
-        {
-            ItemData item = ItemDataManager.GetSinglenton().GetData(TempID);
-            return item == null ? null : TableDataManager.GetSinglenton().GetData(item.AttributeId);
-        }
+        get { return TableDataManager.GetSinglenton().GetDataOfItem(TempID); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game server's client (a Pomelo-style client: connect to a host and port, request(route, msg, cb),
+// Stand-in for the game server's client (a Pomelo-style client: connect to a host and port, request(route, msg, _, cb),
 // on(event, handler) for the server's pushes, disconnect). The real client talks to the game server over a socket;
 // this one opens none: it hands every request to the in-process server stand-in (GameServer.Current) and keeps the
 // replies and pushes in a queue. Poll (which the game's GameManager calls from its Update) hands out what came in

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class AchievementTests
 {
@@ -18,8 +19,8 @@ public class AchievementTests
         Assert.Equal(1, AchievementManager.taskDir[1001].state);
         Assert.Equal(3, AchievementManager.taskDir[1002].currentNum);
         Transform row = s.achievements.transform.Find("1003");
-        Assert.Equal("宴会达人", Label(row, "Name"));
-        Assert.Equal("1/3", Label(row, "Num"));
+        Assert.Equal("宴会达人", Text(row, "Name"));
+        Assert.Equal("1/3", Text(row, "Num"));
 
         // The task window: one row per daily task, one award point per tier.
         GameWorld.Click(s.taskButton);
@@ -27,52 +28,37 @@ public class AchievementTests
         Assert.True(s.taskWindow.activeSelf);
         Assert.Equal(new[] { "1", "2", "3", "4" }, Names(s.tasks.transform));
         Transform develop = s.tasks.transform.Find("1");
-        Assert.Equal("研发菜谱", Label(develop, "name"));
-        Assert.Equal("0/2", Label(develop, "blv"));
-        Assert.Equal("10/20", Label(develop, "active"));
-        Assert.Equal("5", Label(develop, "ok/Label"));
-        Assert.Equal("1500金币", Label(s.points[1].transform.parent, "prize"));
-        Assert.Equal("20", Label(s.points[0].transform, "Label"));
+        Assert.Equal("研发菜谱", Text(develop, "name"));
+        Assert.Equal("0/2", Text(develop, "blv"));
+        Assert.Equal("10/20", Text(develop, "active"));
+        Assert.Equal("5", Text(develop, "ok/Label"));
+        Assert.Equal("1500金币", Text(s.points[1].transform.parent, "prize"));
+        Assert.Equal("20", Text(s.points[0], "Label"));
 
         // Hovering over a task tells what it asks.
         UICamera.Notify(develop.Find("name").gameObject, "OnHover", true);
         Assert.True(s.hover.activeSelf);
-        Assert.Equal("在菜谱书里研发一道新菜", Label(s.hover.transform, "Label"));
+        Assert.Equal("在菜谱书里研发一道新菜", Text(s.hover, "Label"));
         UICamera.Notify(develop.Find("name").gameObject, "OnHover", false);
         Assert.False(s.hover.activeSelf);
 
         // Too early to take the first award: nothing happens.
         GameWorld.Click(s.points[0]);
-        Assert.Equal("20", Label(s.points[0].transform, "Label"));
+        Assert.Equal("20", Text(s.points[0], "Label"));
 
         // Finishing the task at once reaches the first tier (20 of 100, a quarter of the bar).
         GameWorld.Click(develop.Find("ok").gameObject);
         GameWorld.Steps(1);
         Assert.Null(s.tasks.transform.Find("1"));
-        Assert.Equal("领取", Label(s.points[0].transform, "Label"));
+        Assert.Equal("领取", Text(s.points[0], "Label"));
         Assert.Equal(0.25f, s.bar.value, 3);
 
         // Taken once; a second time the player is told so.
         GameWorld.Click(s.points[0]);
-        Assert.Equal("已领取", Label(s.points[0].transform, "Label"));
+        Assert.Equal("已领取", Text(s.points[0], "Label"));
         GameWorld.Click(s.points[0]);
-        Assert.Equal("已经领取了，别领了", Label(s.dialog.transform, "Label"));
+        Assert.Equal("已经领取了，别领了", Text(s.dialog, "Label"));
         Assert.Empty(Engine.Errors);
-    }
-
-    static string Label(Transform t, string path)
-    {
-        return t.Find(path).GetComponent<UILabel>().text;
-    }
-
-    static string[] Names(Transform t)
-    {
-        string[] names = new string[t.childCount];
-        for (int i = 0; i < names.Length; i++)
-        {
-            names[i] = t.GetChild(i).name;
-        }
-        return names;
     }
 
     /// <summary>
@@ -91,20 +77,13 @@ public class AchievementTests
         public Screens()
         {
             GameObject ui = GameObject.Find("UISystem");
-            GUIManager gui = ui.AddComponent<GUIManager>();
-            gui.MainUIGo = Child(ui, "MainUI");
-            GameObject boxes = Child(ui, "MessageBox", false);
-            MessageBox box = boxes.AddComponent<MessageBox>();
-            dialog = Child(ui, "DialogBox", false);
-            Child(dialog, "Label").AddComponent<UILabel>();
-            box.dialogBox = dialog.AddComponent<DialogBox>();
-            box.propBuy = Child(ui, "PropBuy", false).AddComponent<PropBuyBox>();
-            boxes.SetActive(true);
+            GUIManager gui = Panels(ui);
+            dialog = Boxes(ui);
 
             GameObject row = new GameObject("AchieveItem");
             Engine.SetResource("UI/Achievement/Item", row);
-            Child(row, "Name").AddComponent<UILabel>();
-            Child(row, "Num").AddComponent<UILabel>();
+            Label(row, "Name");
+            Label(row, "Num");
             AchievementManager list = Child(ui, "Achievement").AddComponent<AchievementManager>();
             achievements = Child(list.gameObject, "Grid");
             list.grid = achievements.AddComponent<UIGrid>();
@@ -114,11 +93,11 @@ public class AchievementTests
             Engine.SetResource("UI/ActivityAward/item", item);
             foreach (string label in new[] { "name", "blv", "active" })
             {
-                Child(item, label).AddComponent<UILabel>();
+                Label(item, label);
             }
             GameObject ok = Child(item, "ok");
             ok.AddComponent<UIButton>();
-            Child(ok, "Label").AddComponent<UILabel>();
+            Label(ok, "Label");
             item.transform.Find("name").gameObject.AddComponent<AwardOnHover>();
 
             taskWindow = Child(ui, "ActivityAward", false);
@@ -126,8 +105,8 @@ public class AchievementTests
             manager.taskWindow = taskWindow;
             taskButton = Child(gui.MainUIGo, "Task");
             taskButton.AddComponent<PopTaskWindow>();
-            hover = Child(Child(taskWindow, "Down"), "HoverWords", false);
-            Child(hover, "Label").AddComponent<UILabel>();
+            hover = Child(taskWindow, "Down/HoverWords", false);
+            Label(hover, "Label");
             bar = Child(taskWindow, "Bar").AddComponent<UISlider>();
             Child(bar.gameObject, "Background").AddComponent<UISprite>().width = 400;
             GameObject achor = Child(taskWindow, "Achor");
@@ -143,20 +122,11 @@ public class AchievementTests
             {
                 GameObject point = Child(taskWindow, i.ToString());
                 point.transform.localPosition = new Vector3(100 * (i + 1), 0, 0);
-                Child(point, "prize").AddComponent<UILabel>();
+                Label(point, "prize");
                 points[i] = Child(point, "Button");
-                Child(points[i], "Label").AddComponent<UILabel>();
-                EventDelegate take = new EventDelegate(award, "OnClickAward");
-                points[i].AddComponent<UIButton>().onClick.Add(take);
+                Label(points[i], "Label");
+                Button(points[i], award, "OnClickAward");
             }
         }
-    }
-
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.SetActive(active);
-        return go;
     }
 }

@@ -1,8 +1,8 @@
 using System;
-using System.IO;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 21: advertising — a slot opens, a campaign runs on it, the campaign ends.</summary>
 public class AdvertTests
@@ -18,11 +18,11 @@ public class AdvertTests
         Push(0, 0, 1, 0);
         Assert.NotNull(ads.adGuideStep_1.transform.Find("AdGuideHand(Clone)"));
         Assert.False(ads.adTips.activeSelf);
-        Assert.Equal("街头传单：来客略增", UiKit.Text(slot, "Up/ConditionsBg/Discribe"));
+        Assert.Equal("街头传单：来客略增", Text(slot, "Up/ConditionsBg/Discribe"));
         Assert.Equal("an_0004", UiKit.Sprite(slot, "Down/Start_Btn/BtnBg"));
-        Assert.Equal("500", UiKit.Text(slot, "Down/Start_Btn/HuaFei_Num"));
+        Assert.Equal("500", Text(slot, "Down/Start_Btn/HuaFei_Num"));
         Assert.Equal("ggzy_00011", UiKit.Sprite(slot, "Down/Start_Btn/Gold_Icon"));
-        Assert.Equal("美食基金：300 VIP1 开启", UiKit.Text(ads.adUI.transform, "4/Up/ConditionsBg/Conditions"));
+        Assert.Equal("美食基金：300 VIP1 开启", Text(ads.adUI.transform, "4/Up/ConditionsBg/Conditions"));
         Assert.Equal("an_0007", UiKit.Sprite(ads.adUI.transform, "4/Down/Start_Btn/BtnBg"));
 
         // The building's icon opens the advert tab; the player starts the first advert.
@@ -42,7 +42,7 @@ public class AdvertTests
         Assert.True(ads.AdUIFlag.activeSelf);
         Assert.True(slot.Find("Yanjiuzhong").gameObject.activeSelf);
         Assert.False(slot.Find("Down").gameObject.activeSelf);
-        Assert.Equal("剩余时间：3天", UiKit.Text(slot, "Yanjiuzhong/LastTime/Text"));
+        Assert.Equal("剩余时间：3天", Text(slot, "Yanjiuzhong/LastTime/Text"));
         Assert.Null(BuildingIconTips.singleton.transform.Find("ads"));
         GameWorld.Steps(45);
         Assert.Null(GameObject.Find("UI Root/Camera/Panel/Guanggao(Clone)"));
@@ -63,7 +63,7 @@ public class AdvertTests
     public void ANewSlotIsAnnouncedAndASlotIsRefusedWhenLockedTooDearRefusedOrBusy()
     {
         AdvertisementManager ads = BuildAds(1000);
-        Transform dialog = GameObject.Find("UI Root").transform.Find("DialogBox");
+        Transform dialog = MessageBox.singleton.dialogBox.transform;
         Transform slots = ads.adUI.transform;
 
         // The second slot opens (the first, guided, stays shut): the player is told, and the tip leads to the tab.
@@ -77,10 +77,10 @@ public class AdvertTests
 
         // A shut slot, and the newspaper (1500 gold) with 1000 gold: nothing is asked.
         GameWorld.Click(slots.Find("3/Down/Start_Btn").gameObject);
-        Assert.Equal("没到达到广告开启条件哦~", UiKit.Text(dialog, "Label"));
+        Assert.Equal("没到达到广告开启条件哦~", Text(dialog, "Label"));
         GUIManager.singleton.UISkip(dialog.gameObject);
         GameWorld.Click(slots.Find("2/Down/Start_Btn").gameObject);
-        Assert.Equal("金币不足", UiKit.Text(dialog, "Label"));
+        Assert.Equal("金币不足", Text(dialog, "Label"));
         GUIManager.singleton.UISkip(dialog.gameObject);
         Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.ADVERTISEMENT));
 
@@ -90,7 +90,7 @@ public class AdvertTests
         GameWorld.Click(slots.Find("1/Down/Start_Btn").gameObject);
         GameWorld.Steps(2);
         Assert.Single(GameWorld.Server.RequestsTo(RequestRoute.ADVERTISEMENT));
-        Assert.Equal("广告投放失败，请稍后再试！", UiKit.Text(dialog, "Label"));
+        Assert.Equal("广告投放失败，请稍后再试！", Text(dialog, "Label"));
         GUIManager.singleton.UISkip(dialog.gameObject);
 
         // One campaign at a time: the other open slot is refused while the first runs.
@@ -98,7 +98,7 @@ public class AdvertTests
         GUIManager.singleton.UISkip(ads.operateUI);
         GameWorld.Steps(15);
         GameWorld.Click(slots.Find("2/Down/Start_Btn").gameObject);
-        Assert.Equal("同一时间只能发布一个广告哦!", UiKit.Text(dialog, "Label"));
+        Assert.Equal("同一时间只能发布一个广告哦!", Text(dialog, "Label"));
         Assert.Single(GameWorld.Server.RequestsTo(RequestRoute.ADVERTISEMENT));
         Assert.Empty(Engine.Errors);
     }
@@ -118,14 +118,11 @@ public class AdvertTests
     /// </summary>
     static AdvertisementManager BuildAds(int gold = 5000)
     {
-        JsonObject world = GameWorld.Json(File.ReadAllText(GameWorld.SampleWorld));
-        JsonObject join = (JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME];
-        ((JsonArray)join["roleInfo"])[(int)ERole.RoleGold] = gold;
-        GameWorld.NewServer(GameWorld.SampleWorld).Reply(RequestRoute.JOIN_GAME, join);
+        GameWorld.NewServer(join => ((JsonArray)join["roleInfo"])[(int)ERole.RoleGold] = gold);
         Scene.Register();
         Scene.UI();
         GameWorld.Boot();
-        Transform system = UiKit.Screens();
+        Transform system = CommonScreens();
         Push(0, 0, 0, 0);
         Engine.SetResource("Advertisement/AdGuideHand", new GameObject("AdGuideHand"));
         GameObject effect = new GameObject("Guanggao");
@@ -156,10 +153,10 @@ public class AdvertTests
         ads.adGuideStep_3 = content.Find("1").gameObject;
         for (int i = 1; i <= 4; i++)
         {
-            UiKit.Button(content.Find(i + "/Down/Start_Btn"), ads, "SendToServer", content.Find(i.ToString()).gameObject);
+            Button(content.Find(i + "/Down/Start_Btn"), ads, "SendToServer", content.Find(i.ToString()).gameObject);
         }
-        UiKit.Button(UiKit.Make(ads.adTips.transform, "Confirm").Find("Confirm"), ads, "TipComfirmButton");
-        BuildingIconTips.singleton.buildingClick = UiKit.Building("Guanggaopai").gameObject.AddComponent<BuildingClick>();
+        Button(Child(ads.adTips.transform, "Confirm"), ads, "TipComfirmButton");
+        BuildingIconTips.singleton.buildingClick = Building("Guanggaopai").gameObject.AddComponent<BuildingClick>();
         holder.gameObject.SetActive(true);
         GameWorld.Steps(1);
         return ads;

@@ -2,6 +2,7 @@ using System;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 24: the branch panel — open a branch, buy the wood and stone it needs, speed its opening up.</summary>
 public class BranchTests
@@ -10,12 +11,12 @@ public class BranchTests
     public void BranchOpensAfterBuyingTheWoodAndStoneItLacks()
     {
         // Two restaurants open; 300 fund, 20000 gold, 35 wood, 48 stone, 100 RMB.
-        raltavioGameObjectPlayer player = ScreenKit.StartWith(join =>
+        raltavioGameObjectPlayer player = Scene.Start(join =>
         {
             JsonArray rests = (JsonArray)join["restaurantList"];
             ((JsonArray)rests[0])[(int)ERestaurnat.State] = 0;
             ((JsonArray)rests[1])[(int)ERestaurnat.State] = 0;
-            JsonArray role = ScreenKit.Role(join);
+            JsonArray role = (JsonArray)join["roleInfo"];
             role[(int)ERole.FamousNum] = 300;
             role[(int)ERole.RoleGold] = 20000;
             role[(int)ERole.WoodNum] = 35;
@@ -76,7 +77,7 @@ public class BranchTests
     {
         // The second restaurant is opening, just over half of its 3600 s left; finishing at once costs up to 20 RMB.
         int end = (int)Math.Ceiling((DateTime.Now - TimeConstValue.realStartTime).TotalSeconds) + 1802 - SystemDataManager.timeDifference;
-        raltavioGameObjectPlayer player = ScreenKit.StartWith(join =>
+        raltavioGameObjectPlayer player = Scene.Start(join =>
         {
             JsonArray rests = (JsonArray)join["restaurantList"];
             ((JsonArray)rests[0])[(int)ERestaurnat.State] = 0;
@@ -115,97 +116,76 @@ public class BranchTests
         Assert.Equal(20, player.RoleRMB);
     }
 
-    static string Text(Transform t, string path)
-    {
-        return t.Find(path).GetComponent<UILabel>().text;
-    }
-
-    static void Button(Transform parent, string name, MonoBehaviour target, string method)
-    {
-        ScreenKit.Child(parent, name).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-    }
-
-    static Transform Stars(Transform parent)
-    {
-        Transform star = ScreenKit.Child(parent, "Star");
-        star.gameObject.AddComponent<UITable>();
-        for (int i = 1; i <= 5; i++)
-        {
-            ScreenKit.Child(star, i.ToString());
-        }
-        return star;
-    }
-
     /// <summary>The branch panel as its prefab holds it: a slot per restaurant, the open dialog with its buy view,
     /// the speed-up dialog. Returns the closed main view.</summary>
     static Transform BuildPanel()
     {
-        ScreenKit.Screens();
+        CommonScreens();
         GameObject root = new GameObject("Branch");
         root.SetActive(false);
         BranchViewManager manager = root.AddComponent<BranchViewManager>();
-        manager.StartTips = ScreenKit.Child(root.transform, "StartTips", false).gameObject;
-        Transform view = ScreenKit.Child(root.transform, "MainView", false);
+        manager.StartTips = Child(root, "StartTips", false);
+        Transform view = Child(root.transform, "MainView", false);
         manager.MainView = view.gameObject;
-        Button(view, "Close", manager, "OnClickCloseMainView");
+        Button(Child(view, "Close"), manager, "OnClickCloseMainView");
 
-        Transform checkGo = ScreenKit.Child(view, "CheckView", false);
+        Transform checkGo = Child(view, "CheckView", false);
         BranchCheckView check = checkGo.gameObject.AddComponent<BranchCheckView>();
-        check.InputName = ScreenKit.Child(checkGo, "InputName").gameObject.AddComponent<UIInput>();
-        check.Address = ScreenKit.Label(checkGo, "Address");
-        check.Fund = ScreenKit.Label(checkGo, "Fund");
-        check.Gold = ScreenKit.Label(checkGo, "Gold");
-        check.Timber = ScreenKit.Label(checkGo, "Timber");
-        check.Stone = ScreenKit.Label(checkGo, "Stone");
-        Transform buyView = ScreenKit.Child(checkGo, "BuyView", false);
+        check.InputName = Child(checkGo, "InputName").gameObject.AddComponent<UIInput>();
+        check.Address = Label(checkGo, "Address");
+        check.Fund = Label(checkGo, "Fund");
+        check.Gold = Label(checkGo, "Gold");
+        check.Timber = Label(checkGo, "Timber");
+        check.Stone = Label(checkGo, "Stone");
+        Transform buyView = Child(checkGo, "BuyView", false);
         check.BuyView = buyView.gameObject;
-        check.BuyTimber = ScreenKit.Label(buyView, "BuyTimber");
-        check.BuyStone = ScreenKit.Label(buyView, "BuyStone");
-        check.BuyRMB = ScreenKit.Label(buyView, "BuyRMB");
-        Button(checkGo, "Open", check, "OnClickOpenButton");
-        Button(checkGo, "Buy", check, "OnClickBuyButton");
-        Button(checkGo, "Cancel", check, "OnClickCancelButton");
+        check.BuyTimber = Label(buyView, "BuyTimber");
+        check.BuyStone = Label(buyView, "BuyStone");
+        check.BuyRMB = Label(buyView, "BuyRMB");
+        Button(Child(checkGo, "Open"), check, "OnClickOpenButton");
+        Button(Child(checkGo, "Buy"), check, "OnClickBuyButton");
+        Button(Child(checkGo, "Cancel"), check, "OnClickCancelButton");
 
-        Transform boxGo = ScreenKit.Child(view, "SeckillBox", false);
+        Transform boxGo = Child(view, "SeckillBox", false);
         BranchCheckSeckillTime box = boxGo.gameObject.AddComponent<BranchCheckSeckillTime>();
-        box.GoldSprite = ScreenKit.Child(boxGo, "Money").gameObject.AddComponent<UISprite>();
-        box.GoldLabel = ScreenKit.Label(boxGo, "Cost");
-        Button(boxGo, "Yes", box, "OnClickYesSeckillTime");
-        Button(boxGo, "No", box, "OnClickNoSeckillTime");
+        box.GoldSprite = Child(boxGo, "Money").gameObject.AddComponent<UISprite>();
+        box.GoldLabel = Label(boxGo, "Cost");
+        Button(Child(boxGo, "Yes"), box, "OnClickYesSeckillTime");
+        Button(Child(boxGo, "No"), box, "OnClickNoSeckillTime");
 
         for (int id = 1; id <= 3; id++)
         {
-            Transform slot = ScreenKit.Child(view, id.ToString());
+            Transform slot = Child(view, id.ToString());
             slot.gameObject.SetActive(false);
             BranchViewItem item = slot.gameObject.AddComponent<BranchViewItem>();
-            Transform condition = ScreenKit.Child(slot, "OpenCondition");
+            Transform condition = Child(slot, "OpenCondition");
             item.OpenCondition = condition.gameObject;
-            item.OpenCondition_Condition = ScreenKit.Child(condition, "Conditions");
+            item.OpenCondition_Condition = Child(condition, "Conditions");
             item.OpenCondition_Condition.gameObject.AddComponent<UITable>();
             for (int row = 0; row < 2; row++)
             {
-                Transform r = ScreenKit.Child(item.OpenCondition_Condition, row.ToString());
-                ScreenKit.Label(r, "Name");
-                Stars(r);
+                Transform r = Child(item.OpenCondition_Condition, row.ToString());
+                Label(r, "Name");
+                Stars(r.gameObject, "Star").AddComponent<UITable>();
             }
-            Button(condition, "OpenButton", item, "OnClickOpenButton");
+            Button(Child(condition, "OpenButton"), item, "OnClickOpenButton");
             item.OpenCondition_OpenButton = condition.Find("OpenButton").gameObject;
             item.OpenCondition_CheckView = check;
 
-            Transform opening = ScreenKit.Child(slot, "Opening");
+            Transform opening = Child(slot, "Opening");
             item.Opening = opening.gameObject;
-            item.Opening_CDTime = ScreenKit.Label(opening, "CDTime");
-            item.Opening_CDMoney = ScreenKit.Label(opening, "CDMoney");
-            item.Opening_CDMoneySprite = ScreenKit.Child(opening, "MoneySprite").gameObject.AddComponent<UISprite>();
-            item.Opening_Progress = ScreenKit.Child(opening, "Progress").gameObject.AddComponent<UISlider>();
+            item.Opening_CDTime = Label(opening, "CDTime");
+            item.Opening_CDMoney = Label(opening, "CDMoney");
+            item.Opening_CDMoneySprite = Child(opening, "MoneySprite").gameObject.AddComponent<UISprite>();
+            item.Opening_Progress = Child(opening, "Progress").gameObject.AddComponent<UISlider>();
             item.Opening_SeckillTimeCheckBox = box;
-            Button(opening, "SpeedUp", item, "OnClickSeckillTime");
+            Button(Child(opening, "SpeedUp"), item, "OnClickSeckillTime");
 
-            Transform opened = ScreenKit.Child(slot, "Opened");
+            Transform opened = Child(slot, "Opened");
             item.Opened = opened.gameObject;
-            item.Opened_Name = ScreenKit.Label(opened, "Name");
-            item.Opened_Star = Stars(opened);
-            Button(opened, "Visit", item, "OnClickVisitButton");
+            item.Opened_Name = Label(opened, "Name");
+            item.Opened_Star = Stars(opened.gameObject, "Star").AddComponent<UITable>().transform;
+            Button(Child(opened, "Visit"), item, "OnClickVisitButton");
             item.Opened_VistitButton = opened.Find("Visit").GetComponent<UIButton>();
             slot.gameObject.SetActive(true);
         }

@@ -1,5 +1,7 @@
+using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 16: the buy box, the money bar's tips and the recharge entry.</summary>
 public class BuyTests
@@ -8,9 +10,9 @@ public class BuyTests
     public void BuyBoxBuysTheCountChosenAndTheMoneyBarExplainsAndOpensRecharge()
     {
         raltavioGameObjectPlayer player = Scene.Start();
-        ScreenKit.Screens();
+        CommonScreens();
         Transform bar = MoneyBar();
-        GameObject coins = ScreenKit.Child(bar.Find("Gold/Icon"), "Jinbi(Clone)").gameObject;
+        GameObject coins = Child(bar.Find("Gold/Icon"), "Jinbi(Clone)").gameObject;
         GameWorld.Steps(1);
 
         // A screen asks for the sauce's buy box (as the recipe book does): 5 RMB a piece.
@@ -41,7 +43,7 @@ public class BuyTests
         GameWorld.Click(bar.Find("Diamond").gameObject);
         GameObject word = bar.Find("Diamond/TipWord").gameObject;
         Assert.True(word.activeSelf);
-        Assert.StartsWith("一种昂贵的货币", word.GetComponent<UILabel>().text);
+        Assert.StartsWith("一种昂贵的货币", Text(word));
         GameWorld.Click(word);
         Assert.False(word.activeSelf);
 
@@ -61,8 +63,8 @@ public class BuyTests
     [Fact]
     public void BuyBoxSendsNothingTheWalletCannotPay()
     {
-        raltavioGameObjectPlayer player = ScreenKit.StartWith(join => ScreenKit.Role(join)[(int)ERole.RoleGold] = 100);
-        ScreenKit.Screens();
+        raltavioGameObjectPlayer player = Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)ERole.RoleGold] = 100);
+        CommonScreens();
         Transform box = MessageBox.singleton.propBuy.transform;
         Transform dialog = MessageBox.singleton.dialogBox.transform;
 
@@ -87,30 +89,23 @@ public class BuyTests
         Assert.Equal(0, player.VipLevel);
     }
 
-    static string Text(Transform t, string path)
-    {
-        return t.Find(path).GetComponent<UILabel>().text;
-    }
-
     /// <summary>The main UI's money bar: gold, diamond (RMB) and fund, each with its tip text, and the
     /// recharge button.</summary>
     static Transform MoneyBar()
     {
-        Transform bar = ScreenKit.Child(GUIManager.singleton.MainUIGo.transform, "Money", false);
+        Transform bar = Child(GUIManager.singleton.MainUIGo.transform, "Money", false);
         MoneyTip tip = bar.gameObject.AddComponent<MoneyTip>();
         foreach (string money in new[] { "Gold", "Diamond", "Fund" })
         {
-            Transform m = ScreenKit.Child(bar, money);
-            GameObject word = ScreenKit.Child(m, "TipWord", false).gameObject;
+            Transform m = Child(bar, money);
+            GameObject word = Child(m, "TipWord", false).gameObject;
             word.AddComponent<UILabel>();
-            EventDelegate show = new EventDelegate(tip, "ShowTip");
-            show.parameters[0].value = word;
-            m.gameObject.AddComponent<UIButton>().onClick.Add(show);
-            Transform icon = ScreenKit.Child(m, "Icon");
+            Button(m, tip, "ShowTip", word);
+            Transform icon = Child(m, "Icon");
             icon.gameObject.AddComponent<UIPlayTween>();
             icon.gameObject.AddComponent<OnUIDisable>();
         }
-        ScreenKit.Child(bar, "Recharge").gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(tip, "OpenRecharge"));
+        Button(Child(bar, "Recharge"), tip, "OpenRecharge");
         bar.gameObject.SetActive(true);
         return bar;
     }

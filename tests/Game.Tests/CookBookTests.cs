@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class CookBookTests
 {
@@ -20,10 +20,10 @@ public class CookBookTests
         s.Open();
 
         Transform onMenu = s.Grid("P1_Top").Find("5001");
-        Assert.Equal("番茄炒蛋", CookBookScene.Text(onMenu, "name"));
-        Assert.Equal("18", CookBookScene.Text(onMenu, "price"));          // (15+15+15) * 0.4 * 1^0.1
-        Assert.Equal("28", CookBookScene.Text(s.Grid("P1_Down").Find("5002"), "price"));   // 65 * 0.4 * 2^0.1 = 27.9
-        Assert.Equal("1/4", CookBookScene.Text(s.Root.MainMenu.transform, "Count"));
+        Assert.Equal("番茄炒蛋", Text(onMenu, "name"));
+        Assert.Equal("18", Text(onMenu, "price"));          // (15+15+15) * 0.4 * 1^0.1
+        Assert.Equal("28", Text(s.Grid("P1_Down").Find("5002"), "price"));   // 65 * 0.4 * 2^0.1 = 27.9
+        Assert.Equal("1/4", Text(s.Root.MainMenu.transform, "Count"));
         Assert.False(s.Root.kengs[0].activeSelf);
         Assert.True(s.Root.kengs[3].activeSelf);
         Transform tjs = s.Grid("P1_Top").parent.Find("tjs");
@@ -32,16 +32,16 @@ public class CookBookTests
 
         GameWorld.Click(s.Tab(3));
         Transform sauce = s.Grid("P3_Center").Find("6001");
-        Assert.Equal("秘制酱料", CookBookScene.Text(sauce, "name"));
-        Assert.Equal("5", CookBookScene.Text(sauce, "count"));
+        Assert.Equal("秘制酱料", Text(sauce, "name"));
+        Assert.Equal("5", Text(sauce, "count"));
 
         GameWorld.Click(s.Tab(2));
         Assert.True(s.Root.DevelopMenu.activeSelf);
         Transform card = s.Grid("P2_Down").Find("5003");
-        Assert.Equal("800", CookBookScene.Text(card, "down/money/Label"));
+        Assert.Equal("800", Text(card, "down/money/Label"));
         GameWorld.Click(card.Find("down").gameObject);
         Assert.True(s.Root.BuyCookBook.activeSelf);
-        Assert.Equal("红烧肉", CookBookScene.Text(s.Root.BuyCookBook.transform, "LabelInfo/name"));
+        Assert.Equal("红烧肉", Text(s.Root.BuyCookBook.transform, "LabelInfo/name"));
         GameWorld.Click(s.Root.BuyCookBook.transform.Find("ok").gameObject);
         JsonObject buy = GameWorld.Server.RequestsTo("cs.handler.buyItem")[0].Msg;
         Assert.Equal(5003L, buy["shopID"]);
@@ -356,28 +356,14 @@ internal class CookBookScene
     /// <summary>The sample world with its join reply changed (the player's lists as the server sends them).</summary>
     public static raltavioGameObjectPlayer Start(Action<JsonObject> changeJoin)
     {
-        GameWorld.NewServer(GameWorld.SampleWorld);
-        JsonObject world = GameWorld.Json(File.ReadAllText(GameWorld.SampleWorld));
-        JsonObject join = (JsonObject)((JsonObject)world["routes"])["cs.handler.joinGame"];
-        changeJoin(join);
-        GameWorld.Server.Reply("cs.handler.joinGame", join);
+        GameWorld.NewServer(changeJoin);
         return GameWorld.Boot();
     }
 
-    /// <summary>The scene's message box; returns the dialog's text.</summary>
+    /// <summary>The scene's message boxes (Scene.Boxes); returns the dialog's text.</summary>
     public static UILabel Dialog()
     {
-        GameObject box = Go(null, "MessageBox", false);
-        MessageBox mb = box.AddComponent<MessageBox>();
-        GameObject buy = Go(box.transform, "PropBuy", false);
-        Labels(buy.transform, "LabelProperty/", "TotalCost", "Num", "Name");
-        Sprites(buy.transform, "SpriteProperty/", "Sprite", "Gold");
-        mb.propBuy = buy.AddComponent<PropBuyBox>();
-        GameObject dialog = Go(box.transform, "Dialog", false);
-        UILabel text = Label(dialog.transform, "Label");
-        mb.dialogBox = dialog.AddComponent<DialogBox>();
-        box.SetActive(true);
-        return text;
+        return Boxes(new GameObject("MessageBoxes")).transform.Find("Label").GetComponent<UILabel>();
     }
 
     public void Open()
@@ -404,7 +390,7 @@ internal class CookBookScene
 
     public static string Text(Transform t, string path)
     {
-        return t.Find(path).GetComponent<UILabel>().text;
+        return Scene.Text(t, path);
     }
 
     /// <summary>An onCookbookOne push: the recipe's row in ECookBook order.</summary>
@@ -439,23 +425,10 @@ internal class CookBookScene
         pending.Clear();
     }
 
-    /// <summary>The object at a path of names under parent (made as needed); the last one inactive when asked.</summary>
+    /// <summary>Scene.Child, as a GameObject.</summary>
     public static GameObject Go(Transform parent, string path, bool active = true)
     {
-        Transform t = parent;
-        foreach (string part in path.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
-        {
-            Transform next = t == null ? null : t.Find(part);
-            if (next == null)
-            {
-                GameObject go = new GameObject(part);
-                if (t != null) go.transform.parent = t;
-                next = go.transform;
-            }
-            t = next;
-        }
-        if (!active) t.gameObject.SetActive(false);
-        return t.gameObject;
+        return Child(parent, path, active).gameObject;
     }
 
     public static UILabel Label(Transform parent, string path, string text = "")
@@ -499,15 +472,8 @@ internal class CookBookScene
     /// <summary>A button (with its collider) whose click calls target.method(args), as the editor wires it.</summary>
     public static UIButton Button(Transform parent, string path, MonoBehaviour target, string method, params object[] args)
     {
-        GameObject go = path == "" ? parent.gameObject : Go(parent, path);
+        GameObject go = Go(parent, path);
         if (go.GetComponent<BoxCollider>() == null) go.AddComponent<BoxCollider>();
-        UIButton b = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
-        if (method != null)
-        {
-            EventDelegate e = new EventDelegate(target, method);
-            for (int i = 0; i < args.Length; i++) e.parameters[i] = new EventDelegate.Parameter(args[i]);
-            b.onClick.Add(e);
-        }
-        return b;
+        return method == null ? go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>() : Scene.Button(go, target, method, args);
     }
 }

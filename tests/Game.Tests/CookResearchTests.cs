@@ -1,6 +1,7 @@
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class CookResearchTests
 {
@@ -21,11 +22,11 @@ public class CookResearchTests
         GameWorld.Click(card.Find("bg").gameObject);
         Transform dev = s.Develop.transform;
         Assert.True(s.Develop.activeSelf);
-        Assert.Equal("红烧肉", CookBookScene.Text(dev, "Lableinfo/name"));
-        Assert.Equal("400", CookBookScene.Text(dev, "Lableinfo/goldLabel"));
+        Assert.Equal("红烧肉", Text(dev, "Lableinfo/name"));
+        Assert.Equal("400", Text(dev, "Lableinfo/goldLabel"));
 
         ChooseChef(s.DKitchener, dev.Find("Events/kitchenerInfo/kitchener").gameObject);
-        Assert.Equal("王师傅", CookBookScene.Text(dev, "Events/kitchenerInfo/cs_name"));
+        Assert.Equal("王师傅", Text(dev, "Events/kitchenerInfo/cs_name"));
         GameWorld.Click(dev.Find("Events/yf").gameObject);
         JsonObject sent = GameWorld.Server.RequestsTo("cs.handler.cookbookDevelop")[0].Msg;
         Assert.Equal(2001L, sent["employeeID"]);
@@ -37,9 +38,9 @@ public class CookResearchTests
         Assert.False(s.Develop.activeSelf);
         Assert.True(card.Find("yfing").gameObject.activeSelf);
         Transform step = s.Root.DevelopMenu.transform.Find("ScrollViewTop/P2_Top/Step");
-        Assert.Equal("五花肉切块", CookBookScene.Text(step, "Label"));
+        Assert.Equal("五花肉切块", Text(step, "Label"));
         GameWorld.Click(step.gameObject);
-        Assert.Equal("炒糖色", CookBookScene.Text(step, "Label"));
+        Assert.Equal("炒糖色", Text(step, "Label"));
         for (int i = 0; i < 3; i++) GameWorld.Click(step.gameObject);   // past the last of the four steps
         Assert.False(step.gameObject.activeSelf);
         Assert.Equal("ctcd_yanfazhong", step.parent.Find("top/qianghua/Sprite").GetComponent<UISprite>().spriteName);
@@ -47,9 +48,9 @@ public class CookResearchTests
         GameWorld.Steps(10, 6f);   // a minute of the five
         Transform bar = s.Root.EventRight.transform;
         Assert.InRange(bar.Find("value").GetComponent<UISlider>().value, 0.19f, 0.22f);
-        Assert.Equal("12", CookBookScene.Text(bar, "money"));       // 15 gold for the whole, 4/5 left
+        Assert.Equal("12", Text(bar, "money"));       // 15 gold for the whole, 4/5 left
         GameWorld.Click(s.Root.EventRight);
-        Assert.Equal("12", CookBookScene.Text(s.Root.QuikGameObject.transform, "LabelInfo/money"));
+        Assert.Equal("12", Text(s.Root.QuikGameObject.transform, "LabelInfo/money"));
         GameWorld.Click(s.Root.QuikGameObject.transform.Find("ok").gameObject);
         JsonObject fast = GameWorld.Server.RequestsTo("cs.handler.timeFast")[0].Msg;
         Assert.Equal(5003L, fast["itemID"]);
@@ -63,12 +64,12 @@ public class CookResearchTests
         Assert.NotNull(s.Grid("P1_Down").Find("5003"));
         GameWorld.Steps(6, 1f);
         Assert.True(s.Prompt.DevelopCompelete.activeSelf);
-        Assert.Equal("红烧肉", CookBookScene.Text(s.Prompt.step1, "name"));
+        Assert.Equal("红烧肉", Text(s.Prompt.step1, "name"));
         GameWorld.Click(s.Prompt.step1.gameObject);
         GameWorld.Steps(120, 0.1f);
-        Assert.Equal("40", CookBookScene.Text(s.Prompt.dev_LabelTran, "se"));
-        Assert.Equal("50", CookBookScene.Text(s.Prompt.dev_LabelTran, "wei"));
-        Assert.Equal("61", CookBookScene.Text(s.Prompt.dev_LabelTran, "price"));   // 135 * 0.4 * 3^0.1 = 60.3
+        Assert.Equal("40", Text(s.Prompt.dev_LabelTran, "se"));
+        Assert.Equal("50", Text(s.Prompt.dev_LabelTran, "wei"));
+        Assert.Equal("61", Text(s.Prompt.dev_LabelTran, "price"));   // 135 * 0.4 * 3^0.1 = 60.3
 
         Assert.True(s.Root.Common.Find("News/New1").gameObject.activeSelf);
         GameWorld.Click(s.Tab(1));
@@ -93,18 +94,18 @@ public class CookResearchTests
         GameWorld.Click(card.gameObject);
         Transform str = s.Strengthen.transform;
         Assert.True(s.Strengthen.activeSelf);
-        Assert.Equal("15", CookBookScene.Text(str, "Lableinfo/se"));
-        Assert.Equal("秘制酱料", CookBookScene.Text(str, "Lableinfo/tw_name"));
-        Assert.Equal("5", CookBookScene.Text(str, "Lableinfo/tw_count"));
+        Assert.Equal("15", Text(str, "Lableinfo/se"));
+        Assert.Equal("秘制酱料", Text(str, "Lableinfo/tw_name"));
+        Assert.Equal("5", Text(str, "Lableinfo/tw_count"));
         Assert.True(str.Find("Events/checkbox").GetComponent<UIToggle>().value);
         CookBookScene.Dialog();
         GameWorld.Click(str.Find("Events/tw_buy").gameObject);          // more sauce: the shop's buy box
         Assert.True(MessageBox.singleton.propBuy.gameObject.activeSelf);
-        Assert.Equal("秘制酱料", CookBookScene.Text(MessageBox.singleton.propBuy.transform, "LabelProperty/Name"));
+        Assert.Equal("秘制酱料", Text(MessageBox.singleton.propBuy.transform, "LabelProperty/Name"));
         GUIManager.singleton.UISkip(MessageBox.singleton.propBuy.gameObject);
 
         ChooseChef(s.QKitchener, str.Find("Events/kitchenerInfo/kitchener").gameObject);
-        Assert.Equal("王师傅", CookBookScene.Text(str, "Events/kitchenerInfo/name"));
+        Assert.Equal("王师傅", Text(str, "Events/kitchenerInfo/name"));
         GameWorld.Click(str.Find("Events/qianghua").gameObject);
         JsonObject sent = GameWorld.Server.RequestsTo("cs.handler.cookbookIntensify")[0].Msg;
         Assert.Equal(2001L, sent["employeeID"]);
@@ -121,7 +122,7 @@ public class CookResearchTests
         GameWorld.Steps(6, 5f);   // half the minute
         Transform bar = s.Root.EventLeft.transform;
         Assert.InRange(bar.Find("value").GetComponent<UISlider>().value, 0.49f, 0.55f);
-        Assert.Equal("3", CookBookScene.Text(bar, "money"));        // 5 gold for the whole, half left
+        Assert.Equal("3", Text(bar, "money"));        // 5 gold for the whole, half left
         GameWorld.Click(s.Root.EventLeft);
         GameWorld.Server.Reply("cs.handler.timeFast", GameWorld.Json("{\"code\": 200, \"pom\": 1}"));
         GameWorld.Click(s.Root.QuikGameObject.transform.Find("ok").gameObject);
@@ -131,14 +132,14 @@ public class CookResearchTests
         GameWorld.Steps(2);
         Assert.False(s.Root.EventLeft.activeSelf);
         Assert.False(card.Find("qhing").gameObject.activeSelf);
-        Assert.Equal("27", CookBookScene.Text(card, "price"));      // 67 * 0.4
+        Assert.Equal("27", Text(card, "price"));      // 67 * 0.4
         Transform result = s.Prompt.StrenghtCompelete.transform;
         Assert.True(result.gameObject.activeSelf);
         Assert.True(result.Find("Step1/Qianghua_Level2").gameObject.activeSelf);
         GameWorld.Steps(40);
-        Assert.Equal("15", CookBookScene.Text(s.Prompt.str_LabelTran, "oldse"));
-        Assert.Equal("25", CookBookScene.Text(s.Prompt.str_LabelTran, "wei"));
-        Assert.Equal("27", CookBookScene.Text(s.Prompt.str_LabelTran, "price"));
+        Assert.Equal("15", Text(s.Prompt.str_LabelTran, "oldse"));
+        Assert.Equal("25", Text(s.Prompt.str_LabelTran, "wei"));
+        Assert.Equal("27", Text(s.Prompt.str_LabelTran, "price"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -178,7 +179,7 @@ public class CookResearchTests
         GameWorld.Click(chefButton);
         Assert.True(list.activeSelf);
         Transform chef = list.transform.Find("ScrollView").GetChild(0).GetChild(0);
-        Assert.Equal("王师傅", CookBookScene.Text(chef, "name"));
+        Assert.Equal("王师傅", Text(chef, "name"));
         GameWorld.Click(chef.Find("Click").gameObject);
         GameWorld.Click(list.transform.Find("ok").gameObject);
         GameWorld.Steps(1);

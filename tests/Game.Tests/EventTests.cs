@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class EventTests
 {
@@ -51,9 +52,9 @@ public class EventTests
 
         // The award for a level-1 restaurant: 50 gold and 5 food fund.
         Assert.True(s.rewards.activeSelf);
-        Assert.Equal("50", Label(s.rewards, "UpContent/Reward_1/Num"));
+        Assert.Equal("50", Text(s.rewards, "UpContent/Reward_1/Num"));
         Assert.Equal("ggzy_00011", s.rewards.transform.Find("UpContent/Reward_1/Icon").GetComponent<UISprite>().spriteName);
-        Assert.Equal("5", Label(s.rewards, "UpContent/Reward_2/Num"));
+        Assert.Equal("5", Text(s.rewards, "UpContent/Reward_2/Num"));
         Assert.False(s.rewards.transform.Find("DownBg").gameObject.activeSelf);
         Assert.NotNull(s.gold.transform.Find("Jinbi(Clone)"));
 
@@ -102,15 +103,10 @@ public class EventTests
         Assert.Equal(10000, Convert.ToInt32(claim["eventID"]));
         Assert.Equal(1, Convert.ToInt32(claim["realID"]));
         Assert.True(s.rewards.activeSelf);
-        Assert.Equal("100", Label(s.rewards, "UpContent/Reward_1/Num"));
-        Assert.Equal("10", Label(s.rewards, "UpContent/Reward_2/Num"));
+        Assert.Equal("100", Text(s.rewards, "UpContent/Reward_1/Num"));
+        Assert.Equal("10", Text(s.rewards, "UpContent/Reward_2/Num"));
         Assert.Equal("zuijijin", s.rewards.transform.Find("UpContent/Reward_2/Icon").GetComponent<UISprite>().spriteName);
         Assert.Empty(Engine.Errors);
-    }
-
-    static string Label(GameObject root, string path)
-    {
-        return root.transform.Find(path).GetComponent<UILabel>().text;
     }
 
     /// <summary>The model the stage shows: its one active child.</summary>
@@ -140,8 +136,7 @@ public class EventTests
         public Screens()
         {
             GameObject ui = GameObject.Find("UISystem");
-            GUIManager gui = ui.AddComponent<GUIManager>();
-            gui.MainUIGo = Child(ui.transform.parent.gameObject, "MainUI");
+            GUIManager gui = Panels(ui, Child(ui.transform.parent.gameObject, "MainUI"));
             gold = Child(gui.MainUIGo, "Gold");
             gold.tag = "UIGold";
             Child(gui.MainUIGo, "Fund").tag = "UIFund";
@@ -151,7 +146,7 @@ public class EventTests
             Child(rewards, "Bg").AddComponent<UISprite>();
             foreach (string reward in new[] { "UpContent/Reward_1", "UpContent/Reward_2" })
             {
-                Child(rewards, reward + "/Num").AddComponent<UILabel>();
+                Label(rewards, reward + "/Num");
                 Child(rewards, reward + "/Icon").AddComponent<UISprite>();
             }
             Child(rewards, "DownBg/CookBookChip_1");
@@ -171,62 +166,24 @@ public class EventTests
             buff.AddComponent<EventBuffGetAwards>();
             EventBuffOne one = events.AddComponent<EventBuffOne>();
             one.buffObj = buff;
-            buffContent = one.buffContent = Child(buff, "Label").AddComponent<UILabel>();
-            buffContent.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(one, "OnLabelClick"));
+            buffContent = one.buffContent = Label(buff, "Label");
+            Button(buffContent.gameObject, one, "OnLabelClick");
 
             guest = Child(events, "Debuff_8", false);
             EventDebuffThree three = events.AddComponent<EventDebuffThree>();
             three.deBuffObj = guest;
-            guestLeft = three.debuffContentLeft = Child(guest, "Left/Label").AddComponent<UILabel>();
-            guestRight = three.debuffContentRight = Child(guest, "Right/Label").AddComponent<UILabel>();
+            guestLeft = three.debuffContentLeft = Label(guest, "Left/Label");
+            guestRight = three.debuffContentRight = Label(guest, "Right/Label");
             guestLabel = Child(guest, "Next");
-            guestLabel.AddComponent<UIButton>().onClick.Add(new EventDelegate(three, "OnLabelClick"));
+            Button(guestLabel, three, "OnLabelClick");
 
             GameObject farmer = new GameObject("OldFarmer");
             Engine.SetResource("Event/BuffAndDebuff/OldFarmer", farmer);
             farmer.AddComponent<Animator>();
             farmer.AddComponent<CapsuleCollider>();
 
-            RoleBundles("zhujue_nan_", "toufa001", "shenti01");
+            RoleBundles("zhujue_nan_", "toufa001", "lian", "shenti01");
             new GameObject("RoleCustomization").AddComponent<RoleCustomizationNan>();
         }
-    }
-
-    /// <summary>
-    /// The male role's asset bundles as RoleCustomizationNan reads them: the skeleton (with its animator, skinned
-    /// mesh and the bones Bip01/Bip01_Prop1) and, for the face and the sample player's hair and body, the part's
-    /// skinned mesh and its bone names.
-    /// </summary>
-    static void RoleBundles(string prefix, string hair, string body)
-    {
-        GameObject skeleton = new GameObject("characterbase");
-        Child(skeleton, "Bip01/Bip01_Prop1");
-        Engine.SetResource(prefix + "characterbase.unity3d/characterbase", skeleton);
-        skeleton.AddComponent<Animator>();
-        skeleton.AddComponent<SkinnedMeshRenderer>();
-        foreach (string part in new[] { hair, "lian", body })
-        {
-            GameObject mesh = new GameObject("rendererobject");
-            Engine.SetResource(prefix + part + ".unity3d/rendererobject", mesh);
-            mesh.AddComponent<SkinnedMeshRenderer>();
-            Engine.SetResource(prefix + part + ".unity3d/bonenames", new StringHolder { content = new[] { "Bip01" } });
-        }
-    }
-
-    static GameObject Child(GameObject parent, string path, bool active = true)
-    {
-        Transform t = parent.transform;
-        foreach (string name in path.Split('/'))
-        {
-            Transform next = t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.parent = t;
-            }
-            t = next;
-        }
-        t.gameObject.SetActive(active);
-        return t.gameObject;
     }
 }

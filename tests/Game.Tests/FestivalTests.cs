@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class FestivalTests
 {
@@ -32,7 +33,7 @@ public class FestivalTests
         {
             GameWorld.Click(s.gift);
         }
-        Assert.Equal("3", Label(s.game, "InGame/Prize/Label_PrizeNum"));
+        Assert.Equal("3", Text(s.game, "InGame/Prize/Label_PrizeNum"));
         Assert.True(s.game.transform.Find("TeXiao1").gameObject.activeSelf);
         Assert.Equal(3, s.coins.transform.childCount - 4);
         GameWorld.Steps(15, 0.2f);
@@ -44,21 +45,16 @@ public class FestivalTests
         // The taps go to the server, whose prize ends the game.
         Assert.Equal(3, Convert.ToInt32(Assert.Single(GameWorld.Server.RequestsTo(RequestRoute.FESTIVAL_GIFT)).Msg["pushNum"]));
         Assert.True(s.game.transform.Find("GameEnd").gameObject.activeSelf);
-        Assert.Equal("3", Label(s.game, "GameEnd/Label_ClickNum"));
-        Assert.Equal("您获得了：50美食基金！", Label(s.game, "GameEnd/Label_GetPrize"));
+        Assert.Equal("3", Text(s.game, "GameEnd/Label_ClickNum"));
+        Assert.Equal("您获得了：50美食基金！", Text(s.game, "GameEnd/Label_GetPrize"));
 
         // One game per opening: the window opened again starts anew, but the game does not.
         GUIManager.singleton.UISkip(s.operation);
         GUIManager.singleton.UISkip(s.operation);
         Assert.True(s.game.transform.Find("StartTip").gameObject.activeSelf);
         GameWorld.Click(s.start);
-        Assert.Equal("活动还未开启！", Label(s.dialog, "Label"));
+        Assert.Equal("活动还未开启！", Text(s.dialog, "Label"));
         Assert.Empty(Engine.Errors);
-    }
-
-    static string Label(GameObject root, string path)
-    {
-        return root.transform.Find(path).GetComponent<UILabel>().text;
     }
 
     /// <summary>
@@ -77,15 +73,8 @@ public class FestivalTests
         public Screens()
         {
             GameObject ui = GameObject.Find("UISystem");
-            GUIManager gui = ui.AddComponent<GUIManager>();
-            gui.MainUIGo = Child(ui, "MainUI");
-            GameObject boxes = Child(ui, "MessageBox", false);
-            MessageBox box = boxes.AddComponent<MessageBox>();
-            dialog = Child(ui, "DialogBox", false);
-            Child(dialog, "Label").AddComponent<UILabel>();
-            box.dialogBox = dialog.AddComponent<DialogBox>();
-            box.propBuy = Child(ui, "PropBuy", false).AddComponent<PropBuyBox>();
-            boxes.SetActive(true);
+            GUIManager gui = Panels(ui);
+            dialog = Boxes(ui);
 
             operation = Child(ui, "Operation", false);
             for (int i = 0; i < 4; i++)
@@ -97,10 +86,10 @@ public class FestivalTests
             Child(game, "Gift/Bag").AddComponent<Animator>();
             Child(game, "Gift/Bag/01").AddComponent<Animator>();
             Child(game, "StartTip");
-            Child(game, "InGame/Prize/Label_PrizeNum").AddComponent<UILabel>();
+            Label(game, "InGame/Prize/Label_PrizeNum");
             Child(game, "InGame/Time/WatchSprite/Sprite").AddComponent<UISprite>();
-            Child(game, "GameEnd/Label_ClickNum").AddComponent<UILabel>();
-            Child(game, "GameEnd/Label_GetPrize").AddComponent<UILabel>();
+            Label(game, "GameEnd/Label_ClickNum");
+            Label(game, "GameEnd/Label_GetPrize");
             Child(game, "GameEnd/BGSprite").AddComponent<BoxCollider>();
             Child(game, "TeXiao1");
             Child(game, "Texiao2");
@@ -116,31 +105,14 @@ public class FestivalTests
             FestivalActive festival = game.AddComponent<FestivalActive>();
             festival.giftParent = coins;
             start = Child(game, "StartTip/Button_Start");
-            start.AddComponent<UIButton>().onClick.Add(new EventDelegate(festival, "StartGame"));
+            Button(start, festival, "StartGame");
             gift = Child(game, "InGame/Button_Gift");
-            gift.AddComponent<UIButton>().onClick.Add(new EventDelegate(festival, "ClickGift"));
+            Button(gift, festival, "ClickGift");
 
-            tip = Child(Child(ui.transform.parent.gameObject, "FestivalTip"), "Panel", false);
-            tipText = Child(tip, "Bg/Label").AddComponent<UILabel>();
+            tip = Child(ui.transform.parent.gameObject, "FestivalTip/Panel", false);
+            tipText = Label(tip, "Bg/Label");
             tipButton = Child(tip, "Button_Go");
-            tipButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(festival, "ShowFestivalSence"));
+            Button(tipButton, festival, "ShowFestivalSence");
         }
-    }
-
-    static GameObject Child(GameObject parent, string path, bool active = true)
-    {
-        Transform t = parent.transform;
-        foreach (string name in path.Split('/'))
-        {
-            Transform next = t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.parent = t;
-            }
-            t = next;
-        }
-        t.gameObject.SetActive(active);
-        return t.gameObject;
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 19: the find-food guest — it comes, the player finds the wanted ingredient in the grid, the prize.</summary>
 public class FindFoodTests
@@ -68,9 +69,9 @@ public class FindFoodTests
         GameWorld.Steps(30);
         Transform tip = panel.Find("TiShi");
         Assert.True(tip.gameObject.activeSelf);
-        Assert.Equal("300", UiKit.Text(tip, "money"));
-        Assert.Equal("×2", UiKit.Text(tip, "count"));
-        Assert.Equal("番茄炒蛋残页", UiKit.Text(tip, "name"));
+        Assert.Equal("300", Text(tip, "money"));
+        Assert.Equal("×2", Text(tip, "count"));
+        Assert.Equal("番茄炒蛋残页", Text(tip, "name"));
         Assert.Equal("9001", UiKit.Sprite(tip, "prize"));
         GameWorld.Click(tip.Find("Close").gameObject);
         Assert.False(panel.gameObject.activeSelf);
@@ -83,7 +84,7 @@ public class FindFoodTests
     {
         Transform panel = BuildFindFood();
         GameObject mark = GameObject.Find("UISystem/Event/FindFoodTip").transform.Find("GanTanHao").gameObject;
-        Transform dialog = GameObject.Find("UI Root").transform.Find("DialogBox");
+        Transform dialog = MessageBox.singleton.dialogBox.transform;
 
         // Put off: the panel closes and the mark over the owner shows the guest still waits; it goes when he leaves.
         GameWorld.Server.Push("onFindFood", GameWorld.Json("{\"begin\": 1}"));
@@ -116,7 +117,7 @@ public class FindFoodTests
         GameWorld.Steps(260);
         Assert.Equal(0, Convert.ToInt32(GameWorld.Server.RequestsTo(RequestRoute.FINDPRIZE)[0].Msg["findNum"]));
         Assert.False(panel.gameObject.activeSelf);
-        Assert.Equal("你寻找到的食材为数量为0,获得奖励的奖励为0。", UiKit.Text(dialog, "Label"));
+        Assert.Equal("你寻找到的食材为数量为0,获得奖励的奖励为0。", Text(dialog, "Label"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -127,7 +128,7 @@ public class FindFoodTests
     static Transform BuildFindFood()
     {
         Scene.Start();
-        Transform system = UiKit.Screens();
+        Transform system = CommonScreens();
         GameObject uiCamera = GameObject.Find("UI Root/Camera");
         uiCamera.tag = "UICamera";
         uiCamera.AddComponent<Camera>();
@@ -171,10 +172,10 @@ public class FindFoodTests
         manager.FindFood = game;
         manager.WordTran = panel.Find("SayWords");
         Transform words = panel.Find("SayWords");
-        UiKit.Button(UiKit.Make(words, "Go").Find("Go"), manager, "SetFlag", 0);
-        UiKit.Button(words.Find("Go"), manager, "Next");
-        UiKit.Button(UiKit.Make(words, "Later").Find("Later"), manager, "Next");
-        UiKit.Button(UiKit.Make(panel, "TiShi/Close").Find("TiShi/Close"), finder, "SetTishiFalse");
+        Button(Child(words, "Go"), manager, "SetFlag", 0);
+        Button(words.Find("Go"), manager, "Next");
+        Button(Child(words, "Later"), manager, "Next");
+        Button(Child(panel, "TiShi/Close"), finder, "SetTishiFalse");
         return panel;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 18: the food contest — a tier opens, a recipe is entered, the score and the medals, the prize.</summary>
 public class FoodContestTests
@@ -10,9 +11,9 @@ public class FoodContestTests
     public void ARoundOpensTheRecipeScoresSilverAndThePrizeShows()
     {
         Scene.Start();
-        UiKit.Screens();
+        CommonScreens();
         Transform contest = BuildContest();
-        GameObject building = UiKit.Building("Bisai").gameObject;
+        GameObject building = Building("Bisai").gameObject;
         building.AddComponent<ClickFoodContest>();
 
         string level = Application.loadedLevelName;
@@ -42,12 +43,12 @@ public class FoodContestTests
         GameWorld.Steps(2);
         Transform right = contest.Find("RightInfo");
         Assert.True(right.gameObject.activeSelf);
-        Assert.Equal("500", UiKit.Text(right, "Label_Price"));
+        Assert.Equal("500", Text(right, "Label_Price"));
         Transform grid = right.Find("CookBookView/Grid");
         Assert.Equal(3, grid.childCount);
-        Assert.Equal("青椒肉丝", UiKit.Text(right, "CookBookChoiced/Label_Name"));
+        Assert.Equal("青椒肉丝", Text(right, "CookBookChoiced/Label_Name"));
         GameWorld.Click(grid.Find("5006/BGSprite").gameObject);
-        Assert.Equal("麻婆豆腐", UiKit.Text(right, "CookBookChoiced/Label_Name"));
+        Assert.Equal("麻婆豆腐", Text(right, "CookBookChoiced/Label_Name"));
 
         // The round: the server scores 250 (silver at 200) against the friend's 320 (gold at 300).
         GameWorld.Server.Reply(RequestRoute.START_FOODCONTEST, GameWorld.Json(
@@ -60,12 +61,12 @@ public class FoodContestTests
         Transform result = contest.Find("Resault");
         Assert.False(right.gameObject.activeSelf);
         Assert.True(result.gameObject.activeSelf);
-        Assert.Equal("麻婆豆腐", UiKit.Text(result, "Tips/Sliver"));
-        Assert.Equal("获得街道大赛", UiKit.Text(result, "Tips/Sliver/Label_Name"));
+        Assert.Equal("麻婆豆腐", Text(result, "Tips/Sliver"));
+        Assert.Equal("获得街道大赛", Text(result, "Tips/Sliver/Label_Name"));
         Assert.False(result.Find("Tips/Gold").gameObject.activeSelf);
-        Assert.Equal("250分", UiKit.Text(result, "MySelf/Grade/Num"));
+        Assert.Equal("250分", Text(result, "MySelf/Grade/Num"));
         Assert.Equal("gy_00090", UiKit.Sprite(result, "MySelf/CookBookItem/Medal/Odd/1"));
-        Assert.Equal("老王", UiKit.Text(result, "FriendGrade/1/Name"));
+        Assert.Equal("老王", Text(result, "FriendGrade/1/Name"));
         Assert.Equal("gy_00089", UiKit.Sprite(result, "FriendGrade/1/CookBookItem/Medal/Odd/1"));
 
         // The prize: 100 food fund and two recipe pages; closing it offers the share.
@@ -74,9 +75,9 @@ public class FoodContestTests
         Transform prize = contest.Find("Prize");
         Assert.True(prize.gameObject.activeSelf);
         Assert.False(result.gameObject.activeSelf);
-        Assert.Equal("X 100", UiKit.Text(prize, "1/Num"));
+        Assert.Equal("X 100", Text(prize, "1/Num"));
         Assert.True(prize.Find("1/Money").gameObject.activeSelf);
-        Assert.Equal("番茄炒蛋残页", UiKit.Text(prize, "2/CookBookChip/Name"));
+        Assert.Equal("番茄炒蛋残页", Text(prize, "2/CookBookChip/Name"));
         Assert.False(prize.Find("3").gameObject.activeSelf);
         GameWorld.Click(prize.Find("Close").gameObject);
         Assert.True(contest.Find("WeiShare").gameObject.activeSelf);
@@ -96,9 +97,9 @@ public class FoodContestTests
         Assert.Equal("gy_00091", UiKit.Sprite(result, "FriendGrade/1/CookBookItem/Medal/Odd/1"));
         Assert.Equal("gy_00089", UiKit.Sprite(result, "FriendGrade/2/CookBookItem/Medal/Odd/1"));
         Assert.Equal("gy_00090", UiKit.Sprite(result, "FriendGrade/3/CookBookItem/Medal/Odd/1"));
-        Assert.Equal("300分", UiKit.Text(result, "FriendGrade/2/Grade/Num"));
+        Assert.Equal("300分", Text(result, "FriendGrade/2/Grade/Num"));
         Assert.False(result.Find("MySelf/CookBookItem/Medal/Odd").gameObject.activeSelf);
-        Assert.Equal("您的青椒肉丝在比赛中没有获得名次呢，请再接再厉吧！", UiKit.Text(result, "Tips/No"));
+        Assert.Equal("您的青椒肉丝在比赛中没有获得名次呢，请再接再厉吧！", Text(result, "Tips/No"));
         Assert.False(result.Find("Texiao").gameObject.activeSelf);
         // The prize still shows; without a medal no share is offered.
         GameWorld.Click(result.gameObject);
@@ -113,7 +114,7 @@ public class FoodContestTests
     {
         Transform contest = OpenStreetTier();
         Transform right = contest.Find("RightInfo");
-        Transform dialog = GameObject.Find("UI Root").transform.Find("DialogBox");
+        Transform dialog = MessageBox.singleton.dialogBox.transform;
 
         // 5002 won street gold (the server's recipe push): it shows the medal and may not enter again.
         GameWorld.Server.Push("onCookbookOne", GameWorld.Json("{\"info\": [10001, 5002, 2, 20, 20, 25, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0]}"));
@@ -124,7 +125,7 @@ public class FoodContestTests
         Assert.Equal("gy_00089", UiKit.Sprite(right, "CookBookView/Grid/5002/Medal/Odd/3"));
         Assert.Equal("gy_00092", UiKit.Sprite(right, "CookBookView/Grid/5002/Medal/Odd/3/Word"));
         GameWorld.Click(right.Find("Button_Start").gameObject);
-        Assert.Equal("该菜谱已获得当前赛区的金牌，不能再次参加本赛区比赛！", UiKit.Text(dialog, "Label"));
+        Assert.Equal("该菜谱已获得当前赛区的金牌，不能再次参加本赛区比赛！", Text(dialog, "Label"));
         GameWorld.Steps(1);
         Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.START_FOODCONTEST));
 
@@ -134,7 +135,7 @@ public class FoodContestTests
         GameWorld.Server.Reply(RequestRoute.START_FOODCONTEST, GameWorld.Json("{\"code\": 17}"));
         GameWorld.Click(right.Find("Button_Start").gameObject);
         GameWorld.Steps(2);
-        Assert.Equal("请求失败！！！！", UiKit.Text(dialog, "Label"));
+        Assert.Equal("请求失败！！！！", Text(dialog, "Label"));
         GameWorld.Click(right.Find("Button_Start").gameObject);
         Assert.Equal(2, GameWorld.Server.RequestsTo(RequestRoute.START_FOODCONTEST).Count);
 
@@ -147,11 +148,11 @@ public class FoodContestTests
         GameWorld.Steps(3, 1f);
         Transform skip = contest.Find("Street/CanNotDo/Button_Clean");
         Assert.False(contest.Find("Street/CanDo").gameObject.activeSelf);
-        Assert.Equal("6", UiKit.Text(skip, "Label_Prize"));
+        Assert.Equal("6", Text(skip, "Label_Prize"));
         Assert.Equal("ggzy_00013", UiKit.Sprite(skip, "Sprite"));
-        Assert.StartsWith("下次比赛时间0:30:", UiKit.Text(skip, "CD/Label"));
+        Assert.StartsWith("下次比赛时间0:30:", Text(skip, "CD/Label"));
         GameWorld.Click(skip.gameObject);
-        Assert.Equal("6", UiKit.Text(contest, "IsQuickOff/Label_Cast"));
+        Assert.Equal("6", Text(contest, "IsQuickOff/Label_Cast"));
 
         // A refused skip opens the recharge screen; an accepted one closes the question, and the server's push
         // ends the cooldown.
@@ -177,9 +178,7 @@ public class FoodContestTests
     static Transform OpenStreetTier()
     {
         Scene.Start();
-        Transform system = UiKit.Screens();
-        UiKit.Make(system, "-RechargeAndVip");
-        system.gameObject.AddComponent<RechargeAndVipManager>();
+        CommonScreens();
         Transform contest = BuildContest();
         GameWorld.Server.Push("onRoleMatch", GameWorld.Json("{\"info\": [10001, 0, 0, 0, 0, 0, 0, 0, 1, 4]}"));
         GameWorld.Steps(1);
@@ -207,12 +206,12 @@ public class FoodContestTests
             "Resault/Tips/Sliver/Label_Name:UILabel", "Resault/Tips/Copper/Label_Name:UILabel", "Resault/Tips/Gold:UILabel",
             "Resault/Tips/Sliver:UILabel", "Resault/Tips/Copper:UILabel", "Resault/Tips/No:UILabel", "Resault/-Texiao",
             "-Prize", "-IsQuickOff/Label_Cast:UILabel", "IsQuickOff/MatchName:UILabel", "IsQuickOff/MatchSprite:UISprite", "-WeiShare");
-        CookBookItem(UiKit.Make(contest, "RightInfo/CookBookChoiced").Find("RightInfo/CookBookChoiced"), false);
+        CookBookItem(Child(contest, "RightInfo/CookBookChoiced"), false);
         foreach (string who in new[] { "MySelf", "FriendGrade/1", "FriendGrade/2", "FriendGrade/3" })
         {
             Transform slot = UiKit.Make(contest, "Resault/" + who + "/Name:UILabel", "Resault/" + who + "/Head:UISprite",
                 "Resault/" + who + "/Grade:UIProgressBar", "Resault/" + who + "/Grade/Num:UILabel").Find("Resault/" + who);
-            CookBookItem(UiKit.Make(slot, "CookBookItem").Find("CookBookItem"), false);
+            CookBookItem(Child(slot, "CookBookItem"), false);
         }
         for (int i = 1; i <= 4; i++)
         {
@@ -223,13 +222,13 @@ public class FoodContestTests
         FoodContest screen = contest.gameObject.AddComponent<FoodContest>();
         foreach (string tier in new[] { "Street", "City", "Province", "Country", "World" })
         {
-            UiKit.Button(contest.Find(tier + "/CanDo"), screen, "ChoiceContest", contest.Find(tier).gameObject);
-            UiKit.Button(contest.Find(tier + "/CanNotDo/Button_Clean"), screen, "ResetTime", contest.Find(tier + "/CanNotDo/Button_Clean").gameObject);
+            Button(contest.Find(tier + "/CanDo"), screen, "ChoiceContest", contest.Find(tier).gameObject);
+            Button(contest.Find(tier + "/CanNotDo/Button_Clean"), screen, "ResetTime", contest.Find(tier + "/CanNotDo/Button_Clean").gameObject);
         }
-        UiKit.Button(UiKit.Make(contest, "RightInfo/Button_Start").Find("RightInfo/Button_Start"), screen, "StartGame");
-        UiKit.Button(contest.Find("Resault"), screen, "ShowPrize");
-        UiKit.Button(UiKit.Make(contest, "IsQuickOff/Button_OK").Find("IsQuickOff/Button_OK"), screen, "ResetTime", contest.Find("IsQuickOff/Button_OK").gameObject);
-        UiKit.Button(UiKit.Make(contest, "Prize/Close").Find("Prize/Close"), screen, "ClosePrize");
+        Button(Child(contest, "RightInfo/Button_Start"), screen, "StartGame");
+        Button(contest.Find("Resault"), screen, "ShowPrize");
+        Button(Child(contest, "IsQuickOff/Button_OK"), screen, "ResetTime", contest.Find("IsQuickOff/Button_OK").gameObject);
+        Button(Child(contest, "Prize/Close"), screen, "ClosePrize");
         return contest;
     }
 
@@ -251,8 +250,8 @@ public class FoodContestTests
 }
 
 /// <summary>
-/// What the UI scene and the restaurant's buildings hold for the contest, find-food, party and advert tests: the
-/// screens' managers, the Operation panel with its tabs, buildings; and a small builder for prefab trees.
+/// What the UI scene holds for the contest, find-food, party and advert tests: the Operation panel with its tabs; and
+/// a small builder for prefab trees.
 /// </summary>
 static class UiKit
 {
@@ -270,14 +269,7 @@ static class UiKit
             foreach (string part in parts[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string name = part.TrimStart('-');
-                Transform next = t.Find(name);
-                if (next == null)
-                {
-                    next = new GameObject(name).transform;
-                    next.parent = t;
-                    next.gameObject.SetActive(name == part);
-                }
-                t = next;
+                t = t.Find(name) ?? Child(t, name, name == part);
             }
             if (parts.Length > 1)
             {
@@ -295,53 +287,9 @@ static class UiKit
         return root;
     }
 
-    /// <summary>Gives the object a button whose click calls target.method(args), as the editor sets it.</summary>
-    public static UIButton Button(Transform t, MonoBehaviour target, string method, params object[] args)
-    {
-        UIButton button = t.GetComponent<UIButton>() ?? t.gameObject.AddComponent<UIButton>();
-        EventDelegate call = new EventDelegate(target, method);
-        for (int i = 0; i < args.Length; i++)
-        {
-            call.parameters[i] = new EventDelegate.Parameter(args[i]);
-        }
-        button.onClick.Add(call);
-        return button;
-    }
-
-    public static string Text(Transform t, string path)
-    {
-        return t.Find(path).GetComponent<UILabel>().text;
-    }
-
     public static string Sprite(Transform t, string path)
     {
         return t.Find(path).GetComponent<UISprite>().spriteName;
-    }
-
-    /// <summary>The UI scene's managers on UI Root (the drawn scene's, or a new one): panels (GUIManager with the main
-    /// UI), message boxes, the clock, the building icons; and UISystem. Returns UISystem.</summary>
-    public static Transform Screens()
-    {
-        GameObject root = GameObject.Find("UI Root") ?? new GameObject("UI Root");
-        root.SetActive(false);
-        GUIManager gui = root.AddComponent<GUIManager>();
-        gui.MainUIGo = Make(root.transform, "Camera/Panel/MainUI/Month:UILabel", "Camera/Panel/MainUI/Day:UILabel",
-            "Camera/Panel/MainUI/Hour:UILabel", "Camera/Panel/MainUI/Minute:UILabel").Find("Camera/Panel/MainUI").gameObject;
-        MessageBox boxes = root.AddComponent<MessageBox>();
-        boxes.dialogBox = Make(root.transform, "-DialogBox", "DialogBox/Label:UILabel").Find("DialogBox").gameObject.AddComponent<DialogBox>();
-        boxes.propBuy = Make(root.transform, "-PropBuy").Find("PropBuy").gameObject.AddComponent<PropBuyBox>();
-        TimeManager clock = root.AddComponent<TimeManager>();
-        clock.g_month = gui.MainUIGo.transform.Find("Month").gameObject;
-        clock.g_day = gui.MainUIGo.transform.Find("Day").gameObject;
-        clock.g_hour = gui.MainUIGo.transform.Find("Hour").gameObject;
-        clock.g_minite = gui.MainUIGo.transform.Find("Minute").gameObject;
-        root.AddComponent<GossipManager>();
-        root.AddComponent<WeatherSystem>();
-        BuildingIconTips icons = Make(root.transform, "BuildingTips").Find("BuildingTips").gameObject.AddComponent<BuildingIconTips>();
-        icons.tipPrefab = new GameObject("BuildingTip");
-        icons.tipPrefab.SetActive(false);
-        root.SetActive(true);
-        return Make(root.transform, "Camera/Panel/UISystem").Find("Camera/Panel/UISystem");
     }
 
     /// <summary>UISystem/Operation (hidden): tabs 1-4 that show Content 1-3 and, for tab 4, Content 4.</summary>
@@ -355,12 +303,5 @@ static class UiKit
             tab.onChange.Add(new EventDelegate(delegate { content.SetActive(tab.value); }));
         }
         return operation;
-    }
-
-    /// <summary>A building of the drawn restaurant (CommonScene/jianzhuwu/Jianzhu/&lt;name&gt;).</summary>
-    public static Transform Building(string name)
-    {
-        Transform rest = GameObject.Find(raltavioDrawGameObject.Singleton.CurrentRestaurant.RestaurantGoName).transform;
-        return Make(rest, "CommonScene/jianzhuwu/Jianzhu/" + name).Find("CommonScene/jianzhuwu/Jianzhu/" + name);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 12: friends hired as staff (the hire screen) and friends who drop in as guests.</summary>
 public class FriendStaffTests
@@ -82,7 +83,7 @@ public class FriendStaffTests
     public void AFriendDropsInAsAGuestUnlessHeWorksHere()
     {
         Scene.Start();
-        Clock();
+        Clock(new GameObject("TimeManager"));
         GameWorld.Server.Push("onFriendAdd", Friend(EmployTime(9000), 1));
         GameWorld.Steps(1);
         new GameObject("FriCusManager").AddComponent<FriCusManager>();
@@ -122,7 +123,7 @@ public class FriendStaffTests
         GameWorld.Click(figure.gameObject);
         Assert.True(card.gameObject.activeSelf);
         Assert.False(name.gameObject.activeSelf);
-        Assert.Equal("王记面馆", card.Find("Label_RestName").GetComponent<UILabel>().text);
+        Assert.Equal("王记面馆", Text(card, "Label_RestName"));
         Assert.True(card.Find("Star/3").gameObject.activeSelf);
         Assert.False(card.Find("Star/4").gameObject.activeSelf);
         GameWorld.Click(card.Find("BG").gameObject);
@@ -153,10 +154,7 @@ public class FriendStaffTests
     /// <summary>The sample player with one field of its role set otherwise.</summary>
     static raltavioGameObjectPlayer StartWith(ERole field, object value)
     {
-        JsonObject world = GameWorld.Json(System.IO.File.ReadAllText(GameWorld.SampleWorld));
-        JsonObject join = (JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME];
-        ((JsonArray)join["roleInfo"])[(int)field] = value;
-        GameWorld.NewServer(GameWorld.SampleWorld).Reply(RequestRoute.JOIN_GAME, join);
+        GameWorld.NewServer(join => ((JsonArray)join["roleInfo"])[(int)field] = value);
         return GameWorld.Boot();
     }
 
@@ -167,82 +165,26 @@ public class FriendStaffTests
     /// </summary>
     static Transform FigureScene()
     {
-        GameObject uiCamera = new GameObject("UICamera");
-        uiCamera.tag = "UICamera";
-        uiCamera.AddComponent<Camera>();
-        GameObject gui = new GameObject("GUIManager");
-        gui.AddComponent<GUIManager>().MainUIGo = Go(gui.transform, "MainUI");
-        Transform talk = Go(GameObject.Find("UISystem").transform, "Communication").transform;
+        NewCamera("UICamera", "UICamera");
+        Panels(new GameObject("GUIManager"));
+        Transform talk = Child(GameObject.Find("UISystem").transform, "Communication");
 
         GameObject info = new GameObject("FriEmpInfo");
         Engine.SetResource("Communication/FriEmpInfo", info);
-        Go(info.transform, "Head").AddComponent<UISprite>();
-        Go(info.transform, "Label_Name").AddComponent<UILabel>();
-        Go(info.transform, "Label_RestName").AddComponent<UILabel>();
-        for (int i = 1; i <= 5; i++)
-        {
-            Go(info.transform, "Star/" + i);
-        }
-        Go(info.transform, "Button_Visit");
-        Go(info.transform, "BG");
+        Child(info, "Head").AddComponent<UISprite>();
+        Label(info, "Label_Name");
+        Label(info, "Label_RestName");
+        Stars(info, "Star");
+        Child(info, "Button_Visit");
+        Child(info, "BG");
         GameObject tag = new GameObject("FriendName");
         Engine.SetResource("Communication/FriendName", tag);
-        Go(tag.transform, "Label").AddComponent<UILabel>();
+        Label(tag, "Label");
 
-        GameObject body = new GameObject("characterbase");
-        Engine.SetResource("zhujue_nan_characterbase.unity3d/characterbase", body);
-        body.AddComponent<Animator>();
-        body.AddComponent<SkinnedMeshRenderer>();
-        Go(body.transform, "Bip01/Bip01_Prop1");
-        foreach (string part in new[] { "toufa", "toufa001", "toufa002", "toufa003", "toufa004", "lian", "shenti", "shenti01", "shenti02", "shenti03", "shenti04", "shenti05" })
-        {
-            string bundle = "zhujue_nan_" + part + ".unity3d/";
-            GameObject mesh = new GameObject("rendererobject");
-            Engine.SetResource(bundle + "rendererobject", mesh);
-            mesh.AddComponent<SkinnedMeshRenderer>();
-            StringHolder bones = new StringHolder();
-            bones.content = new[] { "Bip01" };
-            Engine.SetResource(bundle + "bonenames", bones);
-        }
+        RoleBundles("zhujue_nan_", "toufa", "toufa001", "toufa002", "toufa003", "toufa004", "lian", "shenti", "shenti01", "shenti02", "shenti03",
+            "shenti04", "shenti05");
         new GameObject("RoleCustomizationNan").AddComponent<RoleCustomizationNan>();
         return talk;
-    }
-
-    static GameObject Go(Transform parent, string path)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            Transform next = parent.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.parent = parent;
-            }
-            parent = next;
-        }
-        return parent.gameObject;
-    }
-
-    /// <summary>The UI scene's clock (its day and time labels, the gossip and weather it drives), which the
-    /// restaurant's customers run by.</summary>
-    static void Clock()
-    {
-        GameObject go = new GameObject("TimeManager");
-        go.SetActive(false);
-        TimeManager time = go.AddComponent<TimeManager>();
-        foreach (string name in new[] { "Month", "Day", "Hour", "Minute" })
-        {
-            GameObject label = new GameObject(name);
-            label.transform.parent = go.transform;
-            label.AddComponent<UILabel>();
-        }
-        time.g_month = go.transform.Find("Month").gameObject;
-        time.g_day = go.transform.Find("Day").gameObject;
-        time.g_hour = go.transform.Find("Hour").gameObject;
-        time.g_minite = go.transform.Find("Minute").gameObject;
-        go.AddComponent<GossipManager>();
-        go.AddComponent<WeatherSystem>();
-        go.SetActive(true);
     }
 }
 
@@ -250,9 +192,9 @@ public class FriendStaffTests
 /// The friend-hire screen as the UI scene holds it: the panel manager and dialog box, the clock the countdown reads,
 /// the hire panel (its grid with UIFriendEmployee, the place counts) and the card prefab "UI/Employee/FriendItem".
 /// </summary>
-internal class HireScene
+internal class HireScene : UISystemScene
 {
-    public GameObject Panel, Dialog;
+    public GameObject Panel;
     public UIFriendEmployee Screen;
 
     public HireScene()
@@ -268,27 +210,18 @@ internal class HireScene
         item.slider = Child(card, "Slider").AddComponent<UISlider>();
         item.time = Label(item.slider.gameObject, "Label_Time");
         item.guYongBtn = Child(card, "Button_Employ");
-        item.guYongBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, "OnClickEmployButton"));
+        Button(item.guYongBtn, item, "OnClickEmployButton");
 
-        GameObject ui = new GameObject("UISystem");
-        ui.SetActive(false);
-        GUIManager gui = ui.AddComponent<GUIManager>();
-        gui.MainUIGo = Child(ui, "MainUI");
-        MessageBox boxes = ui.AddComponent<MessageBox>();
-        Dialog = Child(ui, "DialogBox", false);
-        Label(Dialog, "Label");
-        boxes.dialogBox = Dialog.AddComponent<DialogBox>();
-        boxes.propBuy = Child(ui, "PropBuy", false).AddComponent<PropBuyBox>();
-        GameObject clock = Child(ui, "TimeManager", false);
+        GameObject clock = Child(UI, "TimeManager", false);
         TimeManager.singlenton = clock.AddComponent<TimeManager>();
 
-        Panel = Child(ui, "FriendEmployee", false);
-        GameObject grid = Child(Child(Panel, "Scroll"), "Grid");
+        Panel = Child(UI, "FriendEmployee", false);
+        GameObject grid = Child(Panel, "Scroll/Grid");
         grid.AddComponent<UIGrid>();
         Screen = grid.AddComponent<UIFriendEmployee>();
         Screen.employSum = Label(Panel, "Label_Sum");
         Screen.employedNum = Label(Panel, "Label_Employed");
-        ui.SetActive(true);
+        UI.SetActive(true);
     }
 
     /// <summary>The staff screen's friend tab opens the panel; its cards come over the next frames.</summary>
@@ -307,27 +240,5 @@ internal class HireScene
     public UIFriendItem Card(int i)
     {
         return Screen.transform.GetChild(i).GetComponent<UIFriendItem>();
-    }
-
-    /// <summary>What the dialog box says; the player then taps it away.</summary>
-    public string Said()
-    {
-        Assert.True(Dialog.activeSelf);
-        string text = Dialog.transform.Find("Label").GetComponent<UILabel>().text;
-        GameWorld.Click(Dialog);
-        return text;
-    }
-
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.SetActive(active);
-        return go;
-    }
-
-    static UILabel Label(GameObject parent, string name)
-    {
-        return Child(parent, name).AddComponent<UILabel>();
     }
 }

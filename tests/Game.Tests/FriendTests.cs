@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class FriendTests
 {
@@ -17,8 +18,8 @@ public class FriendTests
         GameWorld.Click(s.openFriends);
         GameWorld.Steps(2);
         Assert.True(s.friendInfo.activeSelf);
-        Assert.Equal("老王", Label(s.grid.transform.Find("20002/Name")));
-        Assert.Equal("王记面馆", Label(s.grid.transform.Find("20002/RestName")));
+        Assert.Equal("老王", Text(s.grid, "20002/Name"));
+        Assert.Equal("王记面馆", Text(s.grid, "20002/RestName"));
         Assert.True(s.grid.transform.Find("20002/Star/3").gameObject.activeSelf);
         Assert.False(s.grid.transform.Find("20002/Star/4").gameObject.activeSelf);
 
@@ -31,7 +32,7 @@ public class FriendTests
         Assert.Equal("小李", GameWorld.Server.RequestsTo("fs.handler.findFriendByName")[0].Msg["friendName"]);
         Transform found = s.search.transform.Find("Find");
         Assert.True(found.gameObject.activeSelf);
-        Assert.Equal("小李", Label(found.Find("Name")));
+        Assert.Equal("小李", Text(found, "Name"));
         Assert.Equal("g02", found.Find("Head").GetComponent<UISprite>().spriteName);
 
         GameWorld.Click(found.gameObject);
@@ -41,12 +42,12 @@ public class FriendTests
         GameWorld.Server.Push("onFriendAdd", GameWorld.Json("{\"role\": [30003, \"小李\", 12, 1, 1, 2, \"李家小厨\", 2, 0, 0, 0]}"));
         GameWorld.Steps(2);
         Assert.Equal("李家小厨", raltavioGameGlobal.Singleton.Friends[30003].FRestaurantName);
-        Assert.Equal("小李", Label(s.grid.transform.Find("30003/Name")));
-        Assert.Equal("2", Label(s.friend.transform.Find("Label_Num")));
+        Assert.Equal("小李", Text(s.grid, "30003/Name"));
+        Assert.Equal("2", Text(s.friend, "Label_Num"));
 
         // A message to the first friend.
         GameWorld.Click(s.grid.transform.Find("20002/Button_Message").gameObject);
-        Assert.Equal("TO:老王", Label(s.message.transform.Find("Label_FriendName")));
+        Assert.Equal("TO:老王", Text(s.message, "Label_FriendName"));
         s.message.transform.Find("Input_Message").GetComponent<UIInput>().value = "周末来吃面";
         GameWorld.Click(s.message.transform.Find("Button_Send").gameObject);
         GameWorld.Steps(1);
@@ -55,7 +56,7 @@ public class FriendTests
         Assert.Equal("周末来吃面", sent["msg"]);
         Assert.False(s.message.activeSelf);
         Assert.Equal("", s.message.transform.Find("Input_Message").GetComponent<UIInput>().value);
-        Assert.Equal("消息发送成功！！！！！", Label(s.dialog.transform.Find("Label")));
+        Assert.Equal("消息发送成功！！！！！", Text(s.dialog, "Label"));
 
         // Delete the first friend from the delete tab.
         s.del.SetActive(true);
@@ -81,10 +82,10 @@ public class FriendTests
 
         // Adding a friend again or oneself is refused here, without a request.
         AddAndVisit.singleton.AddFriend(null, 20002);
-        Assert.Equal("该玩家已经是你的好友了！", Label(said));
+        Assert.Equal("该玩家已经是你的好友了！", Text(said));
         GameWorld.Steps(1, 10f);
         AddAndVisit.singleton.AddFriend(null, 10001);
-        Assert.Equal("不能加自己为好友！！", Label(said));
+        Assert.Equal("不能加自己为好友！！", Text(said));
         GameWorld.Steps(1, 10f);
         Assert.Empty(GameWorld.Server.RequestsTo("fs.handler.addFriend"));
 
@@ -94,7 +95,7 @@ public class FriendTests
         s.search.transform.Find("Input_PlayerName").GetComponent<UIInput>().value = "无名";
         GameWorld.Click(s.search.transform.Find("Button_Search").gameObject);
         GameWorld.Steps(1);
-        Assert.Equal("没有找到这个玩家！", Label(said));
+        Assert.Equal("没有找到这个玩家！", Text(said));
         Assert.False(s.search.transform.Find("Find").gameObject.activeSelf);
 
         // The server keeps a friend who works as staff.
@@ -104,60 +105,22 @@ public class FriendTests
         s.delGrid.transform.Find("20002/Toggle").GetComponent<UIToggle>().value = true;
         GameWorld.Click(s.del.transform.Find("Button_Delete").gameObject);
         GameWorld.Steps(2);
-        Assert.Equal("角色正在雇佣,不可以删除。", Label(said));
+        Assert.Equal("角色正在雇佣,不可以删除。", Text(said));
         Assert.True(raltavioGameGlobal.Singleton.Friends.ContainsKey(20002));
         Assert.NotNull(s.delGrid.transform.Find("20002"));
     }
 
-    static string Label(Transform t)
-    {
-        return t.GetComponent<UILabel>().text;
-    }
-
     /// <summary>
-    /// The objects the game scene holds for the friend screens: UISystem with the panel manager, the message box,
-    /// the add/visit behaviour, the friend window (list, search, message and delete tabs), the player card, and the
-    /// mail and visit windows the add reply looks at; plus the list item prefabs.
+    /// The friend screens on top of the friend window: the search, message and delete tabs, the visit window the add
+    /// reply looks at, and the delete list's item prefab.
     /// </summary>
-    class Screens
+    class Screens : FriendWindow
     {
-        public GameObject ui, openFriends, friendInfo, friend, grid, search, message, del, delGrid, playerInfo, dialog;
+        public GameObject search, message, del, delGrid;
 
         public Screens()
         {
-            ui = GameObject.Find("UISystem");
-            GUIManager gui = ui.AddComponent<GUIManager>();
-            gui.MainUIGo = Child(ui, "MainUI");
-            AddAndVisit addAndVisit = ui.AddComponent<AddAndVisit>();
-            GameObject boxes = Child(ui, "MessageBox", false);
-            MessageBox box = boxes.AddComponent<MessageBox>();
-            dialog = Child(ui, "DialogBox", false);
-            Child(dialog, "Label").AddComponent<UILabel>();
-            box.dialogBox = dialog.AddComponent<DialogBox>();
-            box.propBuy = Child(ui, "PropBuy", false).AddComponent<PropBuyBox>();
-            Child(ui, "Email", false);
             Child(ui, "VisitUI", false);
-
-            playerInfo = Child(ui, "PlayerInfo", false);
-            Child(playerInfo, "Friend");
-            Child(playerInfo, "NotFriend");
-            friendInfo = Child(ui, "Friend", false);
-            Child(Child(friendInfo, "Tabs"), "Tab_Friends").AddComponent<UIToggle>();
-            addAndVisit.friendInfoGobj = friendInfo;
-            addAndVisit.playerInfo = playerInfo;
-            openFriends = Child(gui.MainUIGo, "Button_Friend");
-            Button(openFriends, addAndVisit, "OpenFriendInfo");
-
-            friend = Child(friendInfo, "ShowFriend");
-            Friend list = friend.AddComponent<Friend>();
-            Child(friend, "Label_Num").AddComponent<UILabel>();
-            GameObject scroll = Child(friend, "Scroll");
-            scroll.AddComponent<UIScrollView>();
-            grid = Child(scroll, "Grid");
-            grid.AddComponent<UIBetterGrid>();
-            list.friendView = grid;
-            list.playerInfo = playerInfo;
-
             search = Child(friend, "Panel_SearchPlayer", false);
             UIInput name = Child(search, "Input_PlayerName").AddComponent<UIInput>();
             Button(Child(search, "Button_Search"), list, "SearchPlayer", name);
@@ -166,63 +129,78 @@ public class FriendTests
             Button(find, addAndVisit, "AddFriend", find, 0, false);
 
             message = Child(friend, "Panel_Message", false);
-            Child(message, "Label_FriendName").AddComponent<UILabel>();
+            Label(message, "Label_FriendName");
             UIInput text = Child(message, "Input_Message").AddComponent<UIInput>();
             Button(Child(message, "Button_Send"), list, "SendEmail", text);
 
             del = Child(friendInfo, "DelFriend", false);
             DelFriend delFriend = del.AddComponent<DelFriend>();
-            GameObject delScroll = Child(del, "Scroll");
-            delScroll.AddComponent<UIScrollView>();
-            delGrid = Child(delScroll, "Grid");
+            Child(del, "Scroll").AddComponent<UIScrollView>();
+            delGrid = Child(del, "Scroll/Grid");
             delGrid.AddComponent<UIGrid>();
             delFriend.grid = delGrid;
             Button(Child(del, "Button_Delete"), delFriend, "DeleteFriend", delGrid);
 
-            GameObject item = new GameObject("friendItem");
-            Engine.SetResource("Friend/friendItem", item);
-            Item(item);
-            Child(item, "Button_Message");
-            Child(item, "Button_Visit");
             GameObject delItem = new GameObject("delFriendItem");
             Engine.SetResource("Friend/delFriendItem", delItem);
             Item(delItem);
             Child(delItem, "Toggle").AddComponent<UIToggle>();
-
-            boxes.SetActive(true);
-        }
-
-        /// <summary>A friend row: name, restaurant, closeness, head and five stars.</summary>
-        static void Item(GameObject go)
-        {
-            Child(go, "Name").AddComponent<UILabel>();
-            Child(go, "RestName").AddComponent<UILabel>();
-            Child(go, "CloseNum").AddComponent<UILabel>();
-            Child(go, "Head").AddComponent<UISprite>();
-            GameObject stars = Child(go, "Star");
-            for (int i = 1; i <= 5; i++)
-            {
-                Child(stars, i.ToString());
-            }
         }
     }
+}
 
-    static GameObject Child(GameObject parent, string name, bool active = true)
+/// <summary>
+/// The friend window as the game scene holds it: UISystem with the panel manager, the message box, the mail window
+/// and the add/visit behaviour; the player card; the friend window (its first tab and its list), which the main UI's
+/// friend button opens; and the list's row prefab.
+/// </summary>
+internal class FriendWindow
+{
+    public GameObject ui, openFriends, friendInfo, friend, grid, playerInfo, dialog;
+    public AddAndVisit addAndVisit;
+    public Friend list;
+
+    public FriendWindow()
     {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.SetActive(active);
-        return go;
+        ui = GameObject.Find("UISystem");
+        GUIManager gui = Panels(ui);
+        addAndVisit = ui.AddComponent<AddAndVisit>();
+        dialog = Boxes(ui);
+        Child(ui, "Email", false);
+
+        playerInfo = Child(ui, "PlayerInfo", false);
+        Child(playerInfo, "Friend");
+        Child(playerInfo, "NotFriend");
+        friendInfo = Child(ui, "Friend", false);
+        Child(friendInfo, "Tabs/Tab_Friends").AddComponent<UIToggle>();
+        addAndVisit.friendInfoGobj = friendInfo;
+        addAndVisit.playerInfo = playerInfo;
+        openFriends = Child(gui.MainUIGo, "Button_Friend");
+        Button(openFriends, addAndVisit, "OpenFriendInfo");
+
+        friend = Child(friendInfo, "ShowFriend");
+        list = friend.AddComponent<Friend>();
+        Label(friend, "Label_Num");
+        Child(friend, "Scroll").AddComponent<UIScrollView>();
+        grid = Child(friend, "Scroll/Grid");
+        grid.AddComponent<UIBetterGrid>();
+        list.friendView = grid;
+        list.playerInfo = playerInfo;
+
+        GameObject item = new GameObject("friendItem");
+        Engine.SetResource("Friend/friendItem", item);
+        Item(item);
+        Child(item, "Button_Message");
+        Child(item, "Button_Visit");
     }
 
-    /// <summary>A button whose click calls target.method(args), as the editor wires NGUI buttons.</summary>
-    static void Button(GameObject go, MonoBehaviour target, string method, params object[] args)
+    /// <summary>A friend row: name, restaurant, closeness, head and five stars.</summary>
+    protected static void Item(GameObject go)
     {
-        EventDelegate call = new EventDelegate(target, method);
-        for (int i = 0; i < args.Length; i++)
-        {
-            call.parameters[i].value = args[i];
-        }
-        go.AddComponent<UIButton>().onClick.Add(call);
+        Label(go, "Name");
+        Label(go, "RestName");
+        Label(go, "CloseNum");
+        Child(go, "Head").AddComponent<UISprite>();
+        Stars(go, "Star");
     }
 }

@@ -31,6 +31,17 @@ public static class GameWorld
         return Server;
     }
 
+    /// <summary>A fresh engine and server from the sample world, its join reply (the player's role, restaurants and
+    /// lists) changed by editJoin.</summary>
+    public static GameServer NewServer(Action<JsonObject> editJoin)
+    {
+        NewServer(SampleWorld);
+        JsonObject join = (JsonObject)((JsonObject)Json(File.ReadAllText(SampleWorld))["routes"])[RequestRoute.JOIN_GAME];
+        editJoin(join);
+        Server.Reply(RequestRoute.JOIN_GAME, join);
+        return Server;
+    }
+
     /// <summary>Boots the game against the server as set; returns the player the join built (or null).</summary>
     public static raltavioGameObjectPlayer Boot(int frames = 10)
     {

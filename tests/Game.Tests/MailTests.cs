@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class MailTests
 {
@@ -25,9 +26,9 @@ public class MailTests
         GameWorld.Steps(1);
         Assert.True(s.email.activeSelf);
         Assert.Equal(new[] { "504", "501", "502", "503" }, Names(s.grid.transform));
-        Assert.Equal("来自：小张", Label(s.grid.transform.Find("501/From")));
-        Assert.StartsWith("来自：", Label(s.grid.transform.Find("503/From")));
-        Assert.Equal("2", Label(s.email.transform.Find("Tab_Email/New/Label")));
+        Assert.Equal("来自：小张", Text(s.grid, "501/From"));
+        Assert.StartsWith("来自：", Text(s.grid, "503/From"));
+        Assert.Equal("2", Text(s.email, "Tab_Email/New/Label"));
 
         // Reading new mail tells the server first; the server then pushes the mail as read.
         GameWorld.Click(s.grid.transform.Find("501/BGSprite").gameObject);
@@ -35,13 +36,13 @@ public class MailTests
         Assert.Equal(501, Convert.ToInt32(GameWorld.Server.RequestsTo("fs.handler.openMail")[0].Msg["mailID"]));
         Transform info = s.email.transform.Find("Info");
         Assert.True(info.gameObject.activeSelf);
-        Assert.Equal("明天来店里坐坐", Label(info.Find("Message")));
-        Assert.Equal("发件人: 小张", Label(info.Find("Name")));
-        Assert.Equal("1/1/2015  12:05", Label(info.Find("Time")));
+        Assert.Equal("明天来店里坐坐", Text(info, "Message"));
+        Assert.Equal("发件人: 小张", Text(info, "Name"));
+        Assert.Equal("1/1/2015  12:05", Text(info, "Time"));
         Assert.True(info.Find("Button_Reply").gameObject.activeSelf);
         Assert.False(info.Find("Annex").gameObject.activeSelf);
         Assert.True(s.grid.transform.Find("501/Old").gameObject.activeSelf);
-        Assert.Equal("1", Label(s.email.transform.Find("Tab_Email/New/Label")));
+        Assert.Equal("1", Text(s.email, "Tab_Email/New/Label"));
         GameWorld.Server.Push("onMailOne", GameWorld.Json("{\"mail\": [501, 10001, 40004, \"小张\", 3, [], \"明天来店里坐坐\", 1, 7500, 0]}"));
         GameWorld.Steps(1);
 
@@ -49,18 +50,18 @@ public class MailTests
         GameWorld.Click(s.grid.transform.Find("502/BGSprite").gameObject);
         Transform gift = info.Find("Annex/Gift");
         Assert.Equal("ggzy_00013", gift.Find("1").GetComponent<UISprite>().spriteName);
-        Assert.Equal("X 200", Label(gift.Find("1/Label")));
+        Assert.Equal("X 200", Text(gift, "1/Label"));
         Assert.False(gift.Find("2").gameObject.activeSelf);
         GameWorld.Click(info.Find("Annex/Button_Get").gameObject);
         GameWorld.Steps(1);
         Assert.Equal(502, Convert.ToInt32(GameWorld.Server.RequestsTo("fs.handler.mailPrize")[0].Msg["mailId"]));
         Assert.False(info.Find("Annex/Button_Get").gameObject.activeSelf);
         Assert.True(info.Find("Annex/Label_Get").gameObject.activeSelf);
-        Assert.Equal("领取成功！！！！", Label(s.dialog.transform.Find("Label")));
+        Assert.Equal("领取成功！！！！", Text(s.dialog, "Label"));
 
         // A visit mail reads from the visit prize texts; then delete it.
         GameWorld.Click(s.grid.transform.Find("503/BGSprite").gameObject);
-        Assert.StartsWith("小张来过你的餐厅", Label(info.Find("Message")));
+        Assert.StartsWith("小张来过你的餐厅", Text(info, "Message"));
         Assert.True(info.Find("Button_Add").gameObject.activeSelf);
         GUIManager.singleton.UISkip(s.email.transform.Find("SureDeleteOne").gameObject);
         GameWorld.Click(s.email.transform.Find("SureDeleteOne/Sure").gameObject);
@@ -72,7 +73,7 @@ public class MailTests
         Assert.False(s.email.transform.Find("SureDeleteOne").gameObject.activeSelf);
         // The main UI's new-mail mark counts what is left unread.
         Assert.True(s.tip.activeSelf);
-        Assert.Equal("1", Label(s.tip.transform.GetChild(0)));
+        Assert.Equal("1", Text(s.tip.transform.GetChild(0)));
         Assert.Empty(Engine.Errors);
     }
 
@@ -92,7 +93,7 @@ public class MailTests
         GUIManager.singleton.UISkip(sure);
         GameWorld.Click(sure.transform.Find("Sure").gameObject);
         GameWorld.Steps(1);
-        Assert.Equal("操作失败，请重试！！！！", Label(s.dialog.transform.Find("Label")));
+        Assert.Equal("操作失败，请重试！！！！", Text(s.dialog, "Label"));
         Assert.Equal(3, SystemDataManager.m_EmailDic.Count);
         Assert.False(sure.activeSelf);
 
@@ -109,23 +110,8 @@ public class MailTests
         GUIManager.singleton.UISkip(sure);
         GameWorld.Click(sure.transform.Find("Sure").gameObject);
         GameWorld.Steps(1);
-        Assert.Equal("邮箱里面空空哒！！！！", Label(s.dialog.transform.Find("Label")));
+        Assert.Equal("邮箱里面空空哒！！！！", Text(s.dialog, "Label"));
         Assert.Equal(2, GameWorld.Server.RequestsTo("fs.handler.delMail").Count);
-    }
-
-    static string Label(Transform t)
-    {
-        return t.GetComponent<UILabel>().text;
-    }
-
-    static string[] Names(Transform t)
-    {
-        string[] names = new string[t.childCount];
-        for (int i = 0; i < names.Length; i++)
-        {
-            names[i] = t.GetChild(i).name;
-        }
-        return names;
     }
 
     /// <summary>
@@ -139,21 +125,15 @@ public class MailTests
         public Screens()
         {
             ui = GameObject.Find("UISystem");
-            GUIManager gui = ui.AddComponent<GUIManager>();
-            gui.MainUIGo = Child(ui, "MainUI");
+            GUIManager gui = Panels(ui);
             tip = Child(gui.MainUIGo, "EmailTip", false);
-            Child(tip, "Label").AddComponent<UILabel>();
+            Label(tip, "Label");
             gui.emailTip = tip;
-            GameObject boxes = Child(ui, "MessageBox", false);
-            MessageBox box = boxes.AddComponent<MessageBox>();
-            dialog = Child(ui, "DialogBox", false);
-            Child(dialog, "Label").AddComponent<UILabel>();
-            box.dialogBox = dialog.AddComponent<DialogBox>();
-            box.propBuy = Child(ui, "PropBuy", false).AddComponent<PropBuyBox>();
+            dialog = Boxes(ui);
 
             email = Child(ui, "Email", false);
             Email mail = email.AddComponent<Email>();
-            Child(Child(Child(email, "Tab_Email"), "New", false), "Label").AddComponent<UILabel>();
+            Label(Child(email, "Tab_Email/New", false), "Label");
             Child(Child(email, "SureDeleteAll", false), "Sure");
             Child(Child(email, "SureDeleteOne", false), "Sure");
             GameObject scroll = Child(email, "Scroll");
@@ -165,7 +145,7 @@ public class MailTests
             GameObject info = Child(email, "Info", false);
             foreach (string label in new[] { "Time", "Message", "Name" })
             {
-                Child(info, label).AddComponent<UILabel>();
+                Label(info, label);
             }
             Child(info, "Head").AddComponent<UISprite>();
             foreach (string button in new[] { "Button_Add", "Button_Reply", "Button_Visit" })
@@ -178,29 +158,19 @@ public class MailTests
             {
                 GameObject slot = Child(gifts, i.ToString());
                 slot.AddComponent<UISprite>();
-                Child(slot, "Label").AddComponent<UILabel>();
+                Label(slot, "Label");
             }
-            Child(annex, "Button_Get").AddComponent<UIButton>().onClick.Add(new EventDelegate(mail, "GetAnnex"));
+            Button(Child(annex, "Button_Get"), mail, "GetAnnex");
             Child(annex, "Label_Get");
 
             GameObject item = new GameObject("EmailItem");
             Engine.SetResource("UI/Email/EmailItem", item);
-            Child(item, "From").AddComponent<UILabel>();
+            Label(item, "From");
             Child(item, "Old", false);
             Child(item, "New", false);
             Child(item, "BGSprite");
-
-            boxes.SetActive(true);
             mailbox = new GameObject("Mailbox");
             mailbox.AddComponent<EmailGobj>();
         }
-    }
-
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.SetActive(active);
-        return go;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 20: the party — a banquet opens to the player, friends are invited, it runs, its prize at the end.</summary>
 public class PartyTests
@@ -10,7 +11,7 @@ public class PartyTests
     public void ABanquetOpensTheFriendIsInvitedItRunsAndItsPrizeShowsAtTheEnd()
     {
         Transform party = BuildParty();
-        GameObject building = UiKit.Building("Jiuba").gameObject;
+        GameObject building = Building("Jiuba").gameObject;
         building.AddComponent<JuBanYanHuiBuild>();
 
         // The server opens the first banquet to the player: the building lights and the first-time tip shows.
@@ -18,7 +19,7 @@ public class PartyTests
         Assert.NotNull(BuildingIconTips.singleton.transform.Find("party"));
         Transform tip = GameObject.Find("UISystem/PartyInvite").transform.Find("PartyTriggle");
         Assert.True(tip.gameObject.activeSelf);
-        Assert.Equal(PartyDataFromServer.partyTip[0], UiKit.Text(tip, "Label"));
+        Assert.Equal(PartyDataFromServer.partyTip[0], Text(tip, "Label"));
         GameWorld.Click(tip.Find("Close").gameObject);
 
         GameWorld.Click(building);
@@ -32,12 +33,12 @@ public class PartyTests
         GameWorld.Click(party.Find("Item/Party1/CanDo").gameObject);
         Transform form = party.Find("ErJiJieMian");
         Assert.True(form.gameObject.activeSelf);
-        Assert.Equal("1000", UiKit.Text(form, "PartyCost/CostNum"));
+        Assert.Equal("1000", Text(form, "PartyCost/CostNum"));
         Assert.Equal("ggzy_00011", UiKit.Sprite(form, "PartyCost/MoneyIcon"));
-        Assert.Equal("0 / 3", UiKit.Text(form, "FriendInvite/InviteFriendNum"));
+        Assert.Equal("0 / 3", Text(form, "FriendInvite/InviteFriendNum"));
         GameWorld.Steps(1);
         Transform friend = form.Find("FriendList/Scroll View/Grid/20002");
-        Assert.Equal("老王的餐厅", UiKit.Text(friend, "WhosRestaurant"));
+        Assert.Equal("老王的餐厅", Text(friend, "WhosRestaurant"));
         Assert.True(friend.Find("StarLevel/Sprite2").gameObject.activeSelf);
         Assert.False(friend.Find("StarLevel/Sprite3").gameObject.activeSelf);
         Assert.Equal(5, form.Find("Addresslist/Scroll View/Grid").childCount);
@@ -45,7 +46,7 @@ public class PartyTests
         Assert.Equal("gy_diming02", UiKit.Sprite(form, "AddressSelect/ItemPlace/PlaceSprite"));
         Assert.Equal("Yutian", UiKit.Sprite(form, "AddressSelect/ItemPlace/Sprite/Sprite"));
         GameWorld.Click(friend.Find("Select").gameObject);
-        Assert.Equal("1/3", UiKit.Text(form, "FriendInvite/InviteFriendNum"));
+        Assert.Equal("1/3", Text(form, "FriendInvite/InviteFriendNum"));
         Assert.True(friend.Find("Select/Selected").gameObject.activeSelf);
 
         // It begins: the server is asked, and its answer announces the banquet.
@@ -56,7 +57,7 @@ public class PartyTests
         Assert.Equal(2, Convert.ToInt32(hold["restID"]));
         GameWorld.Steps(1);
         Assert.False(form.gameObject.activeSelf);
-        Assert.Equal("家常宴宴会将在山顶庄园隆重举行，请为您的好友准备丰盛的食物吧！", UiKit.Text(party, "StartPartyTips/Discribe"));
+        Assert.Equal("家常宴宴会将在山顶庄园隆重举行，请为您的好友准备丰盛的食物吧！", Text(party, "StartPartyTips/Discribe"));
 
         // It runs for its hour: the banquet shows its time left and the price to finish it now.
         int now = TimeManager.singlenton.NowRealSeconds();
@@ -65,8 +66,8 @@ public class PartyTests
         Transform run = party.Find("Item/Party1/Process");
         Assert.True(run.gameObject.activeSelf);
         Assert.False(party.Find("Item/Party1/CanDo").gameObject.activeSelf);
-        Assert.Equal("4", UiKit.Text(run, "Button_Clean/Label_Prize"));
-        Assert.StartsWith("剩余时间0:29:", UiKit.Text(run, "Button_Clean/CD/Label"));
+        Assert.Equal("4", Text(run, "Button_Clean/Label_Prize"));
+        Assert.StartsWith("剩余时间0:29:", Text(run, "Button_Clean/CD/Label"));
         Assert.Null(BuildingIconTips.singleton.transform.Find("party"));
 
         // It ends: it cools down, and its prize (gold and closeness to the guests) shows.
@@ -77,9 +78,9 @@ public class PartyTests
         Assert.True(party.Find("Item/Party1/CanNotDo").gameObject.activeSelf);
         Transform prize = GameObject.Find("UISystem/PartyInvite").transform.Find("PrizeWindow");
         Assert.True(prize.gameObject.activeSelf);
-        Assert.Equal("金币500", UiKit.Text(prize, "Prize/Prize1"));
+        Assert.Equal("金币500", Text(prize, "Prize/Prize1"));
         Assert.Equal("ggzy_00011", UiKit.Sprite(prize, "Prize/Prize1/Sprite"));
-        Assert.Equal("与被邀请好友的亲密度+5", UiKit.Text(prize, "Prize/Prize2"));
+        Assert.Equal("与被邀请好友的亲密度+5", Text(prize, "Prize/Prize2"));
         Assert.False(prize.Find("Prize/Prize2/Sprite").gameObject.activeSelf);
         Assert.False(prize.Find("Prize/Prize3").gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
@@ -100,14 +101,14 @@ public class PartyTests
         // Without a guest, and beyond the player's 5000 gold (the third banquet costs 6000), nothing is asked.
         GameWorld.Click(party.Find("Item/Party1/CanDo").gameObject);
         GameWorld.Click(form.Find("Begin").gameObject);
-        Assert.Equal("请至少邀请一个好友参加宴会。", UiKit.Text(tips, "Tips"));
+        Assert.Equal("请至少邀请一个好友参加宴会。", Text(tips, "Tips"));
         GameWorld.Click(tips.Find("Close").gameObject);
         GameWorld.Click(form.Find("Close").gameObject);
         GameWorld.Click(party.Find("Item/Party3/CanDo").gameObject);
         GameWorld.Steps(1);
         GameWorld.Click(form.Find("FriendList/Scroll View/Grid/20002/Select").gameObject);
         GameWorld.Click(form.Find("Begin").gameObject);
-        Assert.Equal("金币不足！", UiKit.Text(tips, "Tips"));
+        Assert.Equal("金币不足！", Text(tips, "Tips"));
         GameWorld.Click(tips.Find("Close").gameObject);
         Assert.Empty(GameWorld.Server.RequestsTo("fs.handler.holdBanquet"));
 
@@ -126,10 +127,10 @@ public class PartyTests
         GameWorld.Server.Push("onRoleBanquet", GameWorld.Json("{\"info\": [1, 2, " + (TimeManager.singlenton.NowRealSeconds() + 1800) + "]}"));
         GameWorld.Steps(2, 1f);
         GameWorld.Click(party.Find("Item/Party2/CanDo").gameObject);
-        Assert.Equal("有一个宴会正在举行，同一时间只能开启一个宴会！", UiKit.Text(tips, "Tips"));
+        Assert.Equal("有一个宴会正在举行，同一时间只能开启一个宴会！", Text(tips, "Tips"));
         GameWorld.Click(tips.Find("Close").gameObject);
         GameWorld.Click(party.Find("Item/Party1/Process/Button_Clean").gameObject);
-        Assert.Equal("4", UiKit.Text(party, "WillFinishTip/Count"));
+        Assert.Equal("4", Text(party, "WillFinishTip/Count"));
         Assert.Equal("ggzy_00013", UiKit.Sprite(party, "WillFinishTip/MoneySprite"));
         GameWorld.Click(party.Find("WillFinishTip/Confirm").gameObject);
         GameWorld.Steps(1);
@@ -155,7 +156,7 @@ public class PartyTests
     static Transform BuildParty()
     {
         Scene.Start();
-        Transform system = UiKit.Screens();
+        Transform system = CommonScreens();
         Transform root = GameObject.Find("UI Root").transform;
         UiKit.Make(root, "Camera/Panel/MainUI/Gold");
         root.Find("Camera/Panel/MainUI/Gold").gameObject.tag = "UIGold";
@@ -197,14 +198,14 @@ public class PartyTests
         PartyManager screen = party.gameObject.AddComponent<PartyManager>();
         for (int i = 1; i <= 5; i++)
         {
-            UiKit.Button(party.Find("Item/Party" + i + "/CanDo"), screen, "SelectParty", party.Find("Item/Party" + i).gameObject);
-            UiKit.Button(party.Find("Item/Party" + i + "/Process/Button_Clean"), screen, "QucikFinish", party.Find("Item/Party" + i).gameObject);
+            Button(party.Find("Item/Party" + i + "/CanDo"), screen, "SelectParty", party.Find("Item/Party" + i).gameObject);
+            Button(party.Find("Item/Party" + i + "/Process/Button_Clean"), screen, "QucikFinish", party.Find("Item/Party" + i).gameObject);
         }
-        UiKit.Button(UiKit.Make(party, "ErJiJieMian/Begin").Find("ErJiJieMian/Begin"), screen, "BeginParty");
-        UiKit.Button(UiKit.Make(party, "ErJiJieMian/Close").Find("ErJiJieMian/Close"), screen, "ClosePartyInterface");
-        UiKit.Button(UiKit.Make(party, "TipWindow/Close").Find("TipWindow/Close"), screen, "CloseTipWindow");
-        UiKit.Button(UiKit.Make(party, "WillFinishTip/Confirm").Find("WillFinishTip/Confirm"), screen, "WillFinishConfirm");
-        UiKit.Button(UiKit.Make(invite, "PartyTriggle/Close").Find("PartyTriggle/Close"), screen, "ClosePartyTipWindow");
+        Button(Child(party, "ErJiJieMian/Begin"), screen, "BeginParty");
+        Button(Child(party, "ErJiJieMian/Close"), screen, "ClosePartyInterface");
+        Button(Child(party, "TipWindow/Close"), screen, "CloseTipWindow");
+        Button(Child(party, "WillFinishTip/Confirm"), screen, "WillFinishConfirm");
+        Button(Child(invite, "PartyTriggle/Close"), screen, "ClosePartyTipWindow");
         GameWorld.Steps(1);
         return party;
     }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class RankTests
 {
@@ -28,9 +29,9 @@ public class RankTests
         GameWorld.Click(s.npc);
         GameWorld.Steps(1);
         Assert.True(s.result.activeSelf);
-        Assert.Equal("120分", Label(s.result, "LiaoLi/Label_Score"));
-        Assert.Equal("250分", Label(s.result, "Label_Grade"));
-        Assert.Equal("世界排名：12", Label(s.result, "Label_WorldNum"));
+        Assert.Equal("120分", Text(s.result, "LiaoLi/Label_Score"));
+        Assert.Equal("250分", Text(s.result, "Label_Grade"));
+        Assert.Equal("世界排名：12", Text(s.result, "Label_WorldNum"));
         Assert.True(s.result.transform.Find("Button_Start").gameObject.activeSelf);
         Assert.False(s.result.transform.Find("Button_Share").gameObject.activeSelf);
 
@@ -38,11 +39,11 @@ public class RankTests
         GameWorld.Click(s.result.transform.Find("Button_Start").gameObject);
         GameWorld.Steps(1);
         Assert.Single(GameWorld.Server.RequestsTo(RequestRoute.SHOP_MARKING));
-        Assert.Equal("0分", Label(s.result, "CanTing/Label_Score"));
+        Assert.Equal("0分", Text(s.result, "CanTing/Label_Score"));
         GameWorld.Steps(80);
-        Assert.Equal("120分", Label(s.result, "LiaoLi/Label_Score"));
-        Assert.Equal("80分", Label(s.result, "YuanGong/Label_Score"));
-        Assert.Equal("50分", Label(s.result, "CanTing/Label_Score"));
+        Assert.Equal("120分", Text(s.result, "LiaoLi/Label_Score"));
+        Assert.Equal("80分", Text(s.result, "YuanGong/Label_Score"));
+        Assert.Equal("50分", Text(s.result, "CanTing/Label_Score"));
         Assert.False(s.result.transform.Find("Button_Start").gameObject.activeSelf);
         GameObject share = s.result.transform.Find("Button_Share").gameObject;
         Assert.True(share.activeSelf);
@@ -55,7 +56,7 @@ public class RankTests
         var claim = Assert.Single(GameWorld.Server.RequestsTo(RequestRoute.WXINVITEGETAWARDS)).Msg;
         Assert.Equal((int)WXShare.ShareType.Shopmark, Convert.ToInt32(claim["type"]));
         Assert.Equal(0, Convert.ToInt32(claim["wRoleID"]));
-        Assert.Equal("领取奖励成功", Label(s.dialog, "Label"));
+        Assert.Equal("领取奖励成功", Text(s.dialog, "Label"));
 
         // Closing shows the top three and the prizes; the icon goes.
         GameWorld.Click(s.result.transform.Find("Button_Close").gameObject);
@@ -63,11 +64,11 @@ public class RankTests
         Assert.False(s.result.activeSelf);
         Assert.True(s.prize.activeSelf);
         Assert.Equal(new[] { "张三", "李四", "王五" },
-            new[] { Label(s.prize, "Label_First"), Label(s.prize, "Label_Second"), Label(s.prize, "Label_Third") });
+            new[] { Text(s.prize, "Label_First"), Text(s.prize, "Label_Second"), Text(s.prize, "Label_Third") });
         Assert.Equal("ggzy_00013", s.prize.transform.Find("Prize0").GetComponent<UISprite>().spriteName);
-        Assert.Equal("10", Label(s.prize, "Prize0/Num"));
+        Assert.Equal("10", Text(s.prize, "Prize0/Num"));
         Assert.Equal("zuijijin", s.prize.transform.Find("Prize1").GetComponent<UISprite>().spriteName);
-        Assert.Equal("200", Label(s.prize, "Prize1/Num"));
+        Assert.Equal("200", Text(s.prize, "Prize1/Num"));
         Assert.False(s.prize.transform.Find("Prize2").gameObject.activeSelf);
         Assert.Null(s.icons.transform.Find("prize"));
         Assert.Empty(Engine.Errors);
@@ -92,9 +93,9 @@ public class RankTests
         // Fifteen seconds of coins drain the bar; then the prize panel and an empty meter.
         GameWorld.Steps(180);
         Assert.True(s.promotionPrize.activeSelf);
-        Assert.Equal("300", Label(s.promotionPrize, "GoldGobj/Label_Coin"));
-        Assert.Equal("X 1", Label(s.promotionPrize, "ItemGobj/Label_Item"));
-        Assert.Equal("0 / 5", Label(s.meter, "Label_Num"));
+        Assert.Equal("300", Text(s.promotionPrize, "GoldGobj/Label_Coin"));
+        Assert.Equal("X 1", Text(s.promotionPrize, "ItemGobj/Label_Item"));
+        Assert.Equal("0 / 5", Text(s.meter, "Label_Num"));
         Assert.Equal(0f, s.meter.transform.Find("HeartNum").GetComponent<UIProgressBar>().value, 3);
         Assert.Equal(1, s.coins.transform.childCount);
         Assert.Empty(Engine.Errors);
@@ -102,25 +103,11 @@ public class RankTests
 
     static Screens Start()
     {
-        Scene.NewGame();
-        GameWorld.NewServer(GameWorld.SampleWorld);
-        Network.GameServer server = GameWorld.Server;
-        SimpleJson.JsonObject join = GameWorld.Json(System.IO.File.ReadAllText(GameWorld.SampleWorld));
-        SimpleJson.JsonObject reply = (SimpleJson.JsonObject)((SimpleJson.JsonObject)join["routes"])[RequestRoute.JOIN_GAME];
-        reply["roleInfo"] = SimpleJson.SimpleJson.DeserializeObject(Role);
-        server.Reply(RequestRoute.JOIN_GAME, reply);
-        Scene.Register();
-        Scene.UI();
-        GameWorld.Boot(Scene.Frames);
+        Scene.Start(join => join["roleInfo"] = SimpleJson.SimpleJson.DeserializeObject(Role));
         Application.loadedLevelName = "UI";
         Screens s = new Screens();
         GameWorld.Steps(1);
         return s;
-    }
-
-    static string Label(GameObject root, string path)
-    {
-        return root.transform.Find(path).GetComponent<UILabel>().text;
     }
 
     /// <summary>
@@ -137,12 +124,9 @@ public class RankTests
 
         public Screens()
         {
-            GameObject uiCamera = new GameObject("UICamera");
-            uiCamera.tag = "UICamera";
-            uiCamera.AddComponent<Camera>();
+            NewCamera("UICamera", "UICamera");
             ui = GameObject.Find("UISystem");
-            GUIManager gui = ui.AddComponent<GUIManager>();
-            GameObject main = gui.MainUIGo = Child(ui.transform.parent.gameObject, "MainUI");
+            GameObject main = Panels(ui, Child(ui.transform.parent.gameObject, "MainUI")).MainUIGo;
             coins = Child(main, "Top_Left/Information/Gold");
             coins.tag = "UIGold";
             for (int p = 1; p <= 6; p++)
@@ -159,28 +143,12 @@ public class RankTests
             ui.AddComponent<FundControll>();
             ui.AddComponent<WXShare>();
             ui.AddComponent<WXSendToServer>();
-            GameObject boxes = Child(ui, "MessageBox", false);
-            MessageBox box = boxes.AddComponent<MessageBox>();
-            dialog = Child(ui, "DialogBox", false);
-            Child(dialog, "Label").AddComponent<UILabel>();
-            box.dialogBox = dialog.AddComponent<DialogBox>();
-            box.propBuy = Child(ui, "PropBuy", false).AddComponent<PropBuyBox>();
-            boxes.SetActive(true);
+            dialog = Boxes(ui);
             GameObject invite = Child(ui, "WXInvite", false);
             invite.AddComponent<WXInvite>().awards = Child(invite, "Awards", false);
             invite.SetActive(true);
 
-            TimeManager time = ui.AddComponent<TimeManager>();
-            time.g_month = Child(main, "Month");
-            time.g_day = Child(main, "Day");
-            time.g_hour = Child(main, "Hour");
-            time.g_minite = Child(main, "Minute");
-            foreach (GameObject label in new[] { time.g_month, time.g_day, time.g_hour, time.g_minite })
-            {
-                label.AddComponent<UILabel>();
-            }
-            ui.AddComponent<GossipManager>();
-            ui.AddComponent<WeatherSystem>();
+            Clock(ui, main);
             GameObject sky = Child(ui, "Sky");
             sky.tag = "DayNight";
             sky.AddComponent<UISprite>();
@@ -192,15 +160,15 @@ public class RankTests
 
             meter = Child(main, "Promotion");
             Child(meter, "HeartNum").AddComponent<UIProgressBar>();
-            Child(meter, "Label_Num").AddComponent<UILabel>();
+            Label(meter, "Label_Num");
             GameObject heart = Child(meter, "Sprite");
             heart.AddComponent<TweenScale>().enabled = false;
             Child(heart, "Shine", false);
             meterButton = Child(meter, "Butt");
             meterButton.AddComponent<FriHeartNumManager>();
             promotionPrize = Child(ui, "CuXiaoPanel", false);
-            Child(promotionPrize, "GoldGobj/Label_Coin").AddComponent<UILabel>();
-            Child(promotionPrize, "ItemGobj/Label_Item").AddComponent<UILabel>();
+            Label(promotionPrize, "GoldGobj/Label_Coin");
+            Label(promotionPrize, "ItemGobj/Label_Item");
 
             Transform restaurant = GameObject.Find("LoadRestaurants/10001/1_1").transform;
             Child(restaurant.gameObject, "Restaurant/Baishe/Shouyintai/PayGold");
@@ -215,42 +183,23 @@ public class RankTests
             result = Child(window, "Resualt", false);
             foreach (string label in new[] { "LiaoLi/Label_Score", "YuanGong/Label_Score", "CanTing/Label_Score", "Label_Grade", "Label_WorldNum" })
             {
-                Child(result, label).AddComponent<UILabel>();
+                Label(result, label);
             }
             prize = Child(window, "Prize", false);
             foreach (string label in new[] { "Label_First", "Label_Second", "Label_Third", "Prize0/Num", "Prize1/Num", "Prize2/Num" })
             {
-                Child(prize, label).AddComponent<UILabel>();
+                Label(prize, label);
             }
             for (int i = 0; i < 3; i++)
             {
                 prize.transform.Find("Prize" + i).gameObject.AddComponent<UISprite>();
             }
             ShopMark mark = window.AddComponent<ShopMark>();
-            Child(result, "Button_Start").AddComponent<UIButton>().onClick.Add(new EventDelegate(mark, "StartMark"));
+            Button(Child(result, "Button_Start"), mark, "StartMark");
             GameObject share = Child(result, "Button_Share");
             share.AddComponent<BoxCollider>();
-            EventDelegate shareIt = new EventDelegate(mark, "ShareToFriend");
-            shareIt.parameters[0] = new EventDelegate.Parameter(share);
-            share.AddComponent<UIButton>().onClick.Add(shareIt);
-            Child(result, "Button_Close").AddComponent<UIButton>().onClick.Add(new EventDelegate(mark, "CloseResualt"));
+            Button(share, mark, "ShareToFriend", share);
+            Button(Child(result, "Button_Close"), mark, "CloseResualt");
         }
-    }
-
-    static GameObject Child(GameObject parent, string path, bool active = true)
-    {
-        Transform t = parent.transform;
-        foreach (string name in path.Split('/'))
-        {
-            Transform next = t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.parent = t;
-            }
-            t = next;
-        }
-        t.gameObject.SetActive(active);
-        return t.gameObject;
     }
 }

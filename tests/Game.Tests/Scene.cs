@@ -6,7 +6,8 @@ using UnityEngine;
 /// furnishings and the staff models, registered with Engine.SetResource before the game loads them (blank, with the
 /// children and components the game's code looks up); and the few objects of the UI scene that a furnishing looks
 /// up when it wakes. Positions follow the sample maps (Resources/Map/*_1.json: cell (x, y) is centred at world
-/// (-x - 0.5, 0, y + 0.5)). Used by the tests and linked into the example.
+/// (-x - 0.5, 0, y + 0.5)). Used by the tests and linked into the example. Below, the small builders the tests
+/// share: objects at paths, labels and their text, buttons, the UI scene's managers and screens.
 /// </summary>
 public static class Scene
 {
@@ -18,6 +19,18 @@ public static class Scene
     public static raltavioGameObjectPlayer Start(string worldFile = null)
     {
         GameWorld.NewServer(worldFile ?? GameWorld.SampleWorld);
+        return Boot();
+    }
+
+    /// <summary>Start with the sample world, its join reply changed by editJoin.</summary>
+    public static raltavioGameObjectPlayer Start(System.Action<SimpleJson.JsonObject> editJoin)
+    {
+        GameWorld.NewServer(editJoin);
+        return Boot();
+    }
+
+    static raltavioGameObjectPlayer Boot()
+    {
         Register();
         UI();
         return GameWorld.Boot(Frames);
@@ -79,15 +92,15 @@ public static class Scene
         Child(root, "Cashier/1", new Vector3(-0.5f, 0, 9.5f));
         Child(root, "Usher/0", new Vector3(-3.5f, 0, 0.5f));
         Child(root, "Usher/1", new Vector3(-7.5f, 0, 0.5f));
-        Child(root, "Clients", Vector3.zero);
-        Child(root, "ResNPC", Vector3.zero);
+        Child(root, "Clients");
+        Child(root, "ResNPC");
         GameObject roles = Child(root, "RoleManager", new Vector3(-6.5f, 0, 3.5f));
-        Hatches(Child(root, "Chufang", Vector3.zero));
+        Hatches(Child(root, "Chufang"));
         Child(root, "Restaurant/Baishe/Shouyintai", new Vector3(-1.5f, 0, 8.5f));
-        GameObject floor = Child(root, "Restaurant/Floor", Vector3.zero);
-        Child(root, "Restaurant/Wall", Vector3.zero);
-        GameObject plane = Child(root, "Dangban/Plane", Vector3.zero);
-        Child(root, "Dimianjishui", Vector3.zero);
+        GameObject floor = Child(root, "Restaurant/Floor");
+        Child(root, "Restaurant/Wall");
+        GameObject plane = Child(root, "Dangban/Plane");
+        Child(root, "Dimianjishui");
 
         Engine.SetResource("Restaurant/Scenes/" + restaurantID + "_" + level, root);
         roles.AddComponent<RoleManager>();
@@ -146,14 +159,14 @@ public static class Scene
         for (int model = 1001; model <= 1009; model++)
         {
             GameObject root = new GameObject(model.ToString());
-            GameObject body = model <= 1004 ? Child(root, bodies[model - 1001], Vector3.zero) : null;
+            GameObject body = model <= 1004 ? Child(root, bodies[model - 1001]) : null;
             if (model <= 1002 || model == 1009)
             {
-                Child(root, "Bip01/Bip01 Prop1/Bone023/Daoju_Panzi01", Vector3.zero);
+                Child(root, "Bip01/Bip01 Prop1/Bone023/Daoju_Panzi01");
             }
             if (model == 1003 || model == 1004 || model == 1009)
             {
-                Child(root, "Bip01/Bip01 Prop1/Daoju_Panzi02", Vector3.zero);
+                Child(root, "Bip01/Bip01 Prop1/Daoju_Panzi02");
             }
             Engine.SetResource("Employee/" + model, root);
             root.AddComponent<Animator>();
@@ -180,7 +193,7 @@ public static class Scene
         for (int model = 1; model <= 6; model++)
         {
             GameObject root = new GameObject(model.ToString());
-            Child(root, "Yusan", Vector3.zero);
+            Child(root, "Yusan");
             Engine.SetResource("Customer/" + model, root);
             root.AddComponent<Animator>();
         }
@@ -193,15 +206,12 @@ public static class Scene
     /// </summary>
     public static GameObject UI()
     {
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-
+        NewCamera("Main Camera", "MainCamera");
         GameObject root = new GameObject("UI Root");
-        GameObject decorate = Child(root, "Camera/Panel/UISystem/Decorate", Vector3.zero);
+        GameObject decorate = Child(root, "Camera/Panel/UISystem/Decorate");
         decorate.SetActive(false);
-        Child(decorate, "FurnitureGoods/Table", Vector3.zero).AddComponent<DecorateFillGrid>();
-        Child(decorate, "MakeSure", Vector3.zero).AddComponent<MakeSure>();
+        Child(decorate, "FurnitureGoods/Table").AddComponent<DecorateFillGrid>();
+        Child(decorate, "MakeSure").AddComponent<MakeSure>();
         return root;
     }
 
@@ -217,24 +227,218 @@ public static class Scene
         Engine.SetResource(path, Resources.Load<Texture>(path));
     }
 
+    // The small builders the tests share for the objects an editor would have made.
+
     /// <summary>
-    /// The object at the path under parent (made where missing), placed at the local position.
+    /// The object at the path under parent (a new root object when parent is null), made where missing; hidden when
+    /// active is false (an object found is left as it is otherwise).
     /// </summary>
-    static GameObject Child(GameObject parent, string path, Vector3 localPosition)
+    public static GameObject Child(GameObject parent, string path, bool active = true)
     {
-        Transform t = parent.transform;
-        foreach (string name in path.Split('/'))
+        Transform t = parent == null ? null : parent.transform;
+        foreach (string name in path.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
         {
-            Transform next = t.Find(name);
+            Transform next = t == null ? null : t.Find(name);
             if (next == null)
             {
                 next = new GameObject(name).transform;
                 next.parent = t;
-                next.localPosition = Vector3.zero;
             }
             t = next;
         }
-        t.localPosition = localPosition;
+        if (!active)
+        {
+            t.gameObject.SetActive(false);
+        }
         return t.gameObject;
+    }
+
+    public static Transform Child(Transform parent, string path, bool active = true)
+    {
+        return Child(parent == null ? null : parent.gameObject, path, active).transform;
+    }
+
+    /// <summary>The object at the path under parent (made where missing), placed at the local position.</summary>
+    public static GameObject Child(GameObject parent, string path, Vector3 localPosition)
+    {
+        GameObject go = Child(parent, path);
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
+    public static UILabel Label(GameObject parent, string path)
+    {
+        return Child(parent, path).AddComponent<UILabel>();
+    }
+
+    public static UILabel Label(Transform parent, string path)
+    {
+        return Label(parent.gameObject, path);
+    }
+
+    /// <summary>The text of the label at the path under the object (its own without a path).</summary>
+    public static string Text(Component c, string path = null)
+    {
+        return (path == null ? c.transform : c.transform.Find(path)).GetComponent<UILabel>().text;
+    }
+
+    public static string Text(GameObject go, string path = null)
+    {
+        return Text(go.transform, path);
+    }
+
+    /// <summary>The names of t's children, in order.</summary>
+    public static string[] Names(Transform t)
+    {
+        string[] names = new string[t.childCount];
+        for (int i = 0; i < names.Length; i++)
+        {
+            names[i] = t.GetChild(i).name;
+        }
+        return names;
+    }
+
+    /// <summary>The object's button (made if missing), whose click calls target.method(args), as the editor wires
+    /// NGUI buttons.</summary>
+    public static UIButton Button(GameObject go, MonoBehaviour target, string method, params object[] args)
+    {
+        UIButton button = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
+        EventDelegate call = new EventDelegate(target, method);
+        for (int i = 0; i < args.Length; i++)
+        {
+            call.parameters[i].value = args[i];
+        }
+        button.onClick.Add(call);
+        return button;
+    }
+
+    public static UIButton Button(Transform t, MonoBehaviour target, string method, params object[] args)
+    {
+        return Button(t.gameObject, target, method, args);
+    }
+
+    /// <summary>Under parent, the holder at path with five stars "1"-"5" (a rating's sprites). Returns the holder.</summary>
+    public static GameObject Stars(GameObject parent, string path)
+    {
+        GameObject stars = Child(parent, path);
+        for (int i = 1; i <= 5; i++)
+        {
+            Child(stars, i.ToString());
+        }
+        return stars;
+    }
+
+    /// <summary>A camera object with the tag the game finds it by ("MainCamera", "UICamera").</summary>
+    public static GameObject NewCamera(string name, string tag)
+    {
+        GameObject camera = new GameObject(name);
+        camera.tag = tag;
+        camera.AddComponent<Camera>();
+        return camera;
+    }
+
+    /// <summary>The UI scene's panel manager: GUIManager on ui, its main UI ui/MainUI (or mainUI when given).</summary>
+    public static GUIManager Panels(GameObject ui, GameObject mainUI = null)
+    {
+        GUIManager gui = ui.AddComponent<GUIManager>();
+        gui.MainUIGo = mainUI ?? Child(ui, "MainUI");
+        return gui;
+    }
+
+    /// <summary>
+    /// The UI scene's message boxes, hidden: MessageBox on ui/MessageBox, the dialog box ui/DialogBox with its Label,
+    /// the buy box ui/PropBuy with its LabelProperty (TotalCost, Num, Name) and SpriteProperty (Sprite, Gold).
+    /// Returns the dialog box.
+    /// </summary>
+    public static GameObject Boxes(GameObject ui)
+    {
+        GameObject boxes = Child(ui, "MessageBox", false);
+        MessageBox box = boxes.AddComponent<MessageBox>();
+        GameObject dialog = Child(ui, "DialogBox", false);
+        Label(dialog, "Label");
+        box.dialogBox = dialog.AddComponent<DialogBox>();
+        GameObject buy = Child(ui, "PropBuy", false);
+        foreach (string name in new[] { "TotalCost", "Num", "Name" })
+        {
+            Label(buy, "LabelProperty/" + name);
+        }
+        Child(buy, "SpriteProperty/Sprite").AddComponent<UISprite>();
+        Child(buy, "SpriteProperty/Gold").AddComponent<UISprite>();
+        box.propBuy = buy.AddComponent<PropBuyBox>();
+        boxes.SetActive(true);
+        return dialog;
+    }
+
+    /// <summary>
+    /// The UI scene's clock: TimeManager on host with its date and time labels Month, Day, Hour and Minute (under
+    /// labels, else under host), and the gossip and weather it drives.
+    /// </summary>
+    public static TimeManager Clock(GameObject host, GameObject labels = null)
+    {
+        TimeManager time = host.AddComponent<TimeManager>();
+        labels = labels ?? host;
+        time.g_month = Label(labels, "Month").gameObject;
+        time.g_day = Label(labels, "Day").gameObject;
+        time.g_hour = Label(labels, "Hour").gameObject;
+        time.g_minite = Label(labels, "Minute").gameObject;
+        host.AddComponent<GossipManager>();
+        host.AddComponent<WeatherSystem>();
+        return time;
+    }
+
+    /// <summary>
+    /// The UI scene's managers and common screens, on UI Root (made if missing): in the Managers object, hidden while
+    /// it is built, the panel manager (its main UI Camera/Panel/MainUI), the building icons, the clock and the
+    /// recharge manager; in Camera/Panel/UISystem the message boxes (the buy box with its buttons) and the recharge
+    /// screen. Returns UISystem.
+    /// </summary>
+    public static Transform CommonScreens()
+    {
+        GameObject uiRoot = GameObject.Find("UI Root") ?? new GameObject("UI Root");
+        GameObject system = Child(uiRoot, "Camera/Panel/UISystem");
+        GameObject managers = Child(uiRoot, "Managers", false);
+        GUIManager gui = Panels(managers, Child(uiRoot, "Camera/Panel/MainUI"));
+        BuildingIconTips icons = managers.AddComponent<BuildingIconTips>();
+        icons.tipPrefab = new GameObject("BuildingTip");
+        icons.tipPrefab.SetActive(false);
+        Boxes(system);
+        PropBuyBox buy = system.transform.Find("PropBuy").GetComponent<PropBuyBox>();
+        foreach (string click in new[] { "Add", "Subtract", "Buy", "Cancel" })
+        {
+            Button(Child(buy.gameObject, click), buy, click);
+        }
+        Clock(managers, gui.MainUIGo);
+        Child(system, "RechargeAndVip", false);
+        managers.AddComponent<RechargeAndVipManager>();
+        managers.SetActive(true);
+        return system.transform;
+    }
+
+    /// <summary>A building of the drawn restaurant (CommonScene/jianzhuwu/Jianzhu/&lt;name&gt;), made where missing.</summary>
+    public static Transform Building(string name)
+    {
+        Transform rest = GameObject.Find(raltavioDrawGameObject.Singleton.CurrentRestaurant.RestaurantGoName).transform;
+        return Child(rest, "CommonScene/jianzhuwu/Jianzhu/" + name);
+    }
+
+    /// <summary>
+    /// The role's asset bundles as RoleCustomizationNan reads them ("&lt;prefix&gt;&lt;part&gt;.unity3d/..."): the
+    /// skeleton characterbase (its animator, skinned mesh and the bones Bip01/Bip01_Prop1) and, for each part (hair,
+    /// face, body), its skinned mesh and bone names.
+    /// </summary>
+    public static void RoleBundles(string prefix, params string[] parts)
+    {
+        GameObject skeleton = new GameObject("characterbase");
+        Child(skeleton, "Bip01/Bip01_Prop1");
+        Engine.SetResource(prefix + "characterbase.unity3d/characterbase", skeleton);
+        skeleton.AddComponent<Animator>();
+        skeleton.AddComponent<SkinnedMeshRenderer>();
+        foreach (string part in parts)
+        {
+            GameObject mesh = new GameObject("rendererobject");
+            Engine.SetResource(prefix + part + ".unity3d/rendererobject", mesh);
+            mesh.AddComponent<SkinnedMeshRenderer>();
+            Engine.SetResource(prefix + part + ".unity3d/bonenames", new StringHolder { content = new[] { "Bip01" } });
+        }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class SceneInputTests
 {
@@ -42,18 +43,15 @@ public class SceneInputTests
         soundGo.SendMessage("SoundPlayDown");
 
         // The town: the camera over a floor, a building that sounds when tapped, the scene's touch input.
-        GameObject cameraGo = new GameObject("Main Camera");
-        cameraGo.tag = "MainCamera";
-        Camera camera = cameraGo.AddComponent<Camera>();
-        new GameObject("Rain").transform.parent = cameraGo.transform;
+        GameObject cameraGo = NewCamera("Main Camera", "MainCamera");
+        Camera camera = cameraGo.GetComponent<Camera>();
+        Child(cameraGo, "Rain");
         cameraGo.AddComponent<CameraControll>();
         Box("Floor", new Vector3(640, 360, 100), new Vector3(4000, 4000, 1)).tag = "Floor";
         Box("Building", new Vector3(300, 300, 50), new Vector3(100, 100, 10)).AddComponent<SoundYouWantPlay>();
         new GameObject("Input").AddComponent<ProcessInput3D>();
         GameObject soundOff = new GameObject("SoundOff");
-        EventDelegate off = new EventDelegate(sound, "SetSoundState");
-        off.parameters[0].value = false;
-        soundOff.AddComponent<UIButton>().onClick.Add(off);
+        Button(soundOff, sound, "SetSoundState", false);
         GameWorld.Steps(1);
         Assert.True(source.isPlaying);
         Vector3 start = cameraGo.transform.position;

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Network;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class ServiceTests
 {
@@ -26,22 +26,16 @@ public class ServiceTests
     /// </summary>
     static raltavioGameObjectRestaurant Drawn(bool withGreeter = false)
     {
-        string world = null;
-        if (withGreeter)
+        raltavioGameObjectPlayer player = Scene.Start(join =>
         {
-            JsonObject sample = GameWorld.Json(File.ReadAllText(GameWorld.SampleWorld));
-            JsonObject join = (JsonObject)((JsonObject)sample["routes"])[RequestRoute.JOIN_GAME];
             foreach (JsonArray employee in (JsonArray)join["employeeList"])
             {
-                if (Convert.ToInt32(employee[(int)EEmployee.State]) == (int)EEmployeeProfession.Greeter)
+                if (withGreeter && Convert.ToInt32(employee[(int)EEmployee.State]) == (int)EEmployeeProfession.Greeter)
                 {
                     employee[(int)EEmployee.RestaurantID] = 1;
                 }
             }
-            world = Path.Combine(Path.GetTempPath(), "ServiceTests.world.json");
-            File.WriteAllText(world, sample.ToString());
-        }
-        raltavioGameObjectPlayer player = Scene.Start(world);
+        });
         StepUntil(() => raltavioDrawGameObject.Singleton.DrawProcess == 1, 20, 0.1f);
         return player.GetRestaurantsList()[0];
     }
@@ -152,7 +146,8 @@ public class ServiceTests
     public void TheClocksGroupsQueueAtTheGateOfAFullRestaurantAndGoInAsSeatsFreeOrGiveUp()
     {
         CustomerManager manager = Drawn().CusManager;
-        Clock();
+        Clock(new GameObject("TimeManager"));
+        GameWorld.Steps(1, 0.01f);
         // From 11:00 a group of up to two comes every 8 game minutes: 0.8 s, as one second is ten game minutes.
         Assert.Equal("11:00", TimeManager.singlenton.currentTime);
         int made = manager.count;
@@ -203,7 +198,8 @@ public class ServiceTests
     public void RainOpensTheUmbrellasOfTheGuestsOnTheStreetAndItsEndFoldsThemAll()
     {
         CustomerManager manager = Drawn().CusManager;
-        Clock();
+        Clock(new GameObject("TimeManager"));
+        GameWorld.Steps(1, 0.01f);
         // The clock foretells January's snow for 14:00-16:00 (as it does at a day's end); the street is full of guests.
         WeatherSystem.singleton.WillDown(TimeLengthDataManager.GetSingleton().GetData(2), WeatherDataManager.GetSingleton().GetData(1));
         StepUntil(() => WeatherSystem.singleton.currentWeather == WeatherState.Snow, 30, 1f);
@@ -221,23 +217,6 @@ public class ServiceTests
             Assert.All(group.customers, guest => Assert.False(guest.transform.Find("Yusan").gameObject.activeSelf));
         }
         Assert.Empty(Engine.Errors);
-    }
-
-    /// <summary>The UI scene's clock (its date and time labels, the gossip ticker, the weather), started.</summary>
-    static void Clock()
-    {
-        TimeManager time = new GameObject("TimeManager").AddComponent<TimeManager>();
-        time.g_month = new GameObject("Month");
-        time.g_day = new GameObject("Day");
-        time.g_hour = new GameObject("Hour");
-        time.g_minite = new GameObject("Minute");
-        foreach (GameObject label in new[] { time.g_month, time.g_day, time.g_hour, time.g_minite })
-        {
-            label.AddComponent<UILabel>();
-        }
-        new GameObject("GossipManager").AddComponent<GossipManager>();
-        new GameObject("WeatherSystem").AddComponent<WeatherSystem>();
-        GameWorld.Steps(1, 0.01f);
     }
 
     /// <summary>

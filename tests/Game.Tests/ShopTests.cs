@@ -1,7 +1,7 @@
-using System.IO;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 15: the general shop at the restaurant's door — opening, goods, buying, refreshing, leaving.</summary>
 public class ShopTests
@@ -26,13 +26,13 @@ public class ShopTests
         Transform items = panel.Find("ShopItem");
         Transform sauce = items.GetChild(0), piece = items.GetChild(1), recipe = items.GetChild(2);
         Assert.Equal("1", sauce.name);
-        Assert.Equal("100", Label(sauce, "Price"));
+        Assert.Equal("100", Text(sauce, "Price"));
         Assert.Equal(MoneySprite.Gold, sauce.Find("Price").GetChild(0).GetComponent<UISprite>().spriteName);
-        Assert.Equal("秘制酱料", Label(sauce, "Item/OtherItem/Name"));
-        Assert.Equal("X 2", Label(sauce, "Item/OtherItem/Num"));
+        Assert.Equal("秘制酱料", Text(sauce, "Item/OtherItem/Name"));
+        Assert.Equal("X 2", Text(sauce, "Item/OtherItem/Num"));
         Assert.Equal(MoneySprite.RMB, piece.Find("Price").GetChild(0).GetComponent<UISprite>().spriteName);
         Assert.True(piece.Find("Item/CookBookChip").gameObject.activeSelf);
-        Assert.Equal("番茄炒蛋残页", Label(piece, "Item/CookBookChip/Name"));
+        Assert.Equal("番茄炒蛋残页", Text(piece, "Item/CookBookChip/Name"));
         Assert.True(recipe.Find("Item/CookBookObject/Star/2").gameObject.activeSelf);
         Assert.False(recipe.Find("Item/CookBookObject/Star/3").gameObject.activeSelf);
         Assert.False(items.GetChild(3).gameObject.activeSelf);
@@ -51,7 +51,7 @@ public class ShopTests
         GameWorld.Server.Push("onShopBegin", GameWorld.Json("{\"shopList\": [4, 0, 0, 0]}"));
         GameWorld.Steps(20);
         Assert.Equal("4", items.GetChild(0).name);
-        Assert.Equal("培训秘籍", Label(items.GetChild(0), "Item/OtherItem/Name"));
+        Assert.Equal("培训秘籍", Text(items.GetChild(0), "Item/OtherItem/Name"));
         Assert.False(items.GetChild(1).gameObject.activeSelf);
 
         // The keeper leaves: the shop shows closed with the time it opens again.
@@ -62,7 +62,7 @@ public class ShopTests
         GameWorld.Click(building);
         Assert.True(panel.gameObject.activeSelf);
         Assert.True(panel.Find("Label_Time").gameObject.activeSelf);
-        Assert.StartsWith("下次开启时间：", Label(panel, "Label_Time"));
+        Assert.StartsWith("下次开启时间：", Text(panel, "Label_Time"));
         Assert.False(items.GetChild(0).Find("Button_Buy").gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
     }
@@ -70,7 +70,7 @@ public class ShopTests
     [Fact]
     public void ShopRefusesWhatTheWalletCannotPayAndFreesItsLockAfterAFailedReply()
     {
-        raltavioGameObjectPlayer player = ScreenKit.StartWith(join => ScreenKit.Role(join)[(int)ERole.RoleRMB] = 5);
+        raltavioGameObjectPlayer player = Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)ERole.RoleRMB] = 5);
         Application.loadedLevelName = "UI";
         Transform shop = BuildShop();
         GameObject building = Building();
@@ -81,7 +81,7 @@ public class ShopTests
 
         // 10 RMB of goods with 5 RMB: refused here, nothing is asked of the server.
         GameWorld.Click(panel.Find("ShopItem/4/Button_Buy").gameObject);
-        Assert.Equal("金钱不足！", MessageBox.singleton.dialogBox.transform.Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal("金钱不足！", Text(MessageBox.singleton.dialogBox, "Label"));
         // A refresh costs 10 RMB: the shop closes and the recharge screen opens instead; RMB stays as it is.
         GameWorld.Click(panel.Find("Button_Flash").gameObject);
         GameWorld.Steps(2);
@@ -98,23 +98,17 @@ public class ShopTests
         GameWorld.Click(panel.Find("ShopItem/2/Button_Buy").gameObject);
         GameWorld.Steps(2);
         Assert.True(panel.Find("ShopItem/2").gameObject.activeSelf);
-        Assert.Equal("网络错误，请检查网络设置！", MessageBox.singleton.dialogBox.transform.Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal("网络错误，请检查网络设置！", Text(MessageBox.singleton.dialogBox, "Label"));
         GameWorld.Click(panel.Find("ShopItem/2/Button_Buy").gameObject);
         GameWorld.Steps(2);
         Assert.Equal(2, GameWorld.Server.RequestsTo(RequestRoute.BUY_RANDOMITEM).Count);
     }
 
-    static string Label(Transform t, string path)
-    {
-        return t.Find(path).GetComponent<UILabel>().text;
-    }
-
     /// <summary>The shop building of the drawn restaurant, with the keeper's place as its first child.</summary>
     static GameObject Building()
     {
-        Transform rest = GameObject.Find(raltavioDrawGameObject.Singleton.CurrentRestaurant.RestaurantGoName).transform;
-        Transform b = ScreenKit.Path(rest, "CommonScene/jianzhuwu/Jianzhu/Jianzhu_Zhahuodian");
-        ScreenKit.Path(b, "Boss");
+        Transform b = Scene.Building("Jianzhu_Zhahuodian");
+        Child(b, "Boss");
         if (b.GetComponent<ShopClick>() == null)
         {
             b.gameObject.AddComponent<ShopClick>();
@@ -126,138 +120,43 @@ public class ShopTests
     static Transform BuildShop()
     {
         SystemDataManager.m_generalShop = new GeneralShopData();
-        ScreenKit.Screens();
+        CommonScreens();
         GameObject owner = new GameObject("ShopOwner");
         Engine.SetResource("GenealShop/ShopOwner", owner);
         owner.AddComponent<Animator>();
-        ScreenKit.Child(owner.transform, "Lod").gameObject.AddComponent<SkinnedMeshRenderer>();
+        Child(owner, "Lod").AddComponent<SkinnedMeshRenderer>();
 
         GameObject root = new GameObject("GeneralShopParent");
         root.SetActive(false);
         GeneralShop shop = root.AddComponent<GeneralShop>();
-        ScreenKit.Child(root.transform, "GeneralShopTip", false).gameObject.AddComponent<GeneralShopTip>();
-        Transform panel = ScreenKit.Child(root.transform, "Generalshop", false);
-        ScreenKit.Child(ScreenKit.Child(panel, "DoorPanel"), "Door").gameObject.AddComponent<TweenPosition>().to = new Vector3(0, 500, 0);
-        ScreenKit.Label(panel, "Label_Time");
-        Transform flash = ScreenKit.Child(panel, "Button_Flash");
+        Child(root, "GeneralShopTip", false).AddComponent<GeneralShopTip>();
+        Transform panel = Child(root.transform, "Generalshop", false);
+        Child(panel, "DoorPanel/Door").gameObject.AddComponent<TweenPosition>().to = new Vector3(0, 500, 0);
+        Label(panel, "Label_Time");
+        Transform flash = Child(panel, "Button_Flash");
         flash.gameObject.AddComponent<BoxCollider>();
-        flash.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(shop, "FlashItem"));
-        Transform items = ScreenKit.Child(panel, "ShopItem");
+        Button(flash, shop, "FlashItem");
+        Transform items = Child(panel, "ShopItem");
         for (int i = 0; i < 4; i++)
         {
-            Transform slot = ScreenKit.Child(items, "Item" + i);
-            EventDelegate buy = new EventDelegate(shop, "BuyItem");
-            buy.parameters[0].value = slot.gameObject;
-            ScreenKit.Child(slot, "Button_Buy").gameObject.AddComponent<UIButton>().onClick.Add(buy);
-            ScreenKit.Child(ScreenKit.Label(slot, "Price").transform, "Money").gameObject.AddComponent<UISprite>();
-            Transform item = ScreenKit.Child(slot, "Item");
+            Transform slot = Child(items, "Item" + i);
+            Button(Child(slot, "Button_Buy"), shop, "BuyItem", slot.gameObject);
+            Child(Label(slot, "Price").transform, "Money").gameObject.AddComponent<UISprite>();
+            Transform item = Child(slot, "Item");
             foreach (string kind in new[] { "CookBookObject", "CookBookChip" })
             {
-                Transform k = ScreenKit.Child(item, kind, false);
-                ScreenKit.Label(k, "Name");
-                ScreenKit.Label(k, "Num");
-                ScreenKit.Child(k, "CookBookSprite").gameObject.AddComponent<UISprite>();
-                Transform star = ScreenKit.Child(k, "Star");
-                for (int s = 1; s <= 5; s++)
-                {
-                    ScreenKit.Child(star, s.ToString());
-                }
+                Transform k = Child(item, kind, false);
+                Label(k, "Name");
+                Label(k, "Num");
+                Child(k, "CookBookSprite").gameObject.AddComponent<UISprite>();
+                Stars(k.gameObject, "Star");
             }
-            Transform other = ScreenKit.Child(item, "OtherItem", false);
-            ScreenKit.Label(other, "Name");
-            ScreenKit.Label(other, "Num");
-            ScreenKit.Child(other, "ItemSprite").gameObject.AddComponent<UISprite>();
+            Transform other = Child(item, "OtherItem", false);
+            Label(other, "Name");
+            Label(other, "Num");
+            Child(other, "ItemSprite").gameObject.AddComponent<UISprite>();
         }
         root.SetActive(true);
         return root.transform;
-    }
-}
-
-/// <summary>The scene's screens and small builders the shop, buy and branch tests share.</summary>
-static class ScreenKit
-{
-    /// <summary>The UI scene's managers and common screens, under UI Root/Camera/Panel: panels (GUIManager with the
-    /// main UI), message boxes, the building icons, the clock, the recharge screen.</summary>
-    public static void Screens()
-    {
-        GameObject uiRoot = GameObject.Find("UI Root") ?? new GameObject("UI Root");
-        Transform panel = Path(uiRoot.transform, "Camera/Panel");
-        Transform system = Path(panel, "UISystem");
-        GameObject managers = Child(uiRoot.transform, "Managers", false).gameObject;
-        GUIManager gui = managers.AddComponent<GUIManager>();
-        gui.MainUIGo = Path(panel, "MainUI").gameObject;
-        BuildingIconTips icons = managers.AddComponent<BuildingIconTips>();
-        icons.tipPrefab = new GameObject("BuildingTip");
-        icons.tipPrefab.SetActive(false);
-
-        MessageBox boxes = managers.AddComponent<MessageBox>();
-        Transform dialog = Child(system, "DialogBox", false);
-        Label(dialog, "Label");
-        boxes.dialogBox = dialog.gameObject.AddComponent<DialogBox>();
-        Transform propBuy = Child(system, "PropBuy", false);
-        Transform labels = Child(propBuy, "LabelProperty");
-        Label(labels, "TotalCost");
-        Label(labels, "Num");
-        Label(labels, "Name");
-        Transform sprites = Child(propBuy, "SpriteProperty");
-        Child(sprites, "Sprite").gameObject.AddComponent<UISprite>();
-        Child(sprites, "Gold").gameObject.AddComponent<UISprite>();
-        PropBuyBox buyBox = propBuy.gameObject.AddComponent<PropBuyBox>();
-        boxes.propBuy = buyBox;
-        foreach (string click in new[] { "Add", "Subtract", "Buy", "Cancel" })
-        {
-            Child(propBuy, click).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(buyBox, click));
-        }
-
-        TimeManager clock = managers.AddComponent<TimeManager>();
-        clock.g_month = Label(gui.MainUIGo.transform, "Month").gameObject;
-        clock.g_day = Label(gui.MainUIGo.transform, "Day").gameObject;
-        clock.g_hour = Label(gui.MainUIGo.transform, "Hour").gameObject;
-        clock.g_minite = Label(gui.MainUIGo.transform, "Minute").gameObject;
-        managers.AddComponent<GossipManager>();
-        managers.AddComponent<WeatherSystem>();
-
-        Child(system, "RechargeAndVip", false);
-        managers.AddComponent<RechargeAndVipManager>();
-        managers.SetActive(true);
-    }
-
-    /// <summary>Starts the game (Scene.Start) with the sample player as edit changes its join reply.</summary>
-    public static raltavioGameObjectPlayer StartWith(System.Action<JsonObject> edit)
-    {
-        JsonObject world = GameWorld.Json(File.ReadAllText(GameWorld.SampleWorld));
-        edit((JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME]);
-        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "edited-world-" + System.Environment.ProcessId + ".json");
-        File.WriteAllText(file, world.ToString());
-        return Scene.Start(file);
-    }
-
-    /// <summary>The role's fields in a join reply, by ERole.</summary>
-    public static JsonArray Role(JsonObject join)
-    {
-        return (JsonArray)join["roleInfo"];
-    }
-
-    public static Transform Child(Transform parent, string name, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(active);
-        go.transform.parent = parent;
-        return go.transform;
-    }
-
-    /// <summary>The object at path under parent, made where the prefab lacks it.</summary>
-    public static Transform Path(Transform parent, string path)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            parent = parent.Find(name) ?? Child(parent, name);
-        }
-        return parent;
-    }
-
-    public static UILabel Label(Transform parent, string name)
-    {
-        return Child(parent, name).gameObject.AddComponent<UILabel>();
     }
 }

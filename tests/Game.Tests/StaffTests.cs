@@ -1,9 +1,9 @@
 using System;
-using System.IO;
 using System.Reflection;
 using SimpleJson;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 /// <summary>Job 10: the staff screen — list, details, train, loyalty, hire, assign, fire — and the staff pushes.</summary>
 public class StaffTests
@@ -146,7 +146,7 @@ public class StaffTests
         Assert.Equal("0", info.cultivatePropCount.text);
         s.Press(info, "Cultivate");
         Assert.True(s.PropBuy.activeSelf);
-        Assert.Equal("培训秘籍", s.PropBuy.transform.Find("LabelProperty/Name").GetComponent<UILabel>().text);
+        Assert.Equal("培训秘籍", Text(s.PropBuy, "LabelProperty/Name"));
         GUIManager.singleton.UISkip(s.PropBuy);
 
         // At the level's caps (cook 30, develop 23, charm 7, speed 12 at level 3) there is nothing to train;
@@ -240,14 +240,13 @@ public class StaffTests
     /// </summary>
     static raltavioGameObjectPlayer Start(params int[] itemAndCount)
     {
-        GameWorld.NewServer(GameWorld.SampleWorld);
-        JsonObject world = GameWorld.Json(File.ReadAllText(GameWorld.SampleWorld));
-        JsonObject join = (JsonObject)((JsonObject)world["routes"])[RequestRoute.JOIN_GAME];
-        for (int i = 0; i < itemAndCount.Length; i += 2)
+        GameWorld.NewServer(join =>
         {
-            ((JsonArray)join["sauceList"]).Add(new JsonArray { 10001, itemAndCount[i], itemAndCount[i + 1] });
-        }
-        GameWorld.Server.Reply(RequestRoute.JOIN_GAME, join);
+            for (int i = 0; i < itemAndCount.Length; i += 2)
+            {
+                ((JsonArray)join["sauceList"]).Add(new JsonArray { 10001, itemAndCount[i], itemAndCount[i + 1] });
+            }
+        });
         raltavioGameObjectPlayer player = GameWorld.Boot();
         Engine.Errors.Clear();
         return player;
@@ -269,7 +268,7 @@ public class StaffTests
 /// four profession tabs, the work and rest grids), the details panel and the fire check, the crisis panels, and the
 /// staff card prefab "UI/Employee/EItem". Widgets an editor sets on a behaviour are children named after its fields.
 /// </summary>
-internal class StaffScene
+internal class StaffScene : UISystemScene
 {
     public UIEmployeeRoot Root;
     public UIEmployeeManager Manager;
@@ -278,75 +277,57 @@ internal class StaffScene
     public UIEmployeeCrisis Crisis;
     public UIEmployeeEntrance Entrance;
     public GameObject[] Tabs = new GameObject[4];
-    public GameObject PropBuy, Dialog;
+    public GameObject PropBuy;
 
     public StaffScene()
     {
         Card();
-        GameObject ui = new GameObject("UISystem");
-        ui.SetActive(false);
-        GUIManager gui = ui.AddComponent<GUIManager>();
-        gui.MainUIGo = Go(ui.transform, "MainUI");
-        MessageBox boxes = ui.AddComponent<MessageBox>();
-        Dialog = Go(ui.transform, "DialogBox", false);
-        Go(Dialog.transform, "Label").AddComponent<UILabel>();
-        boxes.dialogBox = Dialog.AddComponent<DialogBox>();
-        PropBuy = Go(ui.transform, "PropBuy", false);
-        foreach (string name in new[] { "TotalCost", "Num", "Name" })
-        {
-            Go(PropBuy.transform, "LabelProperty/" + name).AddComponent<UILabel>();
-        }
-        Go(PropBuy.transform, "SpriteProperty/Sprite").AddComponent<UISprite>();
-        Go(PropBuy.transform, "SpriteProperty/Gold").AddComponent<UISprite>();
-        boxes.propBuy = PropBuy.AddComponent<PropBuyBox>();
+        PropBuy = UI.transform.Find("PropBuy").gameObject;
+        Entrance = Fill(Child(UI, "MainUI/Button_Employee").AddComponent<UIEmployeeEntrance>());
 
-        Entrance = Fill(Go(gui.MainUIGo.transform, "Button_Employee").AddComponent<UIEmployeeEntrance>());
-
-        GameObject panel = Go(ui.transform, "Employee", false);
+        GameObject panel = Child(UI, "Employee", false);
         Root = panel.AddComponent<UIEmployeeRoot>();
-        Root.startTab = Go(panel.transform, "Tab_Start").AddComponent<UIToggle>();
+        Root.startTab = Child(panel, "Tab_Start").AddComponent<UIToggle>();
         Fill(Root);
         panel.AddComponent<UIEmployeeDragUpload>();
-        Button(Go(panel.transform, "Button_Close"), Root, "Exit");
+        Button(Child(panel, "Button_Close"), Root, "Exit");
 
-        GameObject manage = Go(panel.transform, "Manage");
+        GameObject manage = Child(panel, "Manage");
         Manager = manage.AddComponent<UIEmployeeManager>();
         for (int i = 0; i < 4; i++)
         {
-            Tabs[i] = Go(manage.transform, "Tab " + (i + 1));
+            Tabs[i] = Child(manage, "Tab " + (i + 1));
             UIToggle tab = Tabs[i].AddComponent<UIToggle>();
-            EventDelegate click = new EventDelegate(Manager, "OnClickTab");
-            click.parameters[0].value = tab;
-            Tabs[i].AddComponent<UIButton>().onClick.Add(click);
+            Button(Tabs[i], Manager, "OnClickTab", tab);
         }
         Manager.defaultTab = Tabs[0].GetComponent<UIToggle>();
-        Manager.inWorkGrid = Grid(manage.transform, "WorkScroll/WorkGrid");
-        Manager.inRestGrid = Grid(manage.transform, "RestScroll/RestGrid");
+        Manager.inWorkGrid = Grid(manage, "WorkScroll/WorkGrid");
+        Manager.inRestGrid = Grid(manage, "RestScroll/RestGrid");
 
-        GameObject check = Go(panel.transform, "FireCheck", false);
+        GameObject check = Child(panel, "FireCheck", false);
         FireCheck = Fill(check.AddComponent<UIFireCheck>());
-        GameObject details = Go(panel.transform, "Information", false);
+        GameObject details = Child(panel, "Information", false);
         Info = details.AddComponent<UIEmployeeInformation>();
         Info.fireCheck = check;
         Fill(Info);
         Manager.EmployeeInformation = Info;
         foreach (string b in new[] { "Close", "Left", "Right", "Cultivate", "Stimulate", "AddPower" })
         {
-            Button(Go(details.transform, "Button_" + b), Info, "OnClick" + b + "Button");
+            Button(Child(details, "Button_" + b), Info, "OnClick" + b + "Button");
         }
-        Button(Go(details.transform, "Button_FireOrRest"), Info, "OnClicFireOrRestButton");
-        Button(Go(check.transform, "Button_OK"), Info, "OnClicRestBtn");
-        Button(Go(check.transform, "Button_Cancel"), Info, "OnClickFireCancel");
+        Button(Child(details, "Button_FireOrRest"), Info, "OnClicFireOrRestButton");
+        Button(Child(check, "Button_OK"), Info, "OnClicRestBtn");
+        Button(Child(check, "Button_Cancel"), Info, "OnClickFireCancel");
 
-        GameObject crisis = Go(ui.transform, "Crisis");
+        GameObject crisis = Child(UI, "Crisis");
         Crisis = crisis.AddComponent<UIEmployeeCrisis>();
-        Crisis.crisis = Go(crisis.transform, "Loyal", false);
-        Crisis.addPower = Go(crisis.transform, "AddPower", false);
+        Crisis.crisis = Child(crisis, "Loyal", false);
+        Crisis.addPower = Child(crisis, "AddPower", false);
         Fill(Crisis);
-        Button(Go(Crisis.crisis.transform, "Button_Close"), Crisis, "SetDisable");
-        Button(Go(Crisis.addPower.transform, "Button_Add"), Crisis, "OnClickAddButton");
-        Button(Go(Crisis.addPower.transform, "Button_Cancel"), Crisis, "OnClickCancelButton");
-        ui.SetActive(true);
+        Button(Child(Crisis.crisis, "Button_Close"), Crisis, "SetDisable");
+        Button(Child(Crisis.addPower, "Button_Add"), Crisis, "OnClickAddButton");
+        Button(Child(Crisis.addPower, "Button_Cancel"), Crisis, "OnClickCancelButton");
+        UI.SetActive(true);
     }
 
     /// <summary>The main UI's staff button opens the panel (GUIManager.UISkip, as its onClick is set).</summary>
@@ -383,30 +364,21 @@ internal class StaffScene
         GameWorld.Click(b.gameObject);
     }
 
-    /// <summary>What the dialog box says; the player then taps it away.</summary>
-    public string Said()
-    {
-        Assert.True(Dialog.activeSelf);
-        string text = Dialog.transform.Find("Label").GetComponent<UILabel>().text;
-        GameWorld.Click(Dialog);
-        return text;
-    }
-
     /// <summary>"UI/Employee/EItem": a staff card, its pay and wish each in a box of their own.</summary>
     static void Card()
     {
         GameObject card = new GameObject("EItem");
         Engine.SetResource("UI/Employee/EItem", card);
         UIEmployeeItem item = card.AddComponent<UIEmployeeItem>();
-        item.salary = Go(card.transform, "SalaryBox/salary").AddComponent<UILabel>();
-        item.hope = Go(card.transform, "HopeBox/hope").AddComponent<UILabel>();
+        item.salary = Label(card, "SalaryBox/salary");
+        item.hope = Label(card, "HopeBox/hope");
         item.dragScript = card.AddComponent<CustomUIDragDropItem>();
         Fill(item);
     }
 
-    static EmployeeGrid Grid(Transform parent, string path)
+    static EmployeeGrid Grid(GameObject parent, string path)
     {
-        GameObject grid = Go(parent, path);
+        GameObject grid = Child(parent, path);
         EmployeeGrid g = grid.AddComponent<EmployeeGrid>();
         g.mScroll = grid.transform.parent.gameObject.AddComponent<UIScrollView>();
         g.arrangement = UIBetterGrid.Arrangement.Horizontal;
@@ -417,7 +389,7 @@ internal class StaffScene
     /// <summary>Gives each unset widget field a child named after it (panels hidden, star tables with 5 stars).</summary>
     static T Fill<T>(T behaviour) where T : MonoBehaviour
     {
-        Transform at = behaviour.transform;
+        GameObject at = behaviour.gameObject;
         foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
         {
             if (f.GetValue(behaviour) != null)
@@ -426,49 +398,48 @@ internal class StaffScene
             }
             if (f.FieldType == typeof(GameObject))
             {
-                f.SetValue(behaviour, Go(at, f.Name, false));
+                f.SetValue(behaviour, Child(at, f.Name, false));
             }
             else if (f.FieldType == typeof(UITable) || f.Name == "star")
             {
-                GameObject stars = Go(at, f.Name);
-                for (int i = 1; i <= 5; i++)
-                {
-                    Go(stars.transform, i.ToString());
-                }
-                UITable table = stars.AddComponent<UITable>();
-                f.SetValue(behaviour, f.FieldType == typeof(UITable) ? (object)table : stars.transform);
+                UITable table = Stars(at, f.Name).AddComponent<UITable>();
+                f.SetValue(behaviour, f.FieldType == typeof(UITable) ? (object)table : table.transform);
             }
             else if (f.FieldType == typeof(Transform))
             {
-                f.SetValue(behaviour, Go(at, f.Name).transform);
+                f.SetValue(behaviour, Child(at, f.Name).transform);
             }
             else if (typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
             {
-                f.SetValue(behaviour, Go(at, f.Name).AddComponent(f.FieldType));
+                f.SetValue(behaviour, Child(at, f.Name).AddComponent(f.FieldType));
             }
         }
         return behaviour;
     }
+}
 
-    static void Button(GameObject go, MonoBehaviour target, string method)
+/// <summary>
+/// A UI scene's UISystem, built hidden (its parts wake together when it shows): the panel manager with the main UI and
+/// the message boxes.
+/// </summary>
+internal class UISystemScene
+{
+    public GameObject UI, Dialog;
+
+    protected UISystemScene()
     {
-        go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+        UI = new GameObject("UISystem");
+        UI.SetActive(false);
+        Panels(UI);
+        Dialog = Boxes(UI);
     }
 
-    static GameObject Go(Transform parent, string path, bool active = true)
+    /// <summary>What the dialog box says; the player then taps it away.</summary>
+    public string Said()
     {
-        Transform t = parent;
-        foreach (string name in path.Split('/'))
-        {
-            Transform next = t == null ? null : t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.parent = t;
-            }
-            t = next;
-        }
-        t.gameObject.SetActive(active);
-        return t.gameObject;
+        Assert.True(Dialog.activeSelf);
+        string text = Text(Dialog, "Label");
+        GameWorld.Click(Dialog);
+        return text;
     }
 }

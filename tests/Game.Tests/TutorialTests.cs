@@ -1,27 +1,15 @@
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class TutorialTests
 {
-    static GameObject Make(string name, Transform parent = null)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent;
-        return go;
-    }
-
     /// <summary>The two cameras every UI follower maps through, the panel manager and the main UI.</summary>
     static GameObject Cameras()
     {
-        GameObject main = Make("Main Camera");
-        main.tag = "MainCamera";
-        main.AddComponent<Camera>();
-        GameObject ui = Make("UICamera");
-        ui.tag = "UICamera";
-        ui.AddComponent<Camera>();
-        GameObject mainUI = Make("MainUI");
-        Make("GUIManager").AddComponent<GUIManager>().MainUIGo = mainUI;
-        return mainUI;
+        NewCamera("Main Camera", "MainCamera");
+        NewCamera("UICamera", "UICamera");
+        return Panels(new GameObject("GUIManager"), new GameObject("MainUI")).MainUIGo;
     }
 
     [Fact]
@@ -32,15 +20,15 @@ public class TutorialTests
         Cameras();
         // The guide's hand prefab: a sprite with a ForHand over the UI, and its finger.
         GameObject handPrefab = new GameObject("Hand");
-        GameObject finger = Make("Finger", handPrefab.transform);
+        GameObject finger = Child(handPrefab, "Finger");
         Engine.SetResource("TaskGuid/" + TutorialManager.DefaultHandId, handPrefab);
         handPrefab.AddComponent<SpriteRenderer>().sortingOrder = 5;
         finger.AddComponent<SpriteRenderer>().sortingOrder = 6;
         handPrefab.AddComponent<ForHand>();
-        TutorialManager tutorial = Make("TutorialManager").AddComponent<TutorialManager>();
+        TutorialManager tutorial = new GameObject("TutorialManager").AddComponent<TutorialManager>();
 
         // The visit tutorial points at a chore in the friend's restaurant (as VisitPlayer asks it): the hand follows it.
-        GameObject chore = Make("Work_Thief");
+        GameObject chore = new GameObject("Work_Thief");
         chore.transform.position = new Vector3(40, 20, 0);
         tutorial.VisiteFriend(chore, 2);
         GameWorld.Steps(1);
@@ -51,7 +39,7 @@ public class TutorialTests
         GameWorld.Steps(1);
         Assert.Equal(new Vector3(60, 25, 0), hand.transform.position);
         // A panel opened over it hides its sprites, which come back when the panel closes.
-        GameObject panel = Make("Mail");
+        GameObject panel = new GameObject("Mail");
         panel.AddComponent<UIPanel>().depth = 1;
         panel.SetActive(false);
         GUIManager.singleton.UISkip(panel);
@@ -64,12 +52,12 @@ public class TutorialTests
         Assert.Equal(6, hand.transform.Find("Finger").GetComponent<SpriteRenderer>().sortingOrder);
 
         // A tap on a guest opens its information panel over it; the panel goes when the guest goes.
-        GameObject info = Make("ClientsInformation");
+        GameObject info = new GameObject("ClientsInformation");
         info.AddComponent<InformationControll>();
         info.SetActive(false);
-        Make("InformationManager").AddComponent<InformationManager>().clientsInformation = info;
-        Make("Input").AddComponent<ProcessInput>();
-        GameObject guest = Make("Customer");
+        new GameObject("InformationManager").AddComponent<InformationManager>().clientsInformation = info;
+        new GameObject("Input").AddComponent<ProcessInput>();
+        GameObject guest = new GameObject("Customer");
         guest.tag = "Clients";
         guest.transform.position = new Vector3(300, 200, 0);
         guest.AddComponent<BoxCollider2D>().size = new Vector2(20, 40);
@@ -85,15 +73,15 @@ public class TutorialTests
         Assert.False(info.activeSelf);
 
         // A waiter's speech bubble rides over him for a moment, then goes.
-        GameObject bubble = Make("WordsBg");
+        GameObject bubble = new GameObject("WordsBg");
         bubble.SetActive(false);
         WordsBgControll words = bubble.AddComponent<WordsBgControll>();
-        words.label = Make("Label", bubble.transform).AddComponent<UILabel>();
-        words.sprite = Make("Bg", bubble.transform).AddComponent<UISprite>();
-        CommunicationManager talk = Make("CommunicationManager").AddComponent<CommunicationManager>();
+        words.label = Label(bubble, "Label");
+        words.sprite = Child(bubble, "Bg").AddComponent<UISprite>();
+        CommunicationManager talk = new GameObject("CommunicationManager").AddComponent<CommunicationManager>();
         talk.wordsBgPrefab = bubble;
         talk.words = new[] { new CommunicationManager.Words { state = CommunicationManager.PersonState.A2_2, lines = new[] { "您要点什么？" } } };
-        GameObject waiter = Make("Waiter");
+        GameObject waiter = new GameObject("Waiter");
         waiter.transform.position = new Vector3(10, 0, 0);
         talk.Say(CommunicationManager.PersonState.A2_2, waiter, null);
         GameWorld.Steps(1);
@@ -105,9 +93,9 @@ public class TutorialTests
         Assert.Empty(CommunicationManager.personWords);
 
         // Tips close themselves (a tip after 5 s or on a click, a wrong-input tip after 2 s).
-        GameObject tip = Make("Tip");
+        GameObject tip = new GameObject("Tip");
         tip.AddComponent<TipsControll>();
-        GameObject wrong = Make("WrongTip");
+        GameObject wrong = new GameObject("WrongTip");
         wrong.AddComponent<HideWrongTip>();
         GameWorld.Steps(21);
         Assert.False(wrong.activeSelf);
@@ -125,20 +113,20 @@ public class TutorialTests
     {
         Engine.Reset();
         GameObject mainUI = Cameras();
-        GameObject operation = Make("Operation");
+        GameObject operation = new GameObject("Operation");
         operation.SetActive(false);
         OperateManager operate = operation.AddComponent<OperateManager>();
         operation.AddComponent<UIPanel>();
-        GameObject tabs = Make("Tabs", operation.transform);
+        GameObject tabs = Child(operation, "Tabs");
         UIToggle[] toggles = new UIToggle[3];
         for (int i = 0; i < 3; i++)
         {
-            toggles[i] = Make("Tab" + i, tabs.transform).AddComponent<UIToggle>();
+            toggles[i] = Child(tabs, "Tab" + i).AddComponent<UIToggle>();
         }
-        GameObject open = Make("OperateButton", mainUI.transform);
-        open.AddComponent<UIButton>().onClick.Add(new EventDelegate(operate, "OpenOperateUI"));
-        GameObject close = Make("Close", operation.transform);
-        close.AddComponent<UIButton>().onClick.Add(new EventDelegate(operate, "CloseOperateUI"));
+        GameObject open = Child(mainUI, "OperateButton");
+        Button(open, operate, "OpenOperateUI");
+        GameObject close = Child(operation, "Close");
+        Button(close, operate, "CloseOperateUI");
         GameWorld.Steps(1);
 
         GameWorld.Click(open);
