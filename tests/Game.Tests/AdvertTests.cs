@@ -118,10 +118,7 @@ public class AdvertTests
     /// </summary>
     static AdvertisementManager BuildAds(int gold = 5000)
     {
-        GameWorld.NewServer(join => ((JsonArray)join["roleInfo"])[(int)ERole.RoleGold] = gold);
-        Scene.Register();
-        Scene.UI();
-        GameWorld.Boot();
+        Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)ERole.RoleGold] = gold);
         Transform system = CommonScreens();
         Push(0, 0, 0, 0);
         Engine.SetResource("Advertisement/AdGuideHand", new GameObject("AdGuideHand"));

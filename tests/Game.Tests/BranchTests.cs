@@ -114,6 +114,7 @@ public class BranchTests
         Assert.True(second.Find("Opened").gameObject.activeSelf);
         Assert.Equal("滨江路分店", Text(second, "Opened/Name"));
         Assert.Equal(20, player.RoleRMB);
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>The branch panel as its prefab holds it: a slot per restaurant, the open dialog with its buy view,

@@ -87,6 +87,7 @@ public class BuyTests
         Assert.Empty(GameWorld.Server.RequestsTo("cs.handler.buyItem"));
         Assert.Equal(20, player.RoleRMB);
         Assert.Equal(0, player.VipLevel);
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>The main UI's money bar: gold, diamond (RMB) and fund, each with its tip text, and the

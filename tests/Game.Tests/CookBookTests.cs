@@ -115,16 +115,15 @@ internal class CookBookScene
     public static CookBookScene Build()
     {
         CookBookScene s = new CookBookScene();
-        Engine.Errors.Clear();   // drawing the restaurants is the start's job; the screens' errors are ours
         new GameObject("GUIManager").AddComponent<GUIManager>();
-        // The screens only read the clock's real seconds (NowRealSeconds); its day and night are the clock's job.
-        GameObject clock = Go(null, "TimeManager", false);
-        TimeManager.singlenton = clock.AddComponent<TimeManager>();
+        // The UI scene's clock (the screens read its real seconds, the drawn restaurants' guests its hour); it is
+        // the singleton from the start, as the screens read it before the next frame.
+        TimeManager.singlenton = Clock(new GameObject("TimeManager"));
         Go(null, "GoLeft/tween/Menu/New", false);
         Go(null, "TaskCamParent/7898798", false);
         Prefabs();
 
-        GameObject ui = s.UISystem = Go(null, "UISystem", false);
+        GameObject ui = s.UISystem = Go(GameObject.Find("UI Root").transform, "Camera/Panel/UISystem", false);
         Go(ui.transform, "Operation/Content 2", false);
         Transform panel = (s.Panel = Go(ui.transform, "CookBook", false)).transform;
         GameObject rootGo = Go(panel, "Root");
@@ -356,8 +355,7 @@ internal class CookBookScene
     /// <summary>The sample world with its join reply changed (the player's lists as the server sends them).</summary>
     public static raltavioGameObjectPlayer Start(Action<JsonObject> changeJoin)
     {
-        GameWorld.NewServer(changeJoin);
-        return GameWorld.Boot();
+        return Scene.Start(changeJoin);
     }
 
     /// <summary>The scene's message boxes (Scene.Boxes); returns the dialog's text.</summary>

@@ -11,7 +11,6 @@ public class FriendStaffTests
     public void AFriendIsHiredFromTheHireScreen()
     {
         GameWorld.Start();
-        Engine.Errors.Clear();
         HireScene s = new HireScene();
         s.Open();
 
@@ -77,6 +76,7 @@ public class FriendStaffTests
         GameWorld.Click(s.Card(0).guYongBtn);
         Assert.Equal("雇佣人数已满，餐厅升级和VIP可增加雇佣人数", s.Said());
         Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.EMPLOY_FRIEND));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -154,8 +154,7 @@ public class FriendStaffTests
     /// <summary>The sample player with one field of its role set otherwise.</summary>
     static raltavioGameObjectPlayer StartWith(ERole field, object value)
     {
-        GameWorld.NewServer(join => ((JsonArray)join["roleInfo"])[(int)field] = value);
-        return GameWorld.Boot();
+        return Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)field] = value);
     }
 
     /// <summary>
@@ -212,8 +211,7 @@ internal class HireScene : UISystemScene
         item.guYongBtn = Child(card, "Button_Employ");
         Button(item.guYongBtn, item, "OnClickEmployButton");
 
-        GameObject clock = Child(UI, "TimeManager", false);
-        TimeManager.singlenton = clock.AddComponent<TimeManager>();
+        TimeManager.singlenton = Clock(Child(UI, "TimeManager"));
 
         Panel = Child(UI, "FriendEmployee", false);
         GameObject grid = Child(Panel, "Scroll/Grid");

@@ -108,6 +108,7 @@ public class FriendTests
         Assert.Equal("角色正在雇佣,不可以删除。", Text(said));
         Assert.True(raltavioGameGlobal.Singleton.Friends.ContainsKey(20002));
         Assert.NotNull(s.delGrid.transform.Find("20002"));
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>

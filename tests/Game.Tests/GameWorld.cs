@@ -53,11 +53,11 @@ public static class GameWorld
         return raltavioGameGlobal.Singleton.Player;
     }
 
-    /// <summary>A fresh engine and server from the sample world, booted.</summary>
+    /// <summary>A fresh engine and server from the sample world, booted with the prefabs registered and the UI
+    /// scene's objects made, so the restaurants are drawn (Scene.Start).</summary>
     public static raltavioGameObjectPlayer Start()
     {
-        NewServer(SampleWorld);
-        return Boot();
+        return Scene.Start();
     }
 
     public static void Steps(int frames, float seconds = 0.1f)

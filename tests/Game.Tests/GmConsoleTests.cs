@@ -8,7 +8,6 @@ public class GmConsoleTests
     public void TheConsoleSendsEachTypedLineAndTheMoneyOrders()
     {
         raltavioGameObjectPlayer player = GameWorld.Start();
-        Engine.Errors.Clear();
         GameObject gm = new GameObject("GM");
         gm.AddComponent<CommandGM>();
         TestFPS fps = gm.AddComponent<TestFPS>();

@@ -112,6 +112,7 @@ public class MailTests
         GameWorld.Steps(1);
         Assert.Equal("邮箱里面空空哒！！！！", Text(s.dialog, "Label"));
         Assert.Equal(2, GameWorld.Server.RequestsTo("fs.handler.delMail").Count);
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>

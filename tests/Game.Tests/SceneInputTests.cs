@@ -27,7 +27,6 @@ public class SceneInputTests
     public void DragPansPinchZoomsTapPlaysItsSoundAndTheSwitchMutes()
     {
         GameWorld.Start();
-        Engine.Errors.Clear();
         DecorateFillGrid.isInDecorateDesk = false; // static: an earlier test may have left decorating on
         // The sound manager as the first scene holds it, its clips set in the editor.
         Object.Destroy(GameObject.Find("SoundManager"));
@@ -43,7 +42,7 @@ public class SceneInputTests
         soundGo.SendMessage("SoundPlayDown");
 
         // The town: the camera over a floor, a building that sounds when tapped, the scene's touch input.
-        GameObject cameraGo = NewCamera("Main Camera", "MainCamera");
+        GameObject cameraGo = GameObject.Find("Main Camera");
         Camera camera = cameraGo.GetComponent<Camera>();
         Child(cameraGo, "Rain");
         cameraGo.AddComponent<CameraControll>();

@@ -102,6 +102,7 @@ public class ShopTests
         GameWorld.Click(panel.Find("ShopItem/2/Button_Buy").gameObject);
         GameWorld.Steps(2);
         Assert.Equal(2, GameWorld.Server.RequestsTo(RequestRoute.BUY_RANDOMITEM).Count);
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>The shop building of the drawn restaurant, with the keeper's place as its first child.</summary>

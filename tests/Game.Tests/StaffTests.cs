@@ -235,21 +235,17 @@ public class StaffTests
     }
 
     /// <summary>
-    /// GameWorld.Start, the player holding the given items besides the sample's sauces; the start's errors (the
-    /// restaurants' draw without their art, job 1) are set aside.
+    /// Scene.Start, the player holding the given items besides the sample's sauces.
     /// </summary>
     static raltavioGameObjectPlayer Start(params int[] itemAndCount)
     {
-        GameWorld.NewServer(join =>
+        return Scene.Start(join =>
         {
             for (int i = 0; i < itemAndCount.Length; i += 2)
             {
                 ((JsonArray)join["sauceList"]).Add(new JsonArray { 10001, itemAndCount[i], itemAndCount[i + 1] });
             }
         });
-        raltavioGameObjectPlayer player = GameWorld.Boot();
-        Engine.Errors.Clear();
-        return player;
     }
 
     /// <summary>An employee push: the row in EEmployee order, for role 10001.</summary>
@@ -419,8 +415,8 @@ internal class StaffScene : UISystemScene
 }
 
 /// <summary>
-/// A UI scene's UISystem, built hidden (its parts wake together when it shows): the panel manager with the main UI and
-/// the message boxes.
+/// The UI scene's UISystem (Scene.UI's), built hidden (its parts wake together when it shows): the panel manager with
+/// the main UI and the message boxes.
 /// </summary>
 internal class UISystemScene
 {
@@ -428,8 +424,7 @@ internal class UISystemScene
 
     protected UISystemScene()
     {
-        UI = new GameObject("UISystem");
-        UI.SetActive(false);
+        UI = Child(GameObject.Find("UI Root"), "Camera/Panel/UISystem", false);
         Panels(UI);
         Dialog = Boxes(UI);
     }

@@ -4,10 +4,14 @@ using static Scene;
 
 public class TutorialTests
 {
-    /// <summary>The two cameras every UI follower maps through, the panel manager and the main UI.</summary>
+    /// <summary>The two cameras every UI follower maps through (the scene's main camera where there is one), the
+    /// panel manager and the main UI.</summary>
     static GameObject Cameras()
     {
-        NewCamera("Main Camera", "MainCamera");
+        if (GameObject.Find("Main Camera") == null)
+        {
+            NewCamera("Main Camera", "MainCamera");
+        }
         NewCamera("UICamera", "UICamera");
         return Panels(new GameObject("GUIManager"), new GameObject("MainUI")).MainUIGo;
     }
@@ -16,7 +20,6 @@ public class TutorialTests
     public void HandsPanelsBubblesAndTipsFollowTheirObjectsAndGo()
     {
         GameWorld.Start();
-        Engine.Errors.Clear();
         Cameras();
         // The guide's hand prefab: a sprite with a ForHand over the UI, and its finger.
         GameObject handPrefab = new GameObject("Hand");
