@@ -20,7 +20,8 @@ static class Program
         GameServer.Current.Load(world);
         Console.WriteLine("== server stand-in: " + world);
 
-        // The art the draw loads and the UI scene's objects (see Scene.cs); then the first scene.
+        // The game's scenes, the art the draw loads and the UI scene's objects (see Scene.cs); then the first scene.
+        Engine.Scenes = Scene.Levels;
         Scene.Register();
         Scene.UI();
         GameObject sound = new GameObject("SoundManager");

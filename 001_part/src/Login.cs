@@ -193,6 +193,15 @@ public class Login
         isLogging = false;
         Debuger.Log("进入游戏: " + player.RoleName + " 金币 " + player.RoleGold + " 餐厅 " + player.GetRestaurantsList().Count);
 
+        // The advert record goes where its push (onRoleAdvert) puts it, for the UI scene's advert manager.
+        JsonArray advert = GameManager.singleton.GetCache((int)EJsonOrder.onRoleAdvert);
+        if (advert != null)
+        {
+            JsonObject push = new JsonObject();
+            push.Add("info", advert);
+            new AdvertNetDao().UpdateAll(push);
+        }
+
         LoadRestaurantScene();
 
         Client.request(RequestRoute.LOAD_END, new JsonObject(), null, delegate(JsonObject reply)

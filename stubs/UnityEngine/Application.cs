@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not rebuilt): Application — the running program's facts as plain values.
-// LoadLevel loads no scene: it sets loadedLevel/loadedLevelName and sends OnLevelWasLoaded to the running
-// scripts at the start of the next frame. Quit does nothing.
+// LoadLevel loads no scene: it sets loadedLevel/loadedLevelName (named from the host's scene list, Engine.Scenes)
+// and sends OnLevelWasLoaded to the running scripts at the start of the next frame. Quit does nothing.
 using System;
 using System.IO;
 
@@ -44,15 +44,30 @@ namespace UnityEngine
 		public static int loadedLevel { get; set; }
 		public static string loadedLevelName { get; set; } = "";
 
+		/// <summary>Loads the scene of that name or index in the build's scene list (Engine.Scenes). Without a list
+		/// (a host that set none) the name or index is taken as given.</summary>
 		public static void LoadLevel(string name)
 		{
+			int index = Array.IndexOf(Engine.Scenes, name);
+			if (index < 0 && Engine.Scenes.Length > 0)
+			{
+				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+				return;
+			}
 			loadedLevelName = name;
+			if (index >= 0) loadedLevel = index;
 			levelToLoad = loadedLevel;
 		}
 
 		public static void LoadLevel(int index)
 		{
+			if (Engine.Scenes.Length > 0 && (index < 0 || index >= Engine.Scenes.Length))
+			{
+				Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
+				return;
+			}
 			loadedLevel = index;
+			if (Engine.Scenes.Length > 0) loadedLevelName = Engine.SceneName(index);
 			levelToLoad = index;
 		}
 

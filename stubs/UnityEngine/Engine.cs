@@ -19,6 +19,26 @@ namespace UnityEngine
 		internal static double clock;
 		internal static double realClock;
 
+		static string[] scenes = new string[0];
+
+		/// <summary>The build's scenes in build order, as Unity's build settings list them (set by the host; kept by
+		/// Reset, like the build): LoadLevel(int) takes the scene's name from it, LoadLevel(string) its index.
+		/// Setting it names the loaded scene.</summary>
+		public static string[] Scenes
+		{
+			get { return scenes; }
+			set
+			{
+				scenes = value ?? new string[0];
+				Application.loadedLevelName = SceneName(Application.loadedLevel);
+			}
+		}
+
+		internal static string SceneName(int index)
+		{
+			return index >= 0 && index < scenes.Length ? scenes[index] : "";
+		}
+
 		/// <summary>Errors thrown by scripts during messages, Invoke calls and coroutines (the engine logs them and
 		/// goes on); cleared by Reset.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
@@ -80,8 +100,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Destroys every live object (their OnDisable/OnDestroy run), forgets timers, coroutines, registered
-		/// resources, input, player prefs, the files in the default persistentDataPath, errors and the loaded scene,
-		/// and sets time back to zero.</summary>
+		/// resources, input, player prefs, the files in the default persistentDataPath, errors and the loaded scene
+		/// (back to the first), and sets time back to zero.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in live.ToArray())
@@ -99,7 +119,7 @@ namespace UnityEngine
 			Random.seed = 0;
 			Application.levelToLoad = null;
 			Application.loadedLevel = 0;
-			Application.loadedLevelName = "";
+			Application.loadedLevelName = SceneName(0);
 			clock = 0;
 			realClock = 0;
 			Time.deltaTime = 0f;

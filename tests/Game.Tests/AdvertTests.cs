@@ -120,6 +120,9 @@ public class AdvertTests
     {
         Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)ERole.RoleGold] = gold);
         Transform system = CommonScreens();
+        // The manager built below, with the whole advert tab, takes the place of the UI scene's bare one and its icon.
+        UnityEngine.Object.Destroy(AdvertisementManager.singleton);
+        BuildingIconTips.singleton.UnLoadTip(BuildingIconTips.BuildName.ads);
         Push(0, 0, 0, 0);
         Engine.SetResource("Advertisement/AdGuideHand", new GameObject("AdGuideHand"));
         GameObject effect = new GameObject("Guanggao");

@@ -9,7 +9,6 @@ public class EventTests
     public void TheNeighbourWalksInTalksClaimsHisAwardAndLeaves()
     {
         Scene.Start();
-        Application.loadedLevelName = "UI";
         Screens s = new Screens();
         GameWorld.Steps(1);
         GameWorld.Server.Push("onEventOne", GameWorld.Json("{\"info\": [10001, 20000, 0, 0, 8]}"));
@@ -75,7 +74,6 @@ public class EventTests
     public void ABuffClaimsItsAwardWhenClosedButNotWhenItsTimeRunsOut()
     {
         Scene.Start();
-        Application.loadedLevelName = "UI";
         Screens s = new Screens();
         GameWorld.Steps(1);
 

@@ -9,7 +9,6 @@ public class FestivalTests
     public void AHolidayPushOpensTheGiftGameWhoseTapsWinAPrize()
     {
         Scene.Start();
-        Application.loadedLevelName = "UI";
         Screens s = new Screens();
         GameWorld.Server.Reply(RequestRoute.FESTIVAL_GIFT, GameWorld.Json("{\"code\": 200, \"prize\": [[8, 50]]}"));
         GameWorld.Steps(1);

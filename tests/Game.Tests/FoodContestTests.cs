@@ -16,8 +16,6 @@ public class FoodContestTests
         GameObject building = Building("Bisai").gameObject;
         building.AddComponent<ClickFoodContest>();
 
-        string level = Application.loadedLevelName;
-        Application.loadedLevelName = "UI";
         UiKit.Make(GUIManager.singleton.MainUIGo.transform, "Bottom_Right/GoLeft/tween/Conduct");
         Transform tip = UiKit.Make(GameObject.Find("UISystem").transform, "FoodContestTip/-Tip").Find("FoodContestTip");
         tip.gameObject.AddComponent<FoodContestDir>();
@@ -29,7 +27,6 @@ public class FoodContestTests
         Assert.NotNull(BuildingIconTips.singleton.transform.Find("foodcontest"));
         Assert.True(tip.Find("Tip").gameObject.activeSelf);
         GUIManager.singleton.UISkip(tip.Find("Tip").gameObject);
-        Application.loadedLevelName = level;
 
         GameWorld.Click(building);
         GameWorld.Steps(2);

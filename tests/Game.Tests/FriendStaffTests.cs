@@ -105,7 +105,6 @@ public class FriendStaffTests
     public void AHiredFriendWorksInTheRestaurantUnderHisNameTag()
     {
         Scene.Start();
-        Application.loadedLevelName = "UI";
         Transform talk = FigureScene();
         GameWorld.Steps(20);
 

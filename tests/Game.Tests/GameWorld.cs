@@ -42,9 +42,10 @@ public static class GameWorld
         return Server;
     }
 
-    /// <summary>Boots the game against the server as set; returns the player the join built (or null).</summary>
+    /// <summary>Boots the game (its scenes as Scene.Levels lists them) against the server as set; returns the player the join built (or null).</summary>
     public static raltavioGameObjectPlayer Boot(int frames = 10)
     {
+        Engine.Scenes = Scene.Levels;
         GameObject sound = new GameObject("SoundManager");
         sound.AddComponent<AudioSource>();
         sound.AddComponent<SoundManager>();

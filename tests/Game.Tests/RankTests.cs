@@ -104,7 +104,6 @@ public class RankTests
     static Screens Start()
     {
         Scene.Start(join => join["roleInfo"] = SimpleJson.SimpleJson.DeserializeObject(Role));
-        Application.loadedLevelName = "UI";
         Screens s = new Screens();
         GameWorld.Steps(1);
         return s;

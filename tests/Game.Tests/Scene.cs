@@ -45,11 +45,19 @@ public static class Scene
     {
         typeof(raltavioGameGlobal).GetField("msSingleton", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         // The modes a new run starts out of.
+        SystemDataManager.adData = null;
         ConstValue.isDecorateMode = false;
         DecorateFillGrid.isInDecorateDesk = false;
         TutorialManager.isInTutorialMode = false;
         ProcessInput.isSelectFood = false;
     }
+
+    /// <summary>
+    /// The game's scenes in the build's order (Engine.Scenes): the first scene, which boots and logs in; UI
+    /// (ScenesLevel.UI), the game's scene with the restaurants and screens, loaded after the join; Role, the role
+    /// creation, which the login loads by name for an account without a role.
+    /// </summary>
+    public static readonly string[] Levels = { "Login", "UI", "Role" };
 
     /// <summary>
     /// The frames from the boot until the sample world is drawn: the login's steps, then a frame each for the
@@ -202,16 +210,34 @@ public static class Scene
     /// <summary>
     /// The UI scene's objects that a furnishing looks up when it wakes (MoveItem.Awake): the main camera, and
     /// UI Root/Camera/Panel/UISystem with the hidden Decorate screen (FurnitureGoods/Table with its
-    /// DecorateFillGrid, MakeSure with its MakeSure). Returns UI Root.
+    /// DecorateFillGrid, MakeSure with its MakeSure). And the managers the game reads in the scene named UI, which
+    /// wake when that scene is loaded (they read the joined player and its advert record): in UI Root/Managers the
+    /// building icons and the advert manager (CustomerManager reads whether an advert runs), with its hidden flag
+    /// UISystem/AdFlag (the Damuzhi animator) and its four slots UISystem/AdSlots/1-4. Returns UI Root.
     /// </summary>
     public static GameObject UI()
     {
         NewCamera("Main Camera", "MainCamera");
         GameObject root = new GameObject("UI Root");
-        GameObject decorate = Child(root, "Camera/Panel/UISystem/Decorate");
+        GameObject system = Child(root, "Camera/Panel/UISystem");
+        GameObject decorate = Child(system, "Decorate");
         decorate.SetActive(false);
         Child(decorate, "FurnitureGoods/Table").AddComponent<DecorateFillGrid>();
         Child(decorate, "MakeSure").AddComponent<MakeSure>();
+
+        GameObject managers = Child(root, "Managers", false);
+        BuildingIconTips icons = managers.AddComponent<BuildingIconTips>();
+        icons.tipPrefab = new GameObject("BuildingTip");
+        icons.tipPrefab.SetActive(false);
+        AdvertisementManager ads = managers.AddComponent<AdvertisementManager>();
+        ads.AdUIFlag = Child(system, "AdFlag", false);
+        Child(ads.AdUIFlag, "Damuzhi").AddComponent<Animator>();
+        ads.adUI = Child(system, "AdSlots", false);
+        for (int i = 1; i <= 4; i++)
+        {
+            Child(ads.adUI, i.ToString());
+        }
+        root.AddComponent<SceneContent>().Hold("UI", managers);
         return root;
     }
 
@@ -388,8 +414,8 @@ public static class Scene
 
     /// <summary>
     /// The UI scene's managers and common screens, on UI Root (made if missing): in the Managers object, hidden while
-    /// it is built, the panel manager (its main UI Camera/Panel/MainUI), the building icons, the clock and the
-    /// recharge manager; in Camera/Panel/UISystem the message boxes (the buy box with its buttons) and the recharge
+    /// it is built, the panel manager (its main UI Camera/Panel/MainUI), the building icons (the scene's), the clock
+    /// and the recharge manager; in Camera/Panel/UISystem the message boxes (the buy box with its buttons) and the recharge
     /// screen. Returns UISystem.
     /// </summary>
     public static Transform CommonScreens()
@@ -398,9 +424,12 @@ public static class Scene
         GameObject system = Child(uiRoot, "Camera/Panel/UISystem");
         GameObject managers = Child(uiRoot, "Managers", false);
         GUIManager gui = Panels(managers, Child(uiRoot, "Camera/Panel/MainUI"));
-        BuildingIconTips icons = managers.AddComponent<BuildingIconTips>();
-        icons.tipPrefab = new GameObject("BuildingTip");
-        icons.tipPrefab.SetActive(false);
+        BuildingIconTips icons = managers.GetComponent<BuildingIconTips>() ?? managers.AddComponent<BuildingIconTips>();
+        if (icons.tipPrefab == null)
+        {
+            icons.tipPrefab = new GameObject("BuildingTip");
+            icons.tipPrefab.SetActive(false);
+        }
         Boxes(system);
         PropBuyBox buy = system.transform.Find("PropBuy").GetComponent<PropBuyBox>();
         foreach (string click in new[] { "Add", "Subtract", "Buy", "Cancel" })
@@ -439,6 +468,30 @@ public static class Scene
             Engine.SetResource(prefix + part + ".unity3d/rendererobject", mesh);
             mesh.AddComponent<SkinnedMeshRenderer>();
             Engine.SetResource(prefix + part + ".unity3d/bonenames", new StringHolder { content = new[] { "Bip01" } });
+        }
+    }
+}
+
+/// <summary>
+/// The engine's part of loading a scene, played by the host: the objects a scene holds (built hidden beforehand) wake
+/// when the scene of that name is loaded.
+/// </summary>
+class SceneContent : MonoBehaviour
+{
+    string scene;
+    GameObject content;
+
+    public void Hold(string sceneName, GameObject hidden)
+    {
+        scene = sceneName;
+        content = hidden;
+    }
+
+    void OnLevelWasLoaded(int level)
+    {
+        if (Application.loadedLevelName == scene && content != null)
+        {
+            content.SetActive(true);
         }
     }
 }

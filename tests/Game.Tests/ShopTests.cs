@@ -10,7 +10,6 @@ public class ShopTests
     public void ShopOpensShowsGoodsBuysRefreshesAndCloses()
     {
         raltavioGameObjectPlayer player = Scene.Start();
-        Application.loadedLevelName = "UI";
         Transform shop = BuildShop();
         GameObject building = Building();
 
@@ -71,7 +70,6 @@ public class ShopTests
     public void ShopRefusesWhatTheWalletCannotPayAndFreesItsLockAfterAFailedReply()
     {
         raltavioGameObjectPlayer player = Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)ERole.RoleRMB] = 5);
-        Application.loadedLevelName = "UI";
         Transform shop = BuildShop();
         GameObject building = Building();
         GameWorld.Server.Push("onShopBegin", GameWorld.Json("{\"shopList\": [2, 4, 0, 0]}"));
