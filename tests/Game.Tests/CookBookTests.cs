@@ -15,7 +15,7 @@ public class CookBookTests
     [Fact]
     public void BookListsBuysAndMarksNewRecipes()
     {
-        raltavioGameObjectPlayer player = GameWorld.Start();
+        raltavioGameObjectPlayer player = Scene.Start();
         CookBookScene s = CookBookScene.Build();
         s.Open();
 

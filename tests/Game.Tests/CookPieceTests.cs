@@ -68,7 +68,7 @@ public class CookPieceTests
     [Fact]
     public void AsksFriendsForPiecesAndShowsTheirGifts()
     {
-        GameWorld.Start();
+        Scene.Start();
         CookBookScene s = CookBookScene.Build();
         Transform friends = BuildPieceScreens(s);
         GameWorld.Server.Push("onGiftList", GameWorld.Json("{\"info\": [[10001, 20002, \"老王\", 2, [[9003], [9003]]]]}"));

@@ -12,7 +12,7 @@ public class CookResearchTests
     [Fact]
     public void DevelopsARecipeWithAChosenChefAndFinishesEarly()
     {
-        raltavioGameObjectPlayer player = GameWorld.Start();
+        raltavioGameObjectPlayer player = Scene.Start();
         CookBookScene s = CookBookScene.Build();
         s.Open();
         GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5003, 0, 25, 30, 30));
@@ -87,7 +87,7 @@ public class CookResearchTests
     [Fact]
     public void StrengthensARecipeWithSauceAndFinishesEarly()
     {
-        GameWorld.Start();
+        Scene.Start();
         CookBookScene s = CookBookScene.Build();
         s.Open();
         Transform card = s.Grid("P1_Top").Find("5001");
@@ -150,7 +150,7 @@ public class CookResearchTests
     [Fact]
     public void ResearchIsRefusedWhileAnotherRunsOrAtTheCap()
     {
-        GameWorld.Start();
+        Scene.Start();
         CookBookScene s = CookBookScene.Build();
         UILabel dialog = CookBookScene.Dialog();
         s.Open();

@@ -10,7 +10,7 @@ public class FriendStaffTests
     [Fact]
     public void AFriendIsHiredFromTheHireScreen()
     {
-        GameWorld.Start();
+        Scene.Start();
         HireScene s = new HireScene();
         s.Open();
 
@@ -63,7 +63,7 @@ public class FriendStaffTests
 
         // Without VIP one friend works at a time, in any restaurant: with a friend at work in restaurant 2, the
         // screen of restaurant 1 counts none of its own at work, yet there is no place for another.
-        GameWorld.Start();
+        Scene.Start();
         s = new HireScene();
         GameWorld.Server.Push("onFriendAdd", GameWorld.Json("{\"role\": [30003, \"小李\", 12, 1, 1, 2, \"李家小厨\", 2, 0, " + EmployTime(3600) + ", 2]}"));
         GameWorld.Steps(1);

@@ -54,13 +54,6 @@ public static class GameWorld
         return raltavioGameGlobal.Singleton.Player;
     }
 
-    /// <summary>A fresh engine and server from the sample world, booted with the prefabs registered and the UI
-    /// scene's objects made, so the restaurants are drawn (Scene.Start).</summary>
-    public static raltavioGameObjectPlayer Start()
-    {
-        return Scene.Start();
-    }
-
     public static void Steps(int frames, float seconds = 0.1f)
     {
         for (int i = 0; i < frames; i++)

@@ -7,7 +7,7 @@ public class GmConsoleTests
     [Fact]
     public void TheConsoleSendsEachTypedLineAndTheMoneyOrders()
     {
-        raltavioGameObjectPlayer player = GameWorld.Start();
+        raltavioGameObjectPlayer player = Scene.Start();
         GameObject gm = new GameObject("GM");
         gm.AddComponent<CommandGM>();
         TestFPS fps = gm.AddComponent<TestFPS>();

@@ -26,7 +26,7 @@ public class SceneInputTests
     [Fact]
     public void DragPansPinchZoomsTapPlaysItsSoundAndTheSwitchMutes()
     {
-        GameWorld.Start();
+        Scene.Start();
         DecorateFillGrid.isInDecorateDesk = false; // static: an earlier test may have left decorating on
         // The sound manager as the first scene holds it, its clips set in the editor.
         Object.Destroy(GameObject.Find("SoundManager"));

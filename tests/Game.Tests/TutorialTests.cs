@@ -19,7 +19,7 @@ public class TutorialTests
     [Fact]
     public void HandsPanelsBubblesAndTipsFollowTheirObjectsAndGo()
     {
-        GameWorld.Start();
+        Scene.Start();
         Cameras();
         // The guide's hand prefab: a sprite with a ForHand over the UI, and its finger.
         GameObject handPrefab = new GameObject("Hand");
