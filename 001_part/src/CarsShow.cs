@@ -55,6 +55,7 @@ public class CarsShow : MonoBehaviour
 			cars[i].Init(map.CarRoad[i % map.CarRoad.Length]);
 		// Invoke by name calls the parameterless overload, which rereads the current level. That
 		// keeps the cycle going until DeleteCars cancels it.
+		CancelInvoke("InitCars");
 		Invoke("InitCars",35f);
 	}
 

@@ -239,21 +239,21 @@ public class CreatRole : MonoBehaviour {
 	/// <param name="sex"></param>
 	void RandomName(ESex sex)
 	{
-		// Integer Random.Range excludes its upper bound, so the key is between "1" and Count-1;
+		// Integer Random.Range excludes its upper bound, so the key is between "1" and Count;
 		// the tables are read by these string keys.
-		int ran = Random.Range(1, FamilyNameManager.GetSinglenton().GetData().Count);
+		int ran = Random.Range(1, FamilyNameManager.GetSinglenton().GetData().Count + 1);
 		string fmName = FamilyNameManager.GetSinglenton().GetData()[ran.ToString()].Familyname;
 		
 		string body;
 		
 		if(sex == ESex.Female)
 		{
-			ran = Random.Range(1, FemaleNameManager.GetSinglenton().GetData().Count);
+			ran = Random.Range(1, FemaleNameManager.GetSinglenton().GetData().Count + 1);
 			body = FemaleNameManager.GetSinglenton().GetData()[ran.ToString()].FemaleName;
 		}
 		else
 		{
-			ran = Random.Range(1, MaleNameManager.GetSinglenton().GetData().Count);
+			ran = Random.Range(1, MaleNameManager.GetSinglenton().GetData().Count + 1);
 			body = MaleNameManager.GetSinglenton().GetData()[ran.ToString()].MaleName;
 		}
 		

@@ -176,17 +176,17 @@ public class CustomerManager : MonoBehaviour
     void GetCurrentGrade()
     {
         // In the "UI" scene, grade is forced to 4 only while an advertisement plays; otherwise it
-        // keeps its previous value.
+        // is the restaurant's own.
         if (Application.loadedLevelName == "UI")
         {
             if (AdvertisementManager.singleton.isAdvertisrmenting)
             {
                 currentResGrade = 4;
             }
-        }
-        else
-        {
-            currentResGrade = restaurant.Item.Grade;
+            else
+            {
+                currentResGrade = restaurant.Item.Grade;
+            }
         }
     }
     /// <summary>

@@ -60,6 +60,7 @@ public class DayAndOff : MonoBehaviour
             {
                 isFirstTime = false;
                 customNum = SystemDataManager.m_DayMoney.GetDayIncomeInfo(EDayIncome.customNum);
+                raltavioGameGlobal.Singleton.Player.GetTodayServiceCusNums();// the stored count covers the guests paid so far
             }
             else
             {

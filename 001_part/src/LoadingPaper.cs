@@ -8,9 +8,8 @@ public class LoadingPaper : MonoBehaviour
 
     void Start ()
     {
-        // Range with ints excludes the upper bound, so the last ID, equal to the count, is never
-        // chosen.
-        random = UnityEngine.Random.Range(1, LoadingPaperManager.GetSinglenton().GetLoadingPaperCount());
+        // Range with ints excludes the upper bound, so it is one past the last ID, which equals the count.
+        random = UnityEngine.Random.Range(1, LoadingPaperManager.GetSinglenton().GetLoadingPaperCount() + 1);
         Debuger.Log("LoadingPaper = " + random);
         if (LoadingPaperManager.GetSinglenton().GetData(random) != null)
         {

@@ -366,9 +366,9 @@ public class MakeSure : MonoBehaviour
             AddEffect(currentDrag.itemId);
         }
         bool canAdd = false;
-        // The grid tile stays while more than one copy is in storage. Otherwise a piece that can't
+        // The grid tile stays while a copy is left in storage. Otherwise a piece that can't
         // be bought has its tile removed after this placement.
-        if(dfg.depot.ContainsKey(currentDrag.itemId)&&dfg.depot[currentDrag.itemId].CurrentNum>1)
+        if(dfg.depot.ContainsKey(currentDrag.itemId)&&dfg.depot[currentDrag.itemId].CurrentNum>0)
         {
             canAdd = true;
         }

@@ -1603,7 +1603,7 @@ public class raltavioGameObjectMap : raltavioGameObjectBase
                         rd = new ReturnData();
                         rd.path = new List<Vector3>();
                         rd.path = PathFinding(hType, GetMapPoint(pType)[end].point, CashierQueuePoint[index + i]);
-                        rd.lookAtVector3 = CashierQueueLookAt[i];
+                        rd.lookAtVector3 = CashierQueueLookAt[index + i];
                         lrd.Add(rd);
                     }
                 }

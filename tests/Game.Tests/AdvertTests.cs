@@ -103,6 +103,26 @@ public class AdvertTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void GuestsComeAtTheAdvertRateOnlyWhileACampaignRuns()
+    {
+        BuildAds();
+        CustomerManager manager = raltavioDrawGameObject.Singleton.CurrentRestaurant.CusManager;
+        // A campaign runs: the restaurant's guests come at the advert grade's rate (rows 1_4_*), a group each 2 game
+        // minutes, one a frame of 0.4 s.
+        Push(1001, TimeManager.singlenton.NowGameSeconds() + 86400, 1, 0);
+        int made = manager.count;
+        GameWorld.Steps(10, 0.4f);
+        Assert.Equal(made + 10, manager.count);
+
+        // It ends: back to the restaurant's own grade (rows 1_1_*), a group each 8 game minutes.
+        Push(0, 0, 1, 0);
+        made = manager.count;
+        GameWorld.Steps(10, 0.4f);
+        Assert.Equal(made + 5, manager.count);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>The server's advert record: the running advert and its end (game seconds), the first two slots open.</summary>
     static void Push(int advertID, int end, int first0, int first1)
     {

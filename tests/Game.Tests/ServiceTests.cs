@@ -90,6 +90,16 @@ public class ServiceTests
     }
 
     [Fact]
+    public void AGuestJoiningTheTillQueueFacesTheWayOfItsSlot()
+    {
+        raltavioGameObjectMap map = Drawn().Map;
+        // A guest joining the till queue at slot 2 faces as one moving up into slot 2 does.
+        ReturnData joined = map.CustomerQueuing(HumanType.customer, PointType.cashierCustomer, 1, 2)[0];
+        Assert.Equal(map.CustomerMoveInQueue(PointType.cashierCustomer, 3, 2).lookAtVector3, joined.lookAtVector3);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AGroupComesSitsOrdersIsServedEatsAndPays()
     {
         raltavioGameObjectRestaurant restaurant = Drawn(true);
