@@ -21,6 +21,17 @@ public class AchievementManager : MonoBehaviour
         singleton = this;
     }
 
+    /// <summary>
+    /// Opened, the list shows every achievement with its progress.
+    /// </summary>
+    void OnEnable()
+    {
+        foreach (AchievementTask task in taskDir.Values)
+        {
+            UpdateAchieveList(task, null);
+        }
+    }
+
     void OnDestroy()
     {
         if (singleton == this)

@@ -22,6 +22,16 @@ public class BuffAndDebuffEventManager: MonoBehaviour
 	{
 		singleton = this;
 	}
+
+	void Start()
+	{
+		// The events that came before the UI scene woke (the server's list, and single ones) are played now.
+		foreach (EventNetData eventData in EventNetDAO.eventListDatas)
+		{
+			EventNetDAO.UpdateOne(eventData);
+		}
+		EventNetDAO.eventListDatas.Clear();
+	}
 	/// <summary>
 	/// 初始化活动 
 	/// </summary>

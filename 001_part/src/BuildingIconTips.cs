@@ -74,6 +74,12 @@ public class BuildingIconTips : FloatingTips
         }
         tips[name] = tip;
         buildings[name] = FindBuilding(name);
+        if (buildings[name] != null)
+        {
+            // The building's own script (ClickFoodContest, ShopClick, JuBanYanHuiBuild, ShopMarkNPC) makes the
+            // icon act as the building.
+            buildings[name].gameObject.SendMessage("SetClickEvent", tip, SendMessageOptions.DontRequireReceiver);
+        }
         Place(name, tip);
     }
 

@@ -116,7 +116,7 @@ public class CookBookDao :SuperDAO
 		CookBookNetDataManager.GetSinglenton ().SetOneData (tempKey, tempdata);
 
 		int tempId = tempdata.GetIntInfo(ECookBook.CookbookID);
-		raltavioGameGlobal.Singleton.Player.GetNowRestaurant ().SC_SyncCookbook (tempId, tempArray);
+		raltavioGameGlobal.Singleton.Player.SC_CreateCookbook (new JsonArray { tempArray });
 
 
 		if (tempOldData != null) {

@@ -121,6 +121,7 @@ public class CookBookRoot : MonoBehaviour
     }
     void OnEnable()
     {
+        UIEventManager.instance.notificationCenter.AddEvent("UpdataTiWeiJi", UpdateSauceNum);
         currentRestaurantID = raltavioGameGlobal.Singleton.Player.NowReataurantID;
 
         #region 左边的三个更多菜品提示
@@ -415,6 +416,7 @@ public class CookBookRoot : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
+        UIEventManager.instance.notificationCenter.RemoveEvent("UpdataTiWeiJi", UpdateSauceNum);
         MainMenu.SetActive(false);
         CustomCookBook.SetActive(false);
         TWStoreMenu.SetActive(false);

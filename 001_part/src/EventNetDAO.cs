@@ -84,7 +84,14 @@ public class EventNetDAO : SuperDAO
         eventData.State = Convert.ToInt32(ja[2]);
         eventData.EndTime = Convert.ToInt32(ja[3]);
         eventData.RealID = Convert.ToInt32(ja[4]);
+        UpdateOne(eventData);
+    }
 
+    /// <summary>
+    /// Starts or ends one event; BuffAndDebuffEventManager plays the queued ones this way when the UI scene wakes.
+    /// </summary>
+    public static void UpdateOne(EventNetData eventData)
+    {
         // Outside the "UI" scene the event is only queued; managers are driven directly only while
         // that scene is loaded.
         if (Application.loadedLevelName != "UI")

@@ -3,8 +3,8 @@ using System;
 using SimpleJson;
 
 /// <summary>
-/// Mood meter holding 0 to 5 points, seeded from the player's PromLevel. At 5 the bar is swapped
-/// for a button that starts a sales promotion on the server.
+/// Mood meter holding 0 to 5 points, seeded from the player's PromLevel and raised by its pushes. At 5 the bar is
+/// swapped for a button that starts a sales promotion on the server.
 /// </summary>
 public class FriHeartNumManager : INetWork
 {
@@ -25,6 +25,7 @@ public class FriHeartNumManager : INetWork
     void Start()
     {
         m_friHeartNum = raltavioGameGlobal.Singleton.Player.PromLevel;
+        raltavioGameGlobal.Singleton.Player.RegisterPropertyChanged("PromLevel", _UpdateHeartNum_WhenPromLevelChanged);
         isClicked = false;
         m_cdTransform = transform.parent.FindChild("HeartNum");
         m_labelTransform = transform.parent.FindChild("Label_Num");
@@ -86,6 +87,7 @@ public class FriHeartNumManager : INetWork
         // a full bar drains over the promotion.
         InvokeRepeating("CreatCoin", 0, 0.1f);
         Invoke("CloseShadow", 15f);
+        raltavioDrawGameObject.Singleton.CurrentRestaurant.CusManager.ChangePromotionState();
     }
 
     void CloseShadow()
@@ -117,6 +119,7 @@ public class FriHeartNumManager : INetWork
             itemTrans.gameObject.SetActive(false);
         }
         UIGoldAddNumControll.singleton.ChangeSaleState();
+        raltavioDrawGameObject.Singleton.CurrentRestaurant.CusManager.PromotionStateOver();
         GUIManager.singleton.UISkip(prizePanel);
         m_labelTransform.gameObject.SetActive(true);
         SetProcessValue();
@@ -177,6 +180,17 @@ public class FriHeartNumManager : INetWork
             MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "心情槽已满!", null, null);
         }
     }
+    /// <summary>
+    /// The meter rises to the role's PromLevel as the server pushes it.
+    /// </summary>
+    void _UpdateHeartNum_WhenPromLevelChanged(raltavioGameObjectBase InGameObject, string InPropertyName, object InValue, object InOldValue)
+    {
+        while (m_friHeartNum < Convert.ToInt32(InValue))
+        {
+            AddHeartNum();
+        }
+    }
+
     void ReSetHeartStart()
     {
         transform.parent.FindChild("Sprite").localScale = Vector3.one;
@@ -216,6 +230,8 @@ public class FriHeartNumManager : INetWork
             Debuger.LogError("促销返回的数据有错，data = " + data);
             return;
         }
+        // A reply without a prize wins no item.
+        prize = new int[2];
         if (data.TryGetValue("prize", out o_prize))
         {
             JsonObject o_p = (JsonObject)o_prize;
@@ -243,6 +259,7 @@ public class FriHeartNumManager : INetWork
         requestCount = 0;
         lastCount = 0;
         isClicked = false;
+        UIGoldAddNumControll.singleton.ChangeSaleState();
     }
 
     void ResetState()

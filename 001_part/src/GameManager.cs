@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
         new PartyDao().On();
         new PieceDao().On();
         new InviteNetDataDAO().On();
-        // The role's own data and its restaurants, which no DAO keeps, are pushed in the join's layouts.
+        // The role's own data, its restaurants and its sauces, which no DAO keeps, are pushed in the join's layouts.
         ServerConfig.pclient.on("onRoleInfo", delegate(JsonObject data)
         {
             raltavioGameGlobal.Singleton.SC_CreatePlayer(data["info"] as JsonArray);
@@ -51,6 +51,11 @@ public class GameManager : MonoBehaviour
         ServerConfig.pclient.on("onRestaurantList", delegate(JsonObject data)
         {
             raltavioGameGlobal.Singleton.Player.SC_CreateRestaurant(data["info"] as JsonArray);
+        });
+        ServerConfig.pclient.on("onSauceList", delegate(JsonObject data)
+        {
+            Login.singleton.SyncSauces(data["info"] as JsonArray);
+            UINotificationCenter.GetInstance().NotificationEvent("UpdataTiWeiJi", null, null);
         });
         // The server drops this link when the account logs in elsewhere.
         ServerConfig.pclient.on("onKick", delegate(JsonObject data)

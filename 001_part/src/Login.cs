@@ -229,27 +229,39 @@ public class Login
             JsonObject cookbookList = new JsonObject();
             cookbookList.Add("cookbookList", Cache(EJsonOrder.onCookbookList));
             new CookBookDao().UpdateAll(cookbookList);
-            JsonArray sauces = Cache(EJsonOrder.onSauceList);
-            player.SC_CreateSauceList(sauces);
-            for (int i = 0; i < sauces.Count; i++)
-            {
-                JsonArray row = (JsonArray)sauces[i];
-                SauceNetData sauce = new SauceNetData();
-                for (ESauce field = ESauce.RoleID; field < ESauce.max; field++)
-                {
-                    sauce.SetIntInfo(field, Convert.ToInt32(row[(int)field]));
-                }
-                SystemDataManager.m_SauceDic[sauce.GetIntInfo(ESauce.sauceID)] = sauce;
-            }
+            SyncSauces(Cache(EJsonOrder.onSauceList));
             player.SC_CreateDepot(Cache(EJsonOrder.onDepotList));
             player.SC_SyncFashonData(Cache(EJsonOrder.onFashonList));
             global.SC_CreateFriends(Cache(EJsonOrder.onFriendList));
+            // The party screen also reads the friends' server records, which the list push keeps (FriendListDao).
+            JsonObject friendList = new JsonObject();
+            friendList.Add("list", Cache(EJsonOrder.onFriendList));
+            new FriendListDao().UpdateAll(friendList);
             return player;
         }
         catch (Exception e)
         {
             Debuger.LogError("角色数据出错: " + e);
             return null;
+        }
+    }
+
+    /// <summary>
+    /// The player's sauce rows [roleID, sauceID, count] (the join's sauceList, the onSauceList push): the player's
+    /// sauces, then the records the recipe screens read (SystemDataManager.m_SauceDic).
+    /// </summary>
+    public void SyncSauces(JsonArray sauces)
+    {
+        raltavioGameGlobal.Singleton.Player.SC_CreateSauceList(sauces);
+        for (int i = 0; i < sauces.Count; i++)
+        {
+            JsonArray row = (JsonArray)sauces[i];
+            SauceNetData sauce = new SauceNetData();
+            for (ESauce field = ESauce.RoleID; field < ESauce.max; field++)
+            {
+                sauce.SetIntInfo(field, Convert.ToInt32(row[(int)field]));
+            }
+            SystemDataManager.m_SauceDic[sauce.GetIntInfo(ESauce.sauceID)] = sauce;
         }
     }
 

@@ -21,6 +21,11 @@ public class AchievementTests
         Transform row = s.achievements.transform.Find("1003");
         Assert.Equal("宴会达人", Text(row, "Name"));
         Assert.Equal("1/3", Text(row, "Num"));
+        GameObject list = s.achievements.transform.parent.gameObject;   // reopened, it lists every one with its progress
+        list.SetActive(false);
+        list.SetActive(true);
+        Assert.Equal("1/1", Text(s.achievements.transform.Find("1001"), "Num"));
+        Assert.Equal("3/5", Text(s.achievements.transform.Find("1002"), "Num"));
 
         // The task window: one row per daily task, one award point per tier.
         GameWorld.Click(s.taskButton);

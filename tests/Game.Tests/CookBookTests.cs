@@ -34,6 +34,12 @@ public class CookBookTests
         Transform sauce = s.Grid("P3_Center").Find("6001");
         Assert.Equal("秘制酱料", Text(sauce, "name"));
         Assert.Equal("5", Text(sauce, "count"));
+        CookBookScene.Dialog();
+        GameWorld.Click(sauce.gameObject);                  // the buy box; the server's sauce push brings the bought ones
+        GUIManager.singleton.UISkip(MessageBox.singleton.propBuy.gameObject);
+        GameWorld.Server.Push("onSauceList", GameWorld.Json("{\"info\": [[10001, 6001, 7]]}"));
+        GameWorld.Steps(1);
+        Assert.Equal("7", Text(sauce, "count"));
 
         GameWorld.Click(s.Tab(2));
         Assert.True(s.Root.DevelopMenu.activeSelf);
@@ -69,6 +75,12 @@ public class CookBookTests
         Assert.Equal(130f, s.Grid("P2_Down").Find("5003").localPosition.x);
         Assert.False(s.Grid("P2_Down").Find("5003/new").gameObject.activeSelf);
         Assert.Equal(260f, s.Grid("P2_Down").Find("5005").localPosition.x);
+
+        // A push for the second restaurant's recipe lands there.
+        GameWorld.Server.Push("onCookbookOne", CookBookScene.Info(5006, 3, 20, 12, 12));
+        GameWorld.Steps(1);
+        Assert.Equal(20, player.GetRestaurantById(2).Cookbooks[5006].Color);
+        Assert.False(player.GetRestaurantById(1).Cookbooks.ContainsKey(5006));
         Assert.Empty(Engine.Errors);
     }
 

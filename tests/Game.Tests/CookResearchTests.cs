@@ -103,6 +103,9 @@ public class CookResearchTests
         Assert.True(MessageBox.singleton.propBuy.gameObject.activeSelf);
         Assert.Equal("秘制酱料", Text(MessageBox.singleton.propBuy.transform, "LabelProperty/Name"));
         GUIManager.singleton.UISkip(MessageBox.singleton.propBuy.gameObject);
+        GameWorld.Server.Push("onSauceList", GameWorld.Json("{\"info\": [[10001, 6001, 1]]}"));   // the sauce the server now counts
+        GameWorld.Steps(1);
+        Assert.Equal("1", Text(str, "Lableinfo/tw_count"));
 
         ChooseChef(s.QKitchener, str.Find("Events/kitchenerInfo/kitchener").gameObject);
         Assert.Equal("王师傅", Text(str, "Events/kitchenerInfo/name"));

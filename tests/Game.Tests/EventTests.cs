@@ -74,19 +74,17 @@ public class EventTests
     public void ABuffClaimsItsAwardWhenClosedButNotWhenItsTimeRunsOut()
     {
         Scene.Start();
+
+        // Buff 1, running at login (the server's list), shows once the event screens wake.
+        GameWorld.Server.Push("onEventList", GameWorld.Json("{\"eventList\": [[10001, 10000, 0, 500, 1]]}"));
+        GameWorld.Steps(1);
         Screens s = new Screens();
         GameWorld.Steps(1);
-
-        // Events pushed as a list are kept.
-        GameWorld.Server.Push("onEventList", GameWorld.Json("{\"eventList\": [[10001, 10000, 0, 500, 3]]}"));
-        GameWorld.Steps(1);
-        Assert.Equal(3, Assert.Single(EventNetDAO.eventListDatas).RealID);
-
-        // Buff 1 shows; its time runs out: it goes without a claim.
-        GameWorld.Server.Push("onEventOne", GameWorld.Json("{\"info\": [10001, 10000, 0, 0, 1]}"));
-        GameWorld.Steps(1);
+        Assert.Empty(EventNetDAO.eventListDatas);
         Assert.True(s.buff.activeSelf);
         Assert.Equal("新菜品试吃会，今天的新菜卖得特别好！", s.buffContent.text);
+
+        // Its time runs out: it goes without a claim.
         GameWorld.Server.Push("onEventOne", GameWorld.Json("{\"info\": [10001, 10000, 1, 0, 1]}"));
         GameWorld.Steps(1);
         Assert.False(s.buff.activeSelf);

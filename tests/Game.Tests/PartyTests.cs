@@ -13,6 +13,9 @@ public class PartyTests
         Transform party = BuildParty();
         GameObject building = Building("Jiuba").gameObject;
         building.AddComponent<JuBanYanHuiBuild>();
+        string[] paths = new string[6];
+        paths[(int)BuildingIconTips.BuildName.party] = "CommonScene/jianzhuwu/Jianzhu/Jiuba";
+        BuildingIconTips.singleton.buildingPaths = paths;
 
         // The server opens the first banquet to the player: the building lights and the first-time tip shows.
         OpenBanquets(1);
@@ -22,7 +25,7 @@ public class PartyTests
         Assert.Equal(PartyDataFromServer.partyTip[0], Text(tip, "Label"));
         GameWorld.Click(tip.Find("Close").gameObject);
 
-        GameWorld.Click(building);
+        GameWorld.Click(BuildingIconTips.singleton.transform.Find("party").gameObject);   // the icon acts as its building
         GameWorld.Steps(1);
         Assert.True(party.gameObject.activeInHierarchy);
         Assert.True(party.Find("Item/Party1/CanDo").gameObject.activeSelf);
@@ -140,10 +143,9 @@ public class PartyTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>The server's friend list (老王, level 3) and friend record opening the first count banquets.</summary>
+    /// <summary>The server's record opening the first count banquets to the joined friend 老王 (level 3).</summary>
     static void OpenBanquets(int count)
     {
-        GameWorld.Server.Push("onFriendList", GameWorld.Json("{\"list\": [[20002, \"老王\", 2, 1, 1, 1, \"王记面馆\", 3, 1, 0]]}"));
         GameWorld.Server.Push("onRoleFriend", GameWorld.Json("{\"info\": [10001, 0, " + count + ", 3, 0, 2, 1, 3, 4]}"));
         GameWorld.Steps(2);
     }

@@ -89,6 +89,8 @@ public class RankTests
         Assert.False(s.meterButton.activeSelf);
         Assert.True(s.meter.transform.Find("HeartNum").gameObject.activeSelf);
         Assert.True(s.coins.transform.childCount > 1);
+        CustomerManager guests = raltavioDrawGameObject.Singleton.CurrentRestaurant.CusManager;
+        Assert.True(guests.isPromotionState);       // guests walk faster meanwhile
 
         // Fifteen seconds of coins drain the bar; then the prize panel and an empty meter.
         GameWorld.Steps(180);
@@ -98,6 +100,36 @@ public class RankTests
         Assert.Equal("0 / 5", Text(s.meter, "Label_Num"));
         Assert.Equal(0f, s.meter.transform.Find("HeartNum").GetComponent<UIProgressBar>().value, 3);
         Assert.Equal(1, s.coins.transform.childCount);
+        Assert.False(guests.isPromotionState);
+
+        // The meter follows the role's PromLevel pushes; full, the button is back.
+        GameWorld.Server.Push("onRoleInfo", GameWorld.Json("{\"info\": " + Role.Replace(", 5, 0]", ", 3, 0]") + "}"));
+        GameWorld.Steps(1);
+        Assert.Equal("3 / 5", Text(s.meter, "Label_Num"));
+        GameWorld.Server.Push("onRoleInfo", GameWorld.Json("{\"info\": " + Role + "}"));
+        GameWorld.Steps(1);
+        Assert.True(s.meterButton.activeSelf);
+
+        // A second promotion that wins only gold shows no item row.
+        GUIManager.singleton.UISkip(s.promotionPrize);
+        GameWorld.Server.Reply(RequestRoute.Promotion, GameWorld.Json("{\"code\": 200, \"gold\": 200}"));
+        GameWorld.Click(s.meterButton);
+        GameWorld.Steps(182);
+        Assert.Equal("200", Text(s.promotionPrize, "GoldGobj/Label_Coin"));
+        Assert.False(s.promotionPrize.transform.Find("ItemGobj").gameObject.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>A refused promotion (the day's were used) says so and leaves the gold labels shown.</summary>
+    [Fact]
+    public void ARefusedPromotionSaysSoAndLeavesTheGoldLabels()
+    {
+        Screens s = Start();
+        GameWorld.Server.Reply(RequestRoute.Promotion, GameWorld.Json("{\"code\": 500}"));
+        GameWorld.Click(s.meterButton);
+        GameWorld.Steps(1);
+        Assert.Equal("今日促销次数已经达到上限！", Text(s.dialog, "Label"));
+        Assert.False(UIGoldAddNumControll.singleton.isSalingState);
         Assert.Empty(Engine.Errors);
     }
 

@@ -148,6 +148,9 @@ public class StaffTests
         Assert.True(s.PropBuy.activeSelf);
         Assert.Equal("培训秘籍", Text(s.PropBuy, "LabelProperty/Name"));
         GUIManager.singleton.UISkip(s.PropBuy);
+        GameWorld.Server.Push("onSauceList", GameWorld.Json("{\"info\": [[10001, 8001, 2]]}"));   // two bought
+        GameWorld.Steps(1);
+        Assert.Equal("2", info.cultivatePropCount.text);
 
         // At the level's caps (cook 30, develop 23, charm 7, speed 12 at level 3) there is nothing to train;
         // at loyalty 100 nothing to raise.
