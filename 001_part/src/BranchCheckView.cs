@@ -94,8 +94,6 @@ public class BranchCheckView : INetWork{
 				GameManager.singleton.UploadData("cs.handler.buyItem",uData,this);
 				uploading = true;
 			}
-			// This else belongs only to the stone check, so with wood missing and stone covered
-			// the buy view is still closed right after sending.
 			if(rmb1>0)
 			{
 				JsonObject uData=new JsonObject();
@@ -105,7 +103,7 @@ public class BranchCheckView : INetWork{
 				GameManager.singleton.UploadData("cs.handler.buyItem",uData,this);
 				uploading = true;
 			}
-			else
+			else if(rmb0==0)
 			{
 				BuyView.SetActive(false);
 			}

@@ -78,6 +78,7 @@ public class BranchViewItem : INetWork {
 
             // Switches the slot to the opened state once the countdown ends; unregistered in the
             // handler.
+            restaurantData.UnRegisterPropertyChanged("RestTime", _UpdateRestTime_WhenRestTimeChanged);
             restaurantData.RegisterPropertyChanged("RestTime", _UpdateRestTime_WhenRestTimeChanged);
             
             //取到当前开启的餐厅个数
@@ -91,8 +92,9 @@ public class BranchViewItem : INetWork {
                 restTimeSum = openRestaurantData.CDTime;         //拿到餐厅开店所需时间，用来算倒计时进度条
                 // Gold shows one sprite; any other money type shows the other.
                 Opening_CDMoneySprite.spriteName = (openRestaurantData.CDMoney.MoneyType == EMoney.Gold) ? "gy_00002" : "gy_00003";   //设置钱的图片
-                // Ticks once a second starting now; cancelled only when the restaurant reaches
-                // state 0.
+                // Ticks once a second starting now, in place of an earlier enable's ticking; cancelled
+                // when the restaurant reaches state 0.
+                CancelInvoke("TimeCount");
                 InvokeRepeating("TimeCount", 0, 1);
             }
             isOpening = true;   //标记返回时要停止倒计时

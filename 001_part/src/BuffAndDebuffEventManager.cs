@@ -266,6 +266,7 @@ public class BuffAndDebuffEventManager: MonoBehaviour
 				content.transform.localPosition = new Vector3(-0, 0, 0);
 				award3.transform.localPosition = new Vector3(-80, -15, 0);
 				award4.transform.localPosition = new Vector3(80, -15, 0);
+				award4.SetActive(true);
 				eventRewards.transform.Find("DownBg").gameObject.SetActive(true);
 				break;
 			}

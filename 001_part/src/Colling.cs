@@ -54,9 +54,16 @@ public class Colling : MonoBehaviour {
 				}
 			}
 		}
-		// Centres the digits: a 3-digit number in 6 slots starts at index 1.
+		// Centres the digits: a 3-digit number in 6 slots starts at index 1. The number shown moves
+		// there before it rolls.
 		int index=(sprLength-nsLength)/2;
 		int length=index+nsLength;
+		string oldStr=oldNum.ToString();
+		for (int i = 0; i < sprLength; i++)
+		{
+			InSprite[i].enabled=i>=index&&i<index+oldStr.Length;
+			InSprite[i].spriteName=InSprite[i].enabled?oldStr[oldStr.Length-1-i+index].ToString():"0";
+		}
 		int difference= nowNum-oldNum;
 		Debuger.LogError(difference+"__"+nowNum+"__"+oldNum);
 		int positiveOrNegative= difference<0?-1:1;

@@ -26,11 +26,11 @@ public class CookBookCpNew : INetWork
         }
 
         itemData = ItemDataManager.GetSinglenton().GetItemData().Where(a => a.Value.ItemType == 9);
-        uiLable1.text = (5 - raltavioGameGlobal.Singleton.Player.PieceCount).ToString();
     }
 
     void OnEnable() 
     {
+        uiLable1.text = (5 - raltavioGameGlobal.Singleton.Player.PieceCount).ToString();
         nowResturent = raltavioGameGlobal.Singleton.Player.NowReataurantID;
         // On a later enable the cards already exist, so the grid is re-sorted and the scroll view
         // reset before the data is reloaded into the same objects.

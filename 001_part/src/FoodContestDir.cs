@@ -30,15 +30,14 @@ public class FoodContestDir : MonoBehaviour
 		m_street = GameObject.Find("UISystem").transform.FindChild("Operation/Content 2/Street/CanDo");
 		m_start = GameObject.Find("UISystem").transform.FindChild("Operation/Content 2/RightInfo/Button_Start");
 
-		// Each resume case re-enters the step before the saved one. A StartStepN method only runs
-		// when stepNum equals N-1, so a saved 2 calls StartStep2, which returns at once because
-		// stepNum is 2, not 1.
+		// Each resume case re-enters the saved step from the one before it, as a StartStepN method
+		// only runs when stepNum equals N-1.
 		switch (stepNum)
 		{
 			case 1:StartDir(); break;
-			case 2:StartStep2();break;
-			case 3:StartStep3();break;
-			case 4:StartStep4();break;
+			case 2:stepNum=1;StartStep2();break;
+			case 3:stepNum=2;StartStep3();break;
+			case 4:stepNum=3;StartStep4();break;
 		}
 
 	}

@@ -56,9 +56,22 @@ public class BranchTests
         Assert.Equal("{\"shopID\":10,\"itemNum\":2}", buys[1].Msg.ToString());
         Assert.False(check.Find("BuyView").gameObject.activeSelf);
 
-        // With the role's new stock (as the server's role update sets it), the branch opens under the name typed.
-        player.OnNetSyncOne((int)ERole.WoodNum, 50);
+        // With the stone in stock (as the server's role update sets it) and wood short, the buy view stays until the
+        // server answers, and its answer leaves the open dialog in place.
+        player.OnNetSyncOne((int)ERole.WoodNum, 40);
         player.OnNetSyncOne((int)ERole.StoneNum, 50);
+        GameWorld.Click(third.Find("OpenCondition/OpenButton").gameObject);
+        GameWorld.Click(check.Find("Open").gameObject);
+        Assert.Equal("×0", Text(check, "BuyView/BuyStone"));
+        GameWorld.Click(check.Find("Buy").gameObject);
+        Assert.True(check.Find("BuyView").gameObject.activeSelf);
+        GameWorld.Steps(2);
+        Assert.Equal("{\"shopID\":9,\"itemNum\":10}", GameWorld.Server.RequestsTo(RequestRoute.BUY_ITEM)[2].Msg.ToString());
+        Assert.False(check.Find("BuyView").gameObject.activeSelf);
+        Assert.True(check.gameObject.activeSelf);
+
+        // With the new wood, the branch opens under the name typed.
+        player.OnNetSyncOne((int)ERole.WoodNum, 50);
         GameWorld.Click(third.Find("OpenCondition/OpenButton").gameObject);
         Assert.Equal("50/50", Text(check, "Timber"));
         check.Find("InputName").GetComponent<UIInput>().value = "江边小馆";
@@ -94,11 +107,23 @@ public class BranchTests
         Assert.Equal(0.5f, second.Find("Opening/Progress").GetComponent<UISlider>().value, 2);
         Assert.Equal("gy_00003", second.Find("Opening/MoneySprite").GetComponent<UISprite>().spriteName);
 
+        // Closed and reopened twice, the panel still counts down a second a second: ten minutes later, 20 left.
+        for (int i = 0; i < 2; i++)
+        {
+            GameWorld.Click(view.Find("Close").gameObject);
+            GameWorld.Steps(5);
+            GUIManager.singleton.UISkip(view.gameObject);
+            GameWorld.Steps(5);
+        }
+        GameWorld.Steps(600, 1f);
+        Assert.Equal("00:20", Text(second, "Opening/CDTime"));
+        Assert.Equal("6", Text(second, "Opening/CDMoney"));
+
         GameWorld.Click(second.Find("Opening/SpeedUp").gameObject);
         GameWorld.Steps(1, 1f);
         Transform box = view.Find("SeckillBox");
         Assert.True(box.gameObject.activeSelf);
-        Assert.Equal("10", Text(box, "Cost"));
+        Assert.Equal("6", Text(box, "Cost"));
         GameWorld.Click(box.Find("Yes").gameObject);
         GameWorld.Steps(2);
         JsonObject fast = GameWorld.Server.RequestsTo(RequestRoute.TIME_FAST)[0].Msg;

@@ -68,7 +68,8 @@ public class CookPieceTests
     [Fact]
     public void AsksFriendsForPiecesAndShowsTheirGifts()
     {
-        Scene.Start();
+        JsonArray role = null;
+        Scene.Start(join => role = (JsonArray)join["roleInfo"]);
         CookBookScene s = CookBookScene.Build();
         Transform friends = BuildPieceScreens(s);
         GameWorld.Server.Push("onGiftList", GameWorld.Json("{\"info\": [[10001, 20002, \"老王\", 2, [[9003], [9003]]]]}"));
@@ -117,6 +118,16 @@ public class CookPieceTests
         Assert.Equal("0", CookBookScene.Text(full, "cp/mycount"));
         Assert.Equal("求助", CookBookScene.Text(full, "1/down/Label"));
         Assert.True(full.Find("2").gameObject.activeSelf);
+
+        // The server counts the ask (the role's PieceCount): the page, left for another tab and opened again, has 4
+        // asks left.
+        role[(int)ERole.PieceCount] = 1;
+        GameWorld.Server.Push("onRoleInfo", new JsonObject { { "info", role } });
+        GameWorld.Steps(1);
+        GameWorld.Click(s.Tab(4));
+        GameWorld.Click(s.Tab(5));
+        GameWorld.Steps(1);
+        Assert.Equal("4", friends.Find("HelpLeft").GetComponent<UILabel>().text);
         Assert.Empty(Engine.Errors);
     }
 

@@ -107,6 +107,43 @@ public class EventTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void AFourRowAwardAfterAThreeRowOneShowsBothRecipeChips()
+    {
+        // Buff 2's award has three rows, buff 3's four (two recipe chips); their panels close on a click.
+        Scene.Start();
+        Screens s = new Screens();
+        GameObject events = s.rewards.transform.parent.gameObject;
+        EventBuffTwo two = events.AddComponent<EventBuffTwo>();
+        two.buffObj = Child(events, "Buff_2", false);
+        two.buffObj.AddComponent<EventBuffGetAwards>();
+        Button((two.buffContent = Label(two.buffObj, "Label")).gameObject, two, "OnLabelClick");
+        EventBuffThree three = events.AddComponent<EventBuffThree>();
+        three.buffObj = Child(events, "Buff_3", false);
+        three.buffObj.AddComponent<EventBuffGetAwards>();
+        Button((three.buffContent = Label(three.buffObj, "Label")).gameObject, three, "OnLabelClick");
+        Transform chips = s.rewards.transform.Find("DownBg");
+        GameWorld.Steps(1);
+
+        GameWorld.Server.Push("onEventOne", GameWorld.Json("{\"info\": [10001, 10000, 0, 0, 2]}"));
+        GameWorld.Steps(1);
+        GameWorld.Click(two.buffContent.gameObject);
+        GameWorld.Steps(1);
+        Assert.Equal("X 1", Text(chips, "CookBookChip_1/Num"));
+        Assert.False(chips.Find("CookBookChip_2").gameObject.activeSelf);
+        BuffAndDebuffEventManager.singleton.CloseAwardsUI();
+
+        GameWorld.Server.Push("onEventOne", GameWorld.Json("{\"info\": [10001, 10000, 0, 0, 3]}"));
+        GameWorld.Steps(1);
+        GameWorld.Click(three.buffContent.gameObject);
+        GameWorld.Steps(1);
+        Assert.True(s.rewards.activeSelf);
+        Assert.True(chips.Find("CookBookChip_2").gameObject.activeSelf);
+        Assert.Equal("X 2", Text(chips, "CookBookChip_2/Num"));
+        Assert.Equal("青椒肉丝", Text(chips, "CookBookChip_2/Name"));
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>The model the stage shows: its one active child.</summary>
     static GameObject Shown(TranslateTo2D stage)
     {
@@ -147,8 +184,13 @@ public class EventTests
                 Label(rewards, reward + "/Num");
                 Child(rewards, reward + "/Icon").AddComponent<UISprite>();
             }
-            Child(rewards, "DownBg/CookBookChip_1");
-            Child(rewards, "DownBg/CookBookChip_2");
+            foreach (string chip in new[] { "DownBg/CookBookChip_1", "DownBg/CookBookChip_2" })
+            {
+                Label(rewards, chip + "/Name");
+                Label(rewards, chip + "/Num");
+                Child(rewards, chip + "/CookBookSprite").AddComponent<UISprite>();
+                Stars(rewards, chip + "/Star");
+            }
             events.AddComponent<BuffAndDebuffEventManager>().eventRewards = rewards;
             events.AddComponent<GetEventRewardsServerNet>();
             events.AddComponent<CusEventManager>();

@@ -82,6 +82,25 @@ public class FoodContestTests
     }
 
     [Fact]
+    public void TheGuideResumesAtItsSavedStepAfterARestart()
+    {
+        // Saved at step 2 the hand points at the operate button again; saved at step 3, at the contest tab.
+        foreach (int step in new[] { 2, 3 })
+        {
+            Scene.Start();
+            CommonScreens();
+            Transform tab = BuildContest().parent.Find("Tabs/Tab 2");
+            Transform conduct = Child(GUIManager.singleton.MainUIGo.transform, "Bottom_Right/GoLeft/tween/Conduct");
+            SelfPrefs.SetInt("FoodStep", step);
+            Child(GameObject.Find("UISystem"), "FoodContestTip/FoodContestTip").AddComponent<FoodContestDir>();
+            GameWorld.Steps(1);
+            Assert.Equal(1, (step == 2 ? conduct : tab).childCount);
+            Assert.Equal(step, SelfPrefs.GetInt("FoodStep"));
+            Assert.Empty(Engine.Errors);
+        }
+    }
+
+    [Fact]
     public void MedalsFollowTheTierThresholdsAndAScoreBelowCopperWinsNothing()
     {
         Transform contest = OpenStreetTier();

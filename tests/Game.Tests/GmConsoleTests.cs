@@ -44,8 +44,11 @@ public class GmConsoleTests
         Assert.Empty(Engine.Errors);
     }
 
-    [Fact]
-    public void TheNumberRollerRollsItsDigitsToTheTypedTotal()
+    [Theory]
+    [InlineData("123", "5", "128")]
+    [InlineData("85", "20", "105")]     // a digit more: the number moves to the new centre
+    [InlineData("95", "10", "105")]
+    public void TheNumberRollerRollsItsDigitsToTheTypedTotal(string first, string added, string total)
     {
         Engine.Reset();
         Colling roller = new GameObject("Roller").AddComponent<Colling>();
@@ -56,14 +59,14 @@ public class GmConsoleTests
             roller.InSprite[i].enabled = false;
         }
 
-        GUI.TypeText("123");
+        GUI.TypeText(first);
         GUI.ClickButton("Upload");
-        GameWorld.Steps(5);
-        Assert.Equal("123", Digits(roller));
-        GUI.TypeText("5");
+        GameWorld.Steps(30);
+        Assert.Equal(first, Digits(roller));
+        GUI.TypeText(added);
         GUI.ClickButton("Upload");
-        GameWorld.Steps(7);
-        Assert.Equal("128", Digits(roller));
+        GameWorld.Steps(30);
+        Assert.Equal(total, Digits(roller));
     }
 
     /// <summary>The shown digits, most significant first (the roller fills its sprites from the lowest place).</summary>
