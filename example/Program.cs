@@ -1,8 +1,9 @@
 // The start of the game, with this program in the engine's place: it registers the prefabs the draw loads and makes
-// the UI scene's objects (tests/Game.Tests/Scene.cs), builds what the first scene holds (the sound
-// manager, whose Awake readies the game's saved settings, and the boot behaviour GameManager), points the game-server
-// stand-in at a world file (default: world.json next to this program), runs frames and prints what the game logs,
-// then what the game holds. Usage: dotnet run --project example [world.json] [frames]
+// the UI scene's objects (tests/Game.Tests/Scene.cs), builds what the first scene holds (the sound manager, whose
+// Awake readies the game's saved settings, the role builders, which load their bundles during the login, and the boot
+// behaviour GameManager), points the game-server stand-in at a world file (default: world.json next to this program),
+// runs frames and prints what the game logs, then what the game holds and the figures drawn.
+// Usage: dotnet run --project example [world.json] [frames]
 using System;
 using System.IO;
 using UnityEngine;
@@ -27,6 +28,7 @@ static class Program
         GameObject sound = new GameObject("SoundManager");
         sound.AddComponent<AudioSource>();
         sound.AddComponent<SoundManager>();
+        Scene.RoleBuilders();
         new GameObject("GameManager").AddComponent<GameManager>();
 
         for (int i = 0; i < frames; i++)
@@ -89,6 +91,17 @@ static class Program
         if (scene != null)
         {
             PrintTree(scene.transform, "  ", 4);
+        }
+        Console.WriteLine();
+        Console.WriteLine("== figures the role builders drew");
+        foreach (raltavioGameObjectRestaurant rest in player.GetRestaurantsList())
+        {
+            bool own = rest.roleManager != null && rest.roleManager.transform.Find(player.RoleID.ToString()) != null;
+            Console.WriteLine("  restaurant " + rest.RestaurantID + ": the player's figure " + (own ? "drawn" : "missing"));
+            foreach (raltavioGameObjectFriend f in rest.EmployeeFriends)
+            {
+                Console.WriteLine("    friend at work " + f.FRoleID + ": figure " + (f.FriendGameObjectScript != null ? "drawn" : "missing"));
+            }
         }
         Console.WriteLine();
         Console.WriteLine("== load end sent: " + (GameServer.Current.RequestsTo(RequestRoute.LOAD_END).Count > 0));

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not rebuilt): Camera (no rendering; screen and world points map one to one),
 // Ray, RaycastHit, Physics and Physics2D (no physics engine: a ray or a point hits the enabled box colliders of
-// the running objects, boxes placed at their object's position, unturned and unscaled).
+// the running objects, boxes placed at their object's position, unturned and unscaled; a ray hits an upright capsule
+// collider as the box around it, of Unity's default radius 0.5).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -58,7 +59,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>Every enabled BoxCollider of a running object that the ray enters (from in front of it).</summary>
+		/// <summary>Every enabled BoxCollider or CapsuleCollider of a running object that the ray enters (from in front of it).</summary>
 		public static RaycastHit[] RaycastAll(Ray ray)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
@@ -68,10 +69,14 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 				{
 					BoxCollider box = c as BoxCollider;
-					if (box == null || box.destroyed || !box.enabled) continue;
+					CapsuleCollider capsule = c as CapsuleCollider;
+					Collider collider = box ?? (Collider)capsule;
+					if (collider == null || collider.destroyed || !collider.enabled) continue;
+					Vector3 center = box != null ? box.center : capsule.center;
+					Vector3 size = box != null ? box.size : new Vector3(1f, capsule.height, 1f);
 					float t;
-					if (Enters(ray, go.transform.position + box.center, box.size * 0.5f, out t))
-						hits.Add(new RaycastHit { point = ray.origin + ray.direction * t, collider = box });
+					if (Enters(ray, go.transform.position + center, size * 0.5f, out t))
+						hits.Add(new RaycastHit { point = ray.origin + ray.direction * t, collider = collider });
 				}
 			}
 			return hits.ToArray();

@@ -47,13 +47,19 @@ public class BuyTests
         GameWorld.Click(word);
         Assert.False(word.activeSelf);
 
-        // The recharge entry opens the recharge screen once; it buys nothing by itself.
+        // The recharge entry opens the recharge screen, a second tap leaves it open; once the screen's close button
+        // (wired to the bar's CloseRecharge, as in the editor) has closed it, the entry opens it again. It buys nothing.
         GameObject recharge = GameObject.Find("UISystem").transform.Find("RechargeAndVip").gameObject;
+        GameObject close = Child(recharge, "Close");
+        Button(close, bar.GetComponent<MoneyTip>(), "CloseRecharge");
+        GameWorld.Click(bar.Find("Recharge").gameObject);
         GameWorld.Click(bar.Find("Recharge").gameObject);
         Assert.True(recharge.activeSelf);
+        GameWorld.Click(close);
         GUIManager.singleton.UISkip(recharge);
-        GameWorld.Click(bar.Find("Recharge").gameObject);
         Assert.False(recharge.activeSelf);
+        GameWorld.Click(bar.Find("Recharge").gameObject);
+        Assert.True(recharge.activeSelf);
         GameWorld.Steps(5);
         Assert.Equal(20, player.RoleRMB);
         Assert.Equal(0, player.VipLevel);

@@ -118,8 +118,10 @@ public class FriendStaffTests
         Assert.Equal("老王", name.GetComponentInChildren<UILabel>().text);
         Assert.True(name.gameObject.activeSelf);
 
-        // A tap on him swaps the tag for his card (name, restaurant, level 3 in stars); a tap on it swaps back.
-        GameWorld.Click(figure.gameObject);
+        // A tap on his chest (his capsule stands on his feet, 2 high) swaps the tag for his card (name, restaurant,
+        // level 3 in stars); a tap on it swaps back.
+        new GameObject("Input").AddComponent<ProcessInput3D>();
+        SceneInputTests.Tap(figure.position.x, figure.position.y + 1.5f);
         Assert.True(card.gameObject.activeSelf);
         Assert.False(name.gameObject.activeSelf);
         Assert.Equal("王记面馆", Text(card, "Label_RestName"));

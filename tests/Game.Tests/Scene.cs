@@ -50,6 +50,8 @@ public static class Scene
         DecorateFillGrid.isInDecorateDesk = false;
         TutorialManager.isInTutorialMode = false;
         ProcessInput.isSelectFood = false;
+        // No clock yet: an earlier run's, gone with its engine, would still take the server's time.
+        TimeManager.singlenton = null;
     }
 
     /// <summary>
@@ -67,7 +69,7 @@ public static class Scene
 
     /// <summary>
     /// Registers every prefab the draw loads for the data tables' restaurants (1-3, levels 1-3), the kitchen 3004,
-    /// the furnishings 3001-3003, the staff and the guests.
+    /// the till 3005, the furnishings 3001-3003, the staff and the guests.
     /// </summary>
     public static void Register()
     {
@@ -78,6 +80,7 @@ public static class Scene
                 Restaurant(id, level);
             }
             Kitchen(level, 3004);
+            Till(level, 3005);
         }
         for (int id = 3001; id <= 3003; id++)
         {
@@ -127,6 +130,17 @@ public static class Scene
         Hatches(root);
         Engine.SetResource("Item/Chufang/" + level + "/" + kitchenID, root);
         return root;
+    }
+
+    /// <summary>
+    /// "Item/Shouyingtai/&lt;level&gt;/&lt;tillID&gt;": a till that replaces the scene's Restaurant/Baishe/Shouyintai,
+    /// with its hidden PayGold, the coin a payment shows.
+    /// </summary>
+    static void Till(int level, int tillID)
+    {
+        GameObject root = new GameObject(tillID.ToString());
+        Child(root, "PayGold", false);
+        Engine.SetResource("Item/Shouyingtai/" + level + "/" + tillID, root);
     }
 
     /// <summary>
@@ -210,22 +224,23 @@ public static class Scene
     /// <summary>
     /// The UI scene's objects that a furnishing looks up when it wakes (MoveItem.Awake): the main camera, and
     /// UI Root/Camera/Panel/UISystem with the hidden Decorate screen (FurnitureGoods/Table with its
-    /// DecorateFillGrid, MakeSure with its MakeSure). And the managers the game reads in the scene named UI, which
-    /// wake when that scene is loaded (they read the joined player and its advert record): in UI Root/Managers the
-    /// building icons and the advert manager (CustomerManager reads whether an advert runs), with its hidden flag
-    /// UISystem/AdFlag (the Damuzhi animator) and its four slots UISystem/AdSlots/1-4. Returns UI Root.
+    /// DecorateFillGrid, MakeSure with its MakeSure). And the managers the game reads in the scene named UI (they
+    /// read the joined player and its advert record): in UI Root/Managers the building icons and the advert manager
+    /// (CustomerManager reads whether an advert runs), with its hidden flag UISystem/AdFlag (the Damuzhi animator) and
+    /// its four slots UISystem/AdSlots/1-4. UI Root is built hidden and wakes when that scene is loaded. Returns UI Root.
     /// </summary>
     public static GameObject UI()
     {
         NewCamera("Main Camera", "MainCamera");
         GameObject root = new GameObject("UI Root");
+        root.SetActive(false);
         GameObject system = Child(root, "Camera/Panel/UISystem");
         GameObject decorate = Child(system, "Decorate");
         decorate.SetActive(false);
         Child(decorate, "FurnitureGoods/Table").AddComponent<DecorateFillGrid>();
         Child(decorate, "MakeSure").AddComponent<MakeSure>();
 
-        GameObject managers = Child(root, "Managers", false);
+        GameObject managers = Child(root, "Managers");
         BuildingIconTips icons = managers.AddComponent<BuildingIconTips>();
         icons.tipPrefab = new GameObject("BuildingTip");
         icons.tipPrefab.SetActive(false);
@@ -237,7 +252,7 @@ public static class Scene
         {
             Child(ads.adUI, i.ToString());
         }
-        root.AddComponent<SceneContent>().Hold("UI", managers);
+        new GameObject("UI Scene").AddComponent<SceneContent>().Hold("UI", root);
         return root;
     }
 
@@ -469,6 +484,20 @@ public static class Scene
             mesh.AddComponent<SkinnedMeshRenderer>();
             Engine.SetResource(prefix + part + ".unity3d/bonenames", new StringHolder { content = new[] { "Bip01" } });
         }
+    }
+
+    /// <summary>
+    /// The role builders the first scene holds, which load their bundles during the login: RoleCustomizationNan and
+    /// RoleCustomizationNv, each with every hair, face and body part's bundle.
+    /// </summary>
+    public static void RoleBuilders()
+    {
+        foreach (string prefix in new[] { "zhujue_nan_", "zhujue_nv_" })
+        {
+            RoleBundles(prefix, "toufa", "toufa001", "toufa002", "toufa003", "toufa004", "lian", "shenti", "shenti01", "shenti02", "shenti03", "shenti04", "shenti05");
+        }
+        new GameObject("RoleCustomizationNan").AddComponent<RoleCustomizationNan>();
+        new GameObject("RoleCustomizationNv").AddComponent<RoleCustomizationNv>();
     }
 }
 

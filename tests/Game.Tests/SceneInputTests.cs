@@ -87,7 +87,8 @@ public class SceneInputTests
         Assert.Empty(Engine.Errors);
     }
 
-    static void Tap(float x, float y)
+    /// <summary>A finger's tap at the screen point, as the scene's touch input (ProcessInput3D) reads it.</summary>
+    internal static void Tap(float x, float y)
     {
         Input.SetMousePosition(new Vector3(x, y, 0));
         Input.PressMouseButton(0);

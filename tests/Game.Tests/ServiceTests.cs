@@ -136,6 +136,10 @@ public class ServiceTests
         Assert.Equal(paid + guests, manager.cusPayedNumersToday);
         Assert.Equal(gold + 20, player.RoleGold);
         Assert.Equal("+20", addGold.text);
+        // The till's coin shows the payment; the decorate button, hiding the guests, hides it.
+        Assert.True(manager.PayGold.activeSelf);
+        manager.HideCustomer();
+        Assert.False(manager.PayGold.activeSelf);
         Assert.DoesNotContain(group, manager.currentClientsInDoor);
         StepUntil(() => group == null, 30, 1f);
         Assert.DoesNotContain(group, manager.CustomerNow);
@@ -220,11 +224,12 @@ public class ServiceTests
     }
 
     /// <summary>
-    /// The parts of the UI scene the service pays through: the eat-end sender, the money count and the gold figure,
-    /// after the server told the day's money (today's budget, pay per meal in each restaurant).
+    /// The parts of the UI scene the service pays through: the clock, the eat-end sender, the money count and the gold
+    /// figure, after the server told the day's money (today's budget, pay per meal in each restaurant).
     /// </summary>
     static UILabel MoneyUI(int budget, int pay)
     {
+        Clock(new GameObject("TimeManager"));
         JsonObject dayMoney = new JsonObject();
         dayMoney["info"] = new JsonArray { 0, 0, 0, 0, 0, budget, pay, pay, 0 };
         dayMoney["serverTime"] = 3600;
