@@ -453,7 +453,7 @@ public class Email : INetWork {
 		if (this.clickLock) {
 			return;
 		}
-		this.clickLock = false;
+		this.clickLock = true;
 		this.emailAct = EmailClick.GetGift;
 		EmailNetData temp;
 		int key = Convert.ToInt32 (this.currentEmail.name);
@@ -463,7 +463,7 @@ public class Email : INetWork {
 			GameManager.singleton.UploadData("fs.handler.mailPrize", upload, this);
 		}
 		else {
-			this.clickLock = true;
+			this.clickLock = false;
 			Debuger.LogError("current email data wrong! currentemailID = " + this.currentEmail.name);
 		}
 	}

@@ -499,8 +499,9 @@ public class PartyManager : INetWork
 		}
 		selectedPartyIndex = tempIndex;
         obj.transform.Find("BGSprite/Sprite").gameObject.SetActive(true);
-        int maxFriendCount = PartyDataFromServer.singleton.partyDir[(PartyType)selectedPartyIndex].friendCount;
-        // This check uses the base friendCount without the VIP bonus.
+        int vipLevel = raltavioGameGlobal.Singleton.Player.VipLevel;
+        // The same cap as SelectFriend and OpenPartyInterface, the VIP bonus included.
+        int maxFriendCount = PartyDataFromServer.singleton.partyDir[(PartyType)selectedPartyIndex].friendCount + (vipLevel==0?0:VipLevelDataManager.GetSinglenton().GetData(vipLevel).ExpBNum);
         if (selectedFriend.Count > maxFriendCount)  //防止出现可以选择的好友不够数量的清空
         {
             selectedFriend.Clear();
@@ -559,8 +560,8 @@ public class PartyManager : INetWork
                 Debuger.LogError("这个宴会开启的花费不是金币和舌尖币，而是" + tempParty.startCostType +" ,暂时还没有处理这种货币的代码" );
                 return;
             }
-			// The lock is set before sending. ReturnFail sets it back to CanOpen, and
-			// OpenPartyInterface refuses to open while it is set.
+			// The lock is set before sending. ReturnSuccess and ReturnFail set it back to CanOpen,
+			// and OpenPartyInterface refuses to open while it is set.
 			state = PartyState.Openning;
 			string friendIdList = string.Empty;
 			// The IDs are joined with '@' and the trailing separator is removed afterwards. For
@@ -756,6 +757,7 @@ public class PartyManager : INetWork
     /// </summary>
     public override void ReturnSuccess()
     {
+        state = PartyState.CanOpen;
         // The name shown comes from addressIdToServer and selectedPartyIndex as they are when the
         // reply arrives, not as they were when the request was sent.
         AddressData data = AddressDataManager.GetSingleton().GetData(addressIdToServer);

@@ -64,8 +64,8 @@ public class UIEmployeeManager : MonoBehaviour
 			EmployeeInformation.gameObject.SetActive(false);	
 		}
 
-		for (int i = 0, iMax = inRestList.Count; i < iMax; ++i) {
-			inRestList[i].IsNew = false;
+		for (int i = 0, iMax = allEmployees.Count; i < iMax; ++i) {
+			allEmployees[i].IsNew = false;
 		}
 	}
 
@@ -256,7 +256,7 @@ public class UIEmployeeManager : MonoBehaviour
 	//找到列表中第一个空的位置用于放置拖动的员工
 	public int GetNullPosition()
 	{
-		int maxCount = raltavioGameGlobal.Singleton.Player.GetRestaurantById(restaurantId).GetMaxEmployeeByProfession(currentState);
+		int maxCount = inWorkGrid.maxIndex + 1; // the work slots shown, VIP slots included
 		for (int i=1; i<=maxCount && i<inWorkArray.Length; i++)
 		{
 			if (inWorkArray[i] == null)

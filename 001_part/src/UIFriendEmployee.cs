@@ -38,10 +38,10 @@ public class UIFriendEmployee : MonoBehaviour
         friendList = raltavioGameGlobal.Singleton.GetAllFriend().OrderByDescending(a => a.FCloseNum).ThenByDescending(b => b.FLevelNum).ToList();
         StartCoroutine(CreateItems(friendList.Count));
         
-        // Total slots shown: 1 base, plus ExtCookNum + 1 when VIP level is above 0. Example:
-        // ExtCookNum 2 gives 4.
+        // Total slots shown: 1 base, plus ExtCookNum when VIP level is above 0, the cap
+        // UIFriendItem hires to. Example: ExtCookNum 2 gives 3.
         employSum.text = (1+ (raltavioGameGlobal.Singleton.Player.VipLevel == 0 ? 0 :
-            VipLevelDataManager.GetSinglenton().GetData(raltavioGameGlobal.Singleton.Player.VipLevel).ExtCookNum+1)).ToString();
+            VipLevelDataManager.GetSinglenton().GetData(raltavioGameGlobal.Singleton.Player.VipLevel).ExtCookNum)).ToString();
 
            employedNumInt=raltavioGameGlobal.Singleton.GetEmployFriendCount(restaurantId);
         employedNum.text = employedNumInt.ToString();

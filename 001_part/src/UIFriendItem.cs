@@ -209,8 +209,7 @@ public class UIFriendItem : INetWork
                 return;
             }
             int vipValue = raltavioGameGlobal.Singleton.Player.VipLevel == 0 ? 0 : VipLevelDataManager.GetSinglenton().GetData(raltavioGameGlobal.Singleton.Player.VipLevel).ExtCookNum;
-            // This cap counts hires in all restaurants, with 1 base plus the VIP extra. It differs
-            // from the figure shown in employSum.
+            // This cap counts hires in all restaurants, with 1 base plus the VIP extra.
             if (raltavioGameGlobal.Singleton.GetAllEmployFriendCount() >= enmployeeMax + vipValue)
             {
                 MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "雇佣人数已满，餐厅升级和VIP可增加雇佣人数");

@@ -25,17 +25,24 @@ public class VisitPlayer : INetWork
     public bool awardAltOut = false;
     private bool cookbookLock = false;
 
-    /// <summary>
-    /// Starts on the branch whose OrderNum is 1. If no branch has it, currentRestid stays 0 and the
-    /// later GetRestaurantById lookups use 0.
-    /// </summary>
     void Awake()
     {
         mTrans = transform;
         workTrans = GameObject.Find("VisitWorks").transform;
+        singleton = this;
+    }
+
+    /// <summary>
+    /// Looks up the visited player again on every call, because ChangeAddress reuses this screen.
+    /// A new visit (workDown false) starts on the branch whose OrderNum is 1; ChangeAddress sets
+    /// workDown and keeps its own choice. If no branch has OrderNum 1, currentRestid is unchanged.
+    /// Each loader does its UI work before its first yield, so the work happens inside this call.
+    /// </summary>
+    public void LoadInfomation()
+    {
         v_player = raltavioGameGlobal.Singleton.GetPlayerByRoleID(AddAndVisit.singleton.visitID);
         List<raltavioGameObjectRestaurant> restList = v_player.GetRestaurantsList();
-        for (int i = 0; i < restList.Count; ++i)
+        for (int i = 0; i < restList.Count && !workDown; ++i)
         {
             if (restList[i].OrderNum == 1)
             {
@@ -43,16 +50,6 @@ public class VisitPlayer : INetWork
                 break;
             }
         }
-        singleton = this;
-    }
-
-    /// <summary>
-    /// Looks up the visited player again on every call, because ChangeAddress reuses this screen.
-    /// Each loader does its UI work before its first yield, so the work happens inside this call.
-    /// </summary>
-    public void LoadInfomation()
-    {
-        v_player = raltavioGameGlobal.Singleton.GetPlayerByRoleID(AddAndVisit.singleton.visitID);
         closing = false;
         StartCoroutine(LoadNotice());
         StartCoroutine(LoadPlayerInfo());

@@ -77,6 +77,13 @@ public class FriendStaffTests
         Assert.Equal("雇佣人数已满，餐厅升级和VIP可增加雇佣人数", s.Said());
         Assert.Empty(GameWorld.Server.RequestsTo(RequestRoute.EMPLOY_FRIEND));
         Assert.Empty(Engine.Errors);
+
+        // VIP 1 adds one place (ExtCookNum 1): the screen counts the two places the hire allows.
+        StartWith(ERole.VipLevel, 1);
+        s = new HireScene();
+        s.Open();
+        Assert.Equal("2", s.Screen.employSum.text);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

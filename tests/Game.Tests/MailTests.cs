@@ -46,15 +46,21 @@ public class MailTests
         GameWorld.Server.Push("onMailOne", GameWorld.Json("{\"mail\": [501, 10001, 40004, \"小张\", 3, [], \"明天来店里坐坐\", 1, 7500, 0]}"));
         GameWorld.Steps(1);
 
-        // A gift mail: take the attachment.
+        // A gift mail: take the attachment. Until the server answers, a second tap and a delete send nothing.
         GameWorld.Click(s.grid.transform.Find("502/BGSprite").gameObject);
         Transform gift = info.Find("Annex/Gift");
         Assert.Equal("ggzy_00013", gift.Find("1").GetComponent<UISprite>().spriteName);
         Assert.Equal("X 200", Text(gift, "1/Label"));
         Assert.False(gift.Find("2").gameObject.activeSelf);
         GameWorld.Click(info.Find("Annex/Button_Get").gameObject);
+        GameWorld.Click(info.Find("Annex/Button_Get").gameObject);
+        GameObject sureOne = s.email.transform.Find("SureDeleteOne").gameObject;
+        GUIManager.singleton.UISkip(sureOne);
+        GameWorld.Click(sureOne.transform.Find("Sure").gameObject);
+        GUIManager.singleton.UISkip(sureOne);
         GameWorld.Steps(1);
-        Assert.Equal(502, Convert.ToInt32(GameWorld.Server.RequestsTo("fs.handler.mailPrize")[0].Msg["mailId"]));
+        Assert.Equal(502, Convert.ToInt32(Assert.Single(GameWorld.Server.RequestsTo("fs.handler.mailPrize")).Msg["mailId"]));
+        Assert.Empty(GameWorld.Server.RequestsTo("fs.handler.delMail"));
         Assert.False(info.Find("Annex/Button_Get").gameObject.activeSelf);
         Assert.True(info.Find("Annex/Label_Get").gameObject.activeSelf);
         Assert.Equal("领取成功！！！！", Text(s.dialog, "Label"));

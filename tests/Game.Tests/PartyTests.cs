@@ -140,6 +140,49 @@ public class PartyTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void AVipKeepsHisFullerInvitationAndASuccessfulBanquetLetsTheNextOneOpen()
+    {
+        // VIP 1 invites two friends more than the first banquet's three.
+        Transform party = BuildParty(1);
+        OpenBanquets(2);
+        foreach (string name in new[] { "30003, \"翠花", "40004, \"小张", "50005, \"阿强" })
+        {
+            GameWorld.Server.Push("onFriendAdd", GameWorld.Json("{\"role\": [" + name + "\", 2, 1, 1, 1, \"小馆\", 2, 1, 0, 0]}"));
+        }
+        GameWorld.Steps(1);
+        GameWorld.Click(GameObject.Find("UISystem/PartyInvite/PartyTriggle/Close"));
+        GUIManager.singleton.UISkip(party.parent.gameObject);
+        party.parent.Find("Tabs/Tab 3").GetComponent<UIToggle>().value = true;
+        GameWorld.Steps(1);
+        Transform form = party.Find("ErJiJieMian");
+        GameWorld.Click(party.Find("Item/Party1/CanDo").gameObject);
+        GameWorld.Steps(1);
+        foreach (string id in new[] { "20002", "30003", "40004", "50005" })
+        {
+            GameWorld.Click(form.Find("FriendList/Scroll View/Grid/" + id + "/Select").gameObject);
+        }
+        Assert.Equal("4/5", Text(form, "FriendInvite/InviteFriendNum"));
+
+        // Closed and tapped again, the banquet keeps the four friends ticked.
+        GameWorld.Click(form.Find("Close").gameObject);
+        GameWorld.Click(party.Find("Item/Party1/CanDo").gameObject);
+        GameWorld.Steps(1);
+        Assert.Equal("4 / 5", Text(form, "FriendInvite/InviteFriendNum"));
+        Assert.True(form.Find("FriendList/Scroll View/Grid/50005/Select/Selected").gameObject.activeSelf);
+
+        // It begins and the server accepts; once it has run and ended, the second banquet opens.
+        GameWorld.Click(form.Find("Begin").gameObject);
+        GameWorld.Steps(1);
+        Assert.Equal("20002@30003@40004@50005", GameWorld.Server.RequestsTo("fs.handler.holdBanquet")[0].Msg["friendStr"]);
+        GameWorld.Server.Push("onRoleBanquet", GameWorld.Json("{\"info\": [1, 3, " + (TimeManager.singlenton.NowRealSeconds() + 7200) + "]}"));
+        GameWorld.Steps(1);
+        GameWorld.Click(party.Find("Item/Party2/CanDo").gameObject);
+        Assert.False(party.Find("TipWindow").gameObject.activeSelf);
+        Assert.True(form.gameObject.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>The server's friend list (老王, level 3) and friend record opening the first count banquets.</summary>
     static void OpenBanquets(int count)
     {
@@ -151,11 +194,11 @@ public class PartyTests
     /// <summary>
     /// The party screen (UISystem/Operation, tab 3) as the prefab holds it, the invitation and prize windows
     /// (UISystem/PartyInvite), the scene's party data, prize and speed-up holders, and the venue and friend item
-    /// prefabs. Returns the screen.
+    /// prefabs; the player at the VIP level given. Returns the screen.
     /// </summary>
-    static Transform BuildParty()
+    static Transform BuildParty(int vipLevel = 0)
     {
-        Scene.Start();
+        Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)ERole.VipLevel] = vipLevel);
         Transform system = CommonScreens();
         Transform root = GameObject.Find("UI Root").transform;
         UiKit.Make(root, "Camera/Panel/MainUI/Gold");

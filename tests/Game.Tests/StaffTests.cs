@@ -124,11 +124,33 @@ public class StaffTests
         Assert.Equal((int)EEmployeeProfession.Greeter, greeter.State);
         Assert.Equal(1, greeter.RestaurantID);
 
-        // Back on the main UI, the staff button still marks new staff: he never stayed in the rest room at a close.
-        Assert.True(s.Entrance.newPoint.activeSelf);
+        // Back on the main UI, the staff button marks no new staff: he was seen, though no longer in the rest room.
+        Assert.False(s.Entrance.newPoint.activeSelf);
         s.Open();
         GameWorld.Click(s.Tabs[3]);
         Assert.Equal("阿强", s.Work(0).ename.text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AtVipOneAHireDroppedOnTheDutyListTakesTheFreeVipSlot()
+    {
+        Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)ERole.VipLevel] = 1);
+        StaffScene s = new StaffScene();
+        GameWorld.Server.Push("onEmployeeOne", One(2005, 0, 60, 1, 5, 5, 15, 10, 0, 0, 90));
+        GameWorld.Steps(1);
+        s.Open();
+
+        // The waiters' one slot is taken; VIP 1 adds a second, free. Dropped on 小丽, the hire goes there.
+        Assert.Equal("小丽", s.Work(0).ename.text);
+        Assert.Equal("0", s.Work(1).name);
+        UIEmployeeItem hired = s.Rest(0);
+        UICamera.Notify(hired.gameObject, "OnDragStart", null);
+        UICamera.hoveredObject = s.Work(0).gameObject;
+        UICamera.Notify(hired.gameObject, "OnDragEnd", null);
+        Assert.False(s.Dialog.activeSelf);
+        Assert.Equal("阿强", s.Work(1).ename.text);
+        Assert.Equal("小丽", s.Work(0).ename.text);
         Assert.Empty(Engine.Errors);
     }
 
