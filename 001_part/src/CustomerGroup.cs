@@ -499,7 +499,7 @@ public class CustomerGroup : MonoBehaviour
         if (CusManager != null)
         {
             CusManager.curAfterEat.Add(this);
-            CusManager.QueueInRefresh(customerCount);
+            CusManager.QueueInRefresh(restaurant.Item.Furniture.GetCurrentMaxSeatNum());
         }
         WalkAll(paths, CusState.toCashier);
     }
@@ -533,7 +533,7 @@ public class CustomerGroup : MonoBehaviour
         {
             CusManager.RemoveBeforeOrder(this);
             CusManager.currentClientsInDoor.Remove(this);
-            CusManager.QueueInRefresh(customerCount);
+            CusManager.QueueInRefresh(restaurant.Item.Furniture.GetCurrentMaxSeatNum());
         }
         EnterStreet();
         WalkAll(paths, CusState.gone);

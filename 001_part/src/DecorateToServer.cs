@@ -8,7 +8,8 @@ using UnityEngine;
 /// show ("cs.handler.changeStr"): its tables and decorations as "templateId|x|y|direction" entries
 /// joined by '@' (the restaurant's MapList form) and its kitchen, counter, floor, wall and other
 /// fittings as template ids joined by '@' (its FacilitiesList form). The server charges what was
-/// bought and pushes the restaurant's new lists; on success decorate mode ends.
+/// bought and pushes the restaurant's new lists; on success decorate mode ends. A bill above what the
+/// player holds opens the money-not-enough window instead.
 /// </summary>
 public class DecorateToServer : INetWork
 {
@@ -35,6 +36,11 @@ public class DecorateToServer : INetWork
         if (dfg == null || dfg.Item == null)
         {
             Debuger.LogError("装修界面没有初始化");
+            return;
+        }
+        if (dfg.ms.countGold > dfg.Player.RoleGold || dfg.ms.countRMB > dfg.Player.RoleRMB)
+        {
+            GUIManager.singleton.UISkip(dfg.transform.parent.Find("MoneyNotEnough").gameObject);
             return;
         }
         JsonObject jo = new JsonObject();

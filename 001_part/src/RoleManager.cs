@@ -1,20 +1,31 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Holds the owner's figure in a restaurant. It sits on the restaurant's "RoleManager" child
 /// (LoadRestaurants/&lt;RoleID&gt;/&lt;RestaurantID_Level&gt;/RoleManager), so the owner is the player
-/// whose role ID names the grandparent. The figure is hidden while decorating.
+/// whose role ID names the grandparent. The figure is hidden while decorating, and made once the
+/// role builder has loaded its bundles.
 /// </summary>
 public class RoleManager : MonoBehaviour
 {
     public void CreatRole()
     {
+        StartCoroutine(CreatRoleWhenLoaded());
+    }
+
+    private IEnumerator CreatRoleWhenLoaded()
+    {
         raltavioGameObjectPlayer owner = GetOwner();
         if (owner == null)
         {
             Debuger.LogError(name + " 找不到餐厅主人");
-            return;
+            yield break;
+        }
+        while (owner.SexID == 1 ? RoleCustomizationNan.instance != null && !RoleCustomizationNan.instance.flag : RoleCustomizationNv.instance != null && !RoleCustomizationNv.instance.flag)
+        {
+            yield return null;
         }
         // The figure of an earlier draw is replaced.
         List<GameObject> old = new List<GameObject>();
@@ -39,7 +50,7 @@ public class RoleManager : MonoBehaviour
         if (figure == null)
         {
             Debuger.LogError("角色模型未加载");
-            return;
+            yield break;
         }
         figure.name = owner.RoleID.ToString();
         figure.transform.parent = transform;

@@ -22,12 +22,13 @@ public class ServiceTests
 
     /// <summary>
     /// The game started and its restaurants drawn; the first restaurant. The sample's first restaurant has a cook, a
-    /// waiter and a cashier; withGreeter moves the second's greeter to it.
+    /// waiter and a cashier; withGreeter moves the second's greeter to it; edit changes the join further.
     /// </summary>
-    static raltavioGameObjectRestaurant Drawn(bool withGreeter = false)
+    static raltavioGameObjectRestaurant Drawn(bool withGreeter = false, Action<JsonObject> edit = null)
     {
         raltavioGameObjectPlayer player = Scene.Start(join =>
         {
+            edit?.Invoke(join);
             foreach (JsonArray employee in (JsonArray)join["employeeList"])
             {
                 if (withGreeter && Convert.ToInt32(employee[(int)EEmployee.State]) == (int)EEmployeeProfession.Greeter)
@@ -191,6 +192,41 @@ public class ServiceTests
             }
         }
         Assert.True(wentIn && gaveUp);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void NoGroupWaitsAtTheGateWhileATableHasSeatsForIt()
+    {
+        // Restaurant 1 with its two-seat table and a four-seat one, the greeter, a second waiter, a cook and a cashier.
+        CustomerManager manager = Drawn(true, join =>
+        {
+            JsonArray restaurant = (JsonArray)((JsonArray)join["restaurantList"])[0];
+            restaurant[7] = restaurant[7] + "@3002|1|6|0";
+            JsonArray staff = (JsonArray)join["employeeList"];
+            JsonArray waiter = new JsonArray();
+            waiter.AddRange((JsonArray)staff[1]);
+            waiter[(int)EEmployee.EmployeeID] = 2006;
+            staff.Add(waiter);
+        }).CusManager;
+        bgoFurnitureNew tables = manager.restaurant.Item.Furniture;
+        Assert.Equal(2, manager.restaurant.Item.AllDesk.Count);
+        Assert.Equal(2, manager.restaurant.EmployeeGameObjects.m_Waiters.Count);
+        Clock(new GameObject("TimeManager"));
+        GameWorld.Steps(1, 0.01f);
+        // Groups of one and two come from 11:00; whenever guests leave a table, the queue's groups that it fits go in.
+        bool pairSat = false;
+        for (int frame = 0; frame < 600; frame++)
+        {
+            Engine.Step(0.1f);
+            foreach (CustomerGroup group in manager.CustomerNow)
+            {
+                bool waiting = group.state == CustomerGroup.CusState.queueingIn || group.state == CustomerGroup.CusState.queueingInAhead;
+                Assert.False(waiting && group.customerCount <= tables.GetCurrentMaxSeatNum(), frame + ": a group of " + group.customerCount + " waits by a table with room");
+                pairSat |= group.customerCount == 2 && group.state == CustomerGroup.CusState.toSeat;
+            }
+        }
+        Assert.True(pairSat);
         Assert.Empty(Engine.Errors);
     }
 
