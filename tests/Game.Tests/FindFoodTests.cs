@@ -129,9 +129,6 @@ public class FindFoodTests
     {
         Scene.Start();
         Transform system = CommonScreens();
-        GameObject uiCamera = GameObject.Find("UI Root/Camera");
-        uiCamera.tag = "UICamera";
-        uiCamera.AddComponent<Camera>();
         GameObject food = new GameObject("Food");
         Engine.SetResource("UI/Food/Food", food);
         UiKit.Make(food.transform, ":UISprite,UIButton,BoxCollider");

@@ -10,7 +10,7 @@ public class FriendStaffTests
     [Fact]
     public void AFriendIsHiredFromTheHireScreen()
     {
-        Scene.Start();
+        Scene.Start(OffWork);
         HireScene s = new HireScene();
         s.Open();
 
@@ -63,7 +63,7 @@ public class FriendStaffTests
 
         // Without VIP one friend works at a time, in any restaurant: with a friend at work in restaurant 2, the
         // screen of restaurant 1 counts none of its own at work, yet there is no place for another.
-        Scene.Start();
+        Scene.Start(OffWork);
         s = new HireScene();
         GameWorld.Server.Push("onFriendAdd", GameWorld.Json("{\"role\": [30003, \"小李\", 12, 1, 1, 2, \"李家小厨\", 2, 0, " + EmployTime(3600) + ", 2]}"));
         GameWorld.Steps(1);
@@ -104,8 +104,9 @@ public class FriendStaffTests
     [Fact]
     public void AHiredFriendWorksInTheRestaurantUnderHisNameTag()
     {
-        Scene.Start();
-        Transform talk = FigureScene();
+        Scene.Start(OffWork);
+        Transform talk = GameObject.Find("UISystem/Communication").transform;
+        RoleBuilders();
         GameWorld.Steps(20);
 
         // Hired into restaurant 1: his figure joins its staff, his name over his head.
@@ -152,39 +153,20 @@ public class FriendStaffTests
         return (int)Math.Round((DateTime.Now - TimeConstValue.realStartTime).TotalSeconds) + seconds;
     }
 
-    /// <summary>The sample player with one field of its role set otherwise.</summary>
+    /// <summary>The sample player, its friend off work, with one field of its role set otherwise.</summary>
     static raltavioGameObjectPlayer StartWith(ERole field, object value)
     {
-        return Scene.Start(join => ((JsonArray)join["roleInfo"])[(int)field] = value);
+        return Scene.Start(join =>
+        {
+            OffWork(join);
+            ((JsonArray)join["roleInfo"])[(int)field] = value;
+        });
     }
 
-    /// <summary>
-    /// What a hired friend's figure needs of the UI scene (Scene.UI's, with more): the UI camera, the panel manager
-    /// with the main UI, UISystem/Communication where his name tag and card go, and their prefabs; and the male role builder with its asset bundles (the base figure, each hair,
-    /// face and body part with its bone names). Returns Communication.
-    /// </summary>
-    static Transform FigureScene()
+    /// <summary>The join with the sample world's friend off work (he works in restaurant 1 there).</summary>
+    static void OffWork(JsonObject join)
     {
-        NewCamera("UICamera", "UICamera");
-        Panels(new GameObject("GUIManager"));
-        Transform talk = Child(GameObject.Find("UISystem").transform, "Communication");
-
-        GameObject info = new GameObject("FriEmpInfo");
-        Engine.SetResource("Communication/FriEmpInfo", info);
-        Child(info, "Head").AddComponent<UISprite>();
-        Label(info, "Label_Name");
-        Label(info, "Label_RestName");
-        Stars(info, "Star");
-        Child(info, "Button_Visit");
-        Child(info, "BG");
-        GameObject tag = new GameObject("FriendName");
-        Engine.SetResource("Communication/FriendName", tag);
-        Label(tag, "Label");
-
-        RoleBundles("zhujue_nan_", "toufa", "toufa001", "toufa002", "toufa003", "toufa004", "lian", "shenti", "shenti01", "shenti02", "shenti03",
-            "shenti04", "shenti05");
-        new GameObject("RoleCustomizationNan").AddComponent<RoleCustomizationNan>();
-        return talk;
+        ((JsonArray)join["friendList"])[0] = Friend(0, 0)["role"];
     }
 }
 

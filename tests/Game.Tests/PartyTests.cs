@@ -13,9 +13,6 @@ public class PartyTests
         Transform party = BuildParty();
         GameObject building = Building("Jiuba").gameObject;
         building.AddComponent<JuBanYanHuiBuild>();
-        string[] paths = new string[6];
-        paths[(int)BuildingIconTips.BuildName.party] = "CommonScene/jianzhuwu/Jianzhu/Jiuba";
-        BuildingIconTips.singleton.buildingPaths = paths;
 
         // The server opens the first banquet to the player: the building lights and the first-time tip shows.
         OpenBanquets(1);

@@ -69,7 +69,7 @@ public static class Scene
 
     /// <summary>
     /// Registers every prefab the draw loads for the data tables' restaurants (1-3, levels 1-3), the kitchen 3004,
-    /// the till 3005, the furnishings 3001-3003, the staff and the guests.
+    /// the till 3005, the furnishings 3001-3003, the staff, the guests and the tags of friends at work.
     /// </summary>
     public static void Register()
     {
@@ -88,6 +88,7 @@ public static class Scene
         }
         Staff();
         Customers();
+        FriendTags();
     }
 
     /// <summary>
@@ -222,28 +223,58 @@ public static class Scene
     }
 
     /// <summary>
+    /// The friend at work's tags, which go under UISystem/Communication: "Communication/FriendName" (the name over his
+    /// head, its Label) and "Communication/FriEmpInfo" (his card: Head, Label_Name, Label_RestName, the level's
+    /// Star/1-5, Button_Visit and the BG that closes it).
+    /// </summary>
+    static void FriendTags()
+    {
+        GameObject info = new GameObject("FriEmpInfo");
+        Engine.SetResource("Communication/FriEmpInfo", info);
+        Child(info, "Head").AddComponent<UISprite>();
+        Label(info, "Label_Name");
+        Label(info, "Label_RestName");
+        Stars(info, "Star");
+        Child(info, "Button_Visit");
+        Child(info, "BG");
+        GameObject tag = new GameObject("FriendName");
+        Engine.SetResource("Communication/FriendName", tag);
+        Label(tag, "Label");
+    }
+
+    /// <summary>
     /// The UI scene's objects that a furnishing looks up when it wakes (MoveItem.Awake): the main camera, and
     /// UI Root/Camera/Panel/UISystem with the hidden Decorate screen (FurnitureGoods/Table with its
-    /// DecorateFillGrid, MakeSure with its MakeSure). And the managers the game reads in the scene named UI (they
-    /// read the joined player and its advert record): in UI Root/Managers the building icons and the advert manager
-    /// (CustomerManager reads whether an advert runs), with its hidden flag UISystem/AdFlag (the Damuzhi animator) and
-    /// its four slots UISystem/AdSlots/1-4. UI Root is built hidden and wakes when that scene is loaded. Returns UI Root.
+    /// DecorateFillGrid, MakeSure with its MakeSure). What a friend at work's tags need (FriEmployee): the UI camera
+    /// UI Root/Camera and UISystem/Communication. And the managers the game reads in the scene named UI (they
+    /// read the joined player and its advert record): in UI Root/Managers the panel manager (its main UI
+    /// Camera/Panel/MainUI), the building icons with their buildings' paths under the drawn restaurant (no gossip
+    /// building) and the advert manager (CustomerManager reads whether an advert runs), with its hidden flag
+    /// UISystem/AdFlag (the Damuzhi animator) and its four slots UISystem/AdSlots/1-4. UI Root is built hidden and
+    /// wakes when that scene is loaded. Returns UI Root.
     /// </summary>
     public static GameObject UI()
     {
         NewCamera("Main Camera", "MainCamera");
         GameObject root = new GameObject("UI Root");
         root.SetActive(false);
+        GameObject camera = Child(root, "Camera");
+        camera.tag = "UICamera";
+        camera.AddComponent<Camera>();
         GameObject system = Child(root, "Camera/Panel/UISystem");
+        Child(system, "Communication");
         GameObject decorate = Child(system, "Decorate");
         decorate.SetActive(false);
         Child(decorate, "FurnitureGoods/Table").AddComponent<DecorateFillGrid>();
         Child(decorate, "MakeSure").AddComponent<MakeSure>();
 
         GameObject managers = Child(root, "Managers");
+        Panels(managers, Child(root, "Camera/Panel/MainUI"));
         BuildingIconTips icons = managers.AddComponent<BuildingIconTips>();
         icons.tipPrefab = new GameObject("BuildingTip");
         icons.tipPrefab.SetActive(false);
+        string buildings = "CommonScene/jianzhuwu/Jianzhu/";
+        icons.buildingPaths = new[] { "", buildings + "Guanggaopai", buildings + "Bisai", buildings + "Jianzhu_Zhahuodian", buildings + "Jiuba", "ResNPC/ShopMarkNPC" };
         AdvertisementManager ads = managers.AddComponent<AdvertisementManager>();
         ads.AdUIFlag = Child(system, "AdFlag", false);
         Child(ads.AdUIFlag, "Damuzhi").AddComponent<Animator>();
@@ -429,7 +460,7 @@ public static class Scene
 
     /// <summary>
     /// The UI scene's managers and common screens, on UI Root (made if missing): in the Managers object, hidden while
-    /// it is built, the panel manager (its main UI Camera/Panel/MainUI), the building icons (the scene's), the clock
+    /// it is built, the panel manager (its main UI Camera/Panel/MainUI) and the building icons (the scene's), the clock
     /// and the recharge manager; in Camera/Panel/UISystem the message boxes (the buy box with its buttons) and the recharge
     /// screen. Returns UISystem.
     /// </summary>
@@ -438,7 +469,7 @@ public static class Scene
         GameObject uiRoot = GameObject.Find("UI Root") ?? new GameObject("UI Root");
         GameObject system = Child(uiRoot, "Camera/Panel/UISystem");
         GameObject managers = Child(uiRoot, "Managers", false);
-        GUIManager gui = Panels(managers, Child(uiRoot, "Camera/Panel/MainUI"));
+        GUIManager gui = managers.GetComponent<GUIManager>() ?? Panels(managers, Child(uiRoot, "Camera/Panel/MainUI"));
         BuildingIconTips icons = managers.GetComponent<BuildingIconTips>() ?? managers.AddComponent<BuildingIconTips>();
         if (icons.tipPrefab == null)
         {
