@@ -171,7 +171,7 @@ public class FriendStaffTests
     }
 
     /// <summary>The join with the sample world's friend off work (he works in restaurant 1 there).</summary>
-    static void OffWork(JsonObject join)
+    internal static void OffWork(JsonObject join)
     {
         ((JsonArray)join["friendList"])[0] = Friend(0, 0)["role"];
     }

@@ -47,6 +47,7 @@ public static class Scene
         // The modes a new run starts out of.
         SystemDataManager.adData = null;
         ConstValue.isDecorateMode = false;
+        SystemDataManager.bFriend = false;
         DecorateFillGrid.isInDecorateDesk = false;
         TutorialManager.isInTutorialMode = false;
         ProcessInput.isSelectFood = false;
