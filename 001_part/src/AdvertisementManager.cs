@@ -240,7 +240,7 @@ public class AdvertisementManager : MonoBehaviour
 
     public void TipCloseButton()
     {
-        GUIManager.singleton.UISkip(this.operateUI, true, true, true, null, null);
+        GUIManager.singleton.UISkip(this.adTips, true, true, true, null, null);
     }
 
     private void GetLevelNumData(int level)
