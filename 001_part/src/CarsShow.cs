@@ -41,12 +41,12 @@ public class CarsShow : MonoBehaviour
 		}
 		// Random.Range with ints excludes the upper bound, so variants 1 to 3 are picked, e.g.
 		// "Cars/A2".
-		prefebName = "Cars/"+prefebName+UnityEngine.Random.Range(1,4);
+		string prefabPath = "Cars/"+prefebName+UnityEngine.Random.Range(1,4);
 		if(currentCars != null)
 		{
 			Destroy(currentCars);
 		}
-		currentCars = Instantiate(Resources.Load(prefebName),Vector3.zero,Quaternion.identity) as GameObject;
+		currentCars = Instantiate(Resources.Load(prefabPath),Vector3.zero,Quaternion.identity) as GameObject;
 		currentCars.transform.parent = gameObject.transform;	
 		// Each car of the set drives one of the restaurant's car roads (map data "Car/<rest>_<level>").
 		raltavioGameObjectMap map = raltavioDrawGameObject.Singleton.CurrentRestaurant.Map;
