@@ -151,8 +151,8 @@ public class Colling : MonoBehaviour {
 			}
 			else
 			{
-				int jinwei=jishuN;
-				InSprite[InIndex].spriteName=InPrefix+(10-Math.Abs(jishuN%10));
+				int jinwei=(jishuN-((jishuN%10+10)%10))/10;
+				InSprite[InIndex].spriteName=InPrefix+((jishuN%10+10)%10);
 				Debuger.LogError("__"+jishuN+"__"+jinwei+"__"+(-jinwei)+"__"+(10-Math.Abs(jishuN%10))+"__"+InIndex);
 				ShowNumRolling(InSprite,++InIndex,InPrefix,jinwei,InPositiveOrNegative);
 			}

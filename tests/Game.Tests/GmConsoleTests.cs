@@ -48,6 +48,7 @@ public class GmConsoleTests
     [InlineData("123", "5", "128")]
     [InlineData("85", "20", "105")]     // a digit more: the number moves to the new centre
     [InlineData("95", "10", "105")]
+    [InlineData("500", "-400", "100")]  // down by more than 45: steps of 111 and 11 borrow from the digit above
     public void TheNumberRollerRollsItsDigitsToTheTypedTotal(string first, string added, string total)
     {
         Engine.Reset();
