@@ -535,7 +535,10 @@ public class CookBookCp : INetWork
                     }
                 }
             }
-            customCp.localPosition = Vector3.zero;
+            if (customCp != null)
+            {
+                customCp.localPosition = Vector3.zero;
+            }
 
         }
         else
