@@ -261,7 +261,10 @@ public class CustomerManager : MonoBehaviour
     public void AddCreateSpeed()
     {
         Create(createCustomerData);
-        InvokeRepeating("AddCreateSpeed", 1, 1);
+        if (!IsInvoking("AddCreateSpeed"))
+        {
+            InvokeRepeating("AddCreateSpeed", 1, 1);
+        }
     }
 
     //父物体挂customerGroup,下面挂customer
@@ -639,11 +642,10 @@ public class CustomerManager : MonoBehaviour
     //下雨顾客下伞
     public void OnRainOrSnowEnd()
     {
-        for (int i = 0; i < curOnLoadUmbrella.Count; i++)
+        for (int i = curOnLoadUmbrella.Count - 1; i >= 0; i--)
         {
             curOnLoadUmbrella[i].RainOrSnowEnd();
             curOnLoadUmbrella.RemoveAt(i);
-            i--;
         }
     }
 

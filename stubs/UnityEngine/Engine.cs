@@ -266,10 +266,10 @@ namespace UnityEngine
 			invokes.RemoveAll(e => e.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour target)
+		internal static bool IsInvoking(MonoBehaviour target, string method)
 		{
 			foreach (InvokeEntry e in invokes)
-				if (!e.cancelled && ReferenceEquals(e.target, target)) return true;
+				if (!e.cancelled && ReferenceEquals(e.target, target) && (method == null || e.method == method)) return true;
 			return false;
 		}
 

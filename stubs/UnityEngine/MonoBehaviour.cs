@@ -75,7 +75,9 @@ namespace UnityEngine
 
 		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 
-		public bool IsInvoking() { return Engine.IsInvoking(this); }
+		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
+
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
