@@ -138,7 +138,7 @@ public class DayAndOff : MonoBehaviour
 
         {
             spr[ii] = string.Empty;
-            str[ii] = "有 " + power + " 个员工体力不足需要补充";
+            str[ii++] = "有 " + power + " 个员工体力不足需要补充";
         }
         if (mType == TimeType.Day)
             UIScrollWindow.Singleton.ShowUIWindow(ii, str, spr);

@@ -33,16 +33,16 @@ public class UIScrollWindow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Queues InTexts[0] to InTexts[InLast] (those given; a null or empty line is skipped), each
-	/// with the sprite of the same index in InSprites (none when empty).
+	/// Queues the first InCount lines of InTexts (a null or empty line is skipped), each with the
+	/// sprite of the same index in InSprites (none when empty).
 	/// </summary>
-	public void ShowUIWindow(int InLast, string[] InTexts, string[] InSprites)
+	public void ShowUIWindow(int InCount, string[] InTexts, string[] InSprites)
 	{
 		if (InTexts == null)
 		{
 			return;
 		}
-		for (int i = 0; i <= InLast && i < InTexts.Length; i++)
+		for (int i = 0; i < InCount && i < InTexts.Length; i++)
 		{
 			if (string.IsNullOrEmpty(InTexts[i]))
 			{
