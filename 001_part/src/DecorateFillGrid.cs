@@ -297,7 +297,7 @@ public class DecorateFillGrid : MonoBehaviour
         // Length 1 means no non-zero bonus was found for this item.
         if (addType.Length > 1)
         {
-            for (int i = 1; i < addType.Length; i++)
+            for (int i = 1; i < addType.Length && i <= 2; i++)
             {
                 wareInfo.Find("Add" + i).gameObject.SetActive(true);
                 wareInfo.Find("Add" + i).GetComponent<UILabel>().text = addType[i];
