@@ -443,8 +443,8 @@ public class DragPicture : UIDragDropItem
 				bool stillLeft=false;
 
 				// The count is read after the decrement above, so an item not for sale keeps its
-				// grid entry only while more than 1 remain.
-				if(dfg.depot.ContainsKey(tempId)&&dfg.depot[tempId].CurrentNum>1)
+				// grid entry only while at least 1 remains.
+				if(dfg.depot.ContainsKey(tempId)&&dfg.depot[tempId].CurrentNum>0)
 				{
 					stillLeft=true;
 				}
