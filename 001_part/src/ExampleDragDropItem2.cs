@@ -319,6 +319,7 @@ public class ExampleDragDropItem2 : UIDragDropItem
 
 					// Cleared so the next drag starts without a preview.
 					currentDrag=null;									
+					break;
 
 
 				}
