@@ -990,6 +990,7 @@ public class FoodContest : INetWork
     {
         // Reloading here brings the tier panels up to date with the cooldown the match has just
         // started.
+        StopAllCoroutines();
         LoadInformation();
         Transform match = transform.Find("Resault");
 
