@@ -144,22 +144,23 @@ public class GiftCPNetDao : SuperDAO
             if (SystemDataManager.m_GiftCPNetDataDic.ContainsKey(roleID))
             {
 
-                // An empty item list removes the entry, but the next line stores it again under
-                // the same key, so the entry always ends up present.
+                // An empty item list removes the entry and no item is created for it.
                 if (giftCPNetData.temp_giftCP.GetLength(0) <= 0)
                 {
                     SystemDataManager.m_GiftCPNetDataDic.Remove(roleID);
                 }
-                SystemDataManager.m_GiftCPNetDataDic[roleID] = giftCPNetData;
+                else
+                {
+                    SystemDataManager.m_GiftCPNetDataDic[roleID] = giftCPNetData;
+                }
             }
             else
             {
                 SystemDataManager.m_GiftCPNetDataDic.Add(roleID, giftCPNetData);
             }
-            // The item is built from the stored entry, so the lookup always finds the key just
-            // written.
+            // The item is built from the entry just read; an empty one takes the friend's card away.
             if (null != CpGift.instance)
-                CpGift.instance.CreateItem(SystemDataManager.m_GiftCPNetDataDic[roleID]);
+                CpGift.instance.CreateItem(giftCPNetData);
         }
         else
         {
