@@ -39,6 +39,9 @@ public class RoleCustomizationNv : MonoBehaviour {
 	//record every bundle in the scene,you can delete these bundles after load the sceen else you can't  delete them becauce of the reference of textures 
 	List<string> bs = new List<string>();
 	
+	//record the bone names of each part, keyed by the part name
+	Dictionary<string, List<string>> partBones = new Dictionary<string, List<string>>();
+	
 	//record texture names of the current resources
 	
 	List<string> currentB = new List<string>();
@@ -354,6 +357,8 @@ public class RoleCustomizationNv : MonoBehaviour {
 			
 			// Each part's "bonenames" StringHolder adds its names in part order.
 			bs.AddRange(sh.content);
+			
+			partBones[currentB[i]] = new List<string>(sh.content);
 		}
 		
 		
@@ -432,7 +437,7 @@ public class RoleCustomizationNv : MonoBehaviour {
 			
 			//bone holder available transform names
 			
-			foreach(string boneName in bs)
+			foreach(string boneName in partBones[kvp.Key])
 			{
 				//search all transforms for the one with the specific name
 				
