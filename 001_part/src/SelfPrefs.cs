@@ -40,12 +40,13 @@ public class SelfPrefs {
             if (File.Exists(Application.persistentDataPath + "//" + m_FileName))
             {
                 ReadDataFromSDCard();
-                if (playerPref.ContainsKey(key))
-                {
-                    playerPref.Remove(key);
-                }
+                playerPref.Remove("Int/" + key);
+                playerPref.Remove("Float/" + key);
+                playerPref.Remove("String/" + key);
 
+                File.Delete(Application.persistentDataPath + "//" + m_FileName);
                 WriteDataToSDCard();
+                playerPref.Clear();
             }
 		}
 	}
