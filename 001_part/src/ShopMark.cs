@@ -186,6 +186,11 @@ public class ShopMark : INetWork {
                  prizeTrans.Find("Prize2").gameObject.SetActive(false);
                  for (int i = 0; i < 2; i++)
                  {
+                     if (i >= prizeList.Count)
+                     {
+                         prizeTrans.Find("Prize" + i.ToString()).gameObject.SetActive(false);
+                         continue;
+                     }
                      int prize = prizeList[i][0];
                      int prizeNum = prizeList[i][1];
 
