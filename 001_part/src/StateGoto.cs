@@ -33,7 +33,7 @@ public class StateGoto : IStateBase
             // never tilts toward a higher or lower waypoint.
             m_Tran.forward = new Vector3(v3.x, 0, v3.z);
             m_Tran.Translate(Vector3.forward * Time.deltaTime * speed);
-            if (Vector3.Distance(pathList[0], m_Tran.position) < 0.2f)
+            if (new Vector3(pathList[0].x - m_Tran.position.x, 0, pathList[0].z - m_Tran.position.z).magnitude < 0.2f)
             {
                 pathList.RemoveAt(0);
                 if (0 == pathList.Count)
