@@ -21,6 +21,6 @@ public class TestWaterTexChange : MonoBehaviour
             i = 0;
         }
         // Reading material creates a per-renderer copy on first access.
-        mr.material.SetTexture(0, Textures[i++]);
+        mr.material.mainTexture = Textures[i++];
     }
 }

@@ -49,8 +49,6 @@ namespace UnityEngine
 
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
-
-		public void SetTexture(int nameID, Texture texture) { if (nameID == 0) mainTexture = texture; }
 	}
 
 	public class Shader : Object
