@@ -175,7 +175,7 @@ public class TimeManager : MonoBehaviour {
 	{
 		// Dates before the first season's start fall back to the last season, so the seasons wrap
 		// around the year end.
-		if (InTime.Month < mSettings[0].SeasonMonthStart  && InTime.Day <mSettings[0].SeasonDayStart)
+		if (InTime.Month < mSettings[0].SeasonMonthStart || (InTime.Month == mSettings[0].SeasonMonthStart && InTime.Day < mSettings[0].SeasonDayStart))
 		{
 			return mSettings[mSettings.Length-1];
 		}
@@ -184,7 +184,7 @@ public class TimeManager : MonoBehaviour {
 		// ascending for the latest matching season to be found.
 		for (int i = mSettings.Length-1; i >=0 ; i-- )
 		{
-			if (InTime.Month >= mSettings[i].SeasonMonthStart && InTime.Month>=mSettings[i].SeasonDayStart)
+			if (InTime.Month > mSettings[i].SeasonMonthStart || (InTime.Month == mSettings[i].SeasonMonthStart && InTime.Day >= mSettings[i].SeasonDayStart))
 			{
 				return mSettings[i];
 			}
@@ -310,7 +310,7 @@ public class TimeManager : MonoBehaviour {
 			int nowDay = Convert.ToInt32((t.TotalSeconds - SystemDataManager.timeDifference)) / 86400;
 			// lastDay starts at the loaded day, so the rank prompt fires at most once per game day
 			// after the first day change.
-			if (nowDay > prizeTime && this.day > lastDay)
+			if (nowDay > prizeTime && this.day != lastDay)
 			{
 				lastDay = this.day;
 				shopMark.GetComponent<ShopMark>().isStart = true;

@@ -120,6 +120,21 @@ public class RankTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void TheRankingIsAskedForAgainWhenTheMonthTurns()
+    {
+        // The second year's 31 January, ten minutes to midnight.
+        Scene.Start(join => join["roleInfo"] = SimpleJson.SimpleJson.DeserializeObject(Role.Replace("31539600", "34177800")));
+        Screens s = new Screens();
+        GameWorld.Server.Reply(RequestRoute.RANK, GameWorld.Json(Ranking));
+        s.AddShopMark();
+        GameWorld.Steps(2);
+        Assert.Single(GameWorld.Server.RequestsTo(RequestRoute.RANK));
+        GameWorld.Steps(3, 1f);
+        Assert.Equal(2, GameWorld.Server.RequestsTo(RequestRoute.RANK).Count);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>A refused promotion (the day's were used) says so and leaves the gold labels shown.</summary>
     [Fact]
     public void ARefusedPromotionSaysSoAndLeavesTheGoldLabels()
