@@ -238,8 +238,8 @@ public class UIEmployeeInformation : INetWork
         EmployeeRaltavioData.RegisterPropertyChanged("LoyalNum", _UpdateLoyal_WhenUpdateLoyalNum);
         EmployeeRaltavioData.RegisterPropertyChanged("State", _UpdateFireOrRest_WhenUpdateState);
         EmployeeRaltavioData.RegisterPropertyChanged("Power", _UpdatePower_WhenUpdatePower);
-        // This registration on Player is never removed in UnRegisterPropertyChanged, so each
-        // SetInfo call adds another one.
+        // This registration on Player is removed in UnRegisterPropertyChanged together with the
+        // employee handlers.
         raltavioGameGlobal.Singleton.Player.RegisterPropertyChanged("Sauce", _UpdateSauce_WhenUpdateSauce);
         CheckTutorial();
     }
@@ -792,6 +792,7 @@ public class UIEmployeeInformation : INetWork
             EmployeeRaltavioData.UnRegisterPropertyChanged("LoyalNum", _UpdateLoyal_WhenUpdateLoyalNum);
             EmployeeRaltavioData.UnRegisterPropertyChanged("State", _UpdateFireOrRest_WhenUpdateState);
             EmployeeRaltavioData.UnRegisterPropertyChanged("Power", _UpdatePower_WhenUpdatePower);
+            raltavioGameGlobal.Singleton.Player.UnRegisterPropertyChanged("Sauce", _UpdateSauce_WhenUpdateSauce);
         }
     }
     /// <summary>
