@@ -383,6 +383,7 @@ public class VisitPlayer : INetWork
     {
         foreach (Transform child in guid.transform)
         {
+            child.gameObject.SetActive(false);
             Destroy(child.gameObject);
         }
         List<raltavioGameObjectRestaurant> temp = v_player.GetRestaurantsList();
@@ -396,8 +397,8 @@ public class VisitPlayer : INetWork
             restaurant.GetComponent<UIButtonMessage>().target = gameObject;
             restaurant.name = temp[i].RestaurantID.ToString();
         }
-        guid.GetComponent<UIGrid>().repositionNow = true;
         yield return null;
+        guid.GetComponent<UIGrid>().repositionNow = true;
     }
 
     /// <summary>
