@@ -272,6 +272,10 @@ public class WXInvite : MonoBehaviour {
     private void ShowAwards(string str,bool canBeGetOrNot)
     {
         //在这里要显示奖励，三个数值对应不同的物体set
+        UILabel diamondNum = awards.transform.Find("Middle/Diamond/Num").gameObject.GetComponent<UILabel>();
+        if (diamondNum != null) diamondNum.text = "0";
+        UILabel goldNum = awards.transform.Find("Middle/Gold/Num").gameObject.GetComponent<UILabel>();
+        if (goldNum != null) goldNum.text = "0";
         for (int i = 0; i < curAwardsData.Awards.GetLongLength(0); ++i)
         {
             //6是钻石，7是金币，其余是道具
