@@ -38,6 +38,7 @@ public class WXShare : MonoBehaviour
     public void ShareToFriends(GameObject obj)
     {
         // The button is disabled for two seconds so repeated taps don't open several shares.
+        currentType = ShareType.WeiFriend;
         obj.GetComponent<BoxCollider>().enabled = false;
         StartCoroutine(openBoxCollider(obj));
         int roleId=raltavioGameGlobal.Singleton.Player.RoleID;

@@ -89,6 +89,15 @@ public class InviteTests
         Assert.Equal("请安装微信", Text(s.dialog, "Label"));
         GameWorld.Steps(21);
         Assert.True(s.shareButton.GetComponent<BoxCollider>().enabled);
+
+        // A recipe shared to the timeline claims its reward when done; an invite shared after it claims none.
+        WXShare.singleton.ShareToTimeline(s.shareButton, "菜谱", WXShare.ShareType.Cookbook);
+        s.share.SendMessage("WXFriCallBack", "Done");
+        GameWorld.Steps(21);
+        GameWorld.Click(s.shareButton);
+        s.share.SendMessage("WXFriCallBack", "Done");
+        GameWorld.Steps(1);
+        Assert.Single(GameWorld.Server.RequestsTo(RequestRoute.WXINVITEGETAWARDS));
         Assert.Empty(Engine.Errors);
     }
 
