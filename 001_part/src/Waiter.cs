@@ -286,7 +286,7 @@ public class Waiter : Person
     public void Notify(Menu menu)
     {
         // A waiter takes a new order only with an empty queue. Otherwise the error is logged and
-        // menuList[0] is handed back to the restaurant.
+        // the new menu is handed back to the restaurant.
         if (menuList.Count == 0)//服务员无任务的时候，才分配任务
         {
             menu.handler = this;
@@ -298,7 +298,7 @@ public class Waiter : Person
         else
         {
             Debug.LogError("服务员状态检查错误！" + menuList.Count);
-            HostRestaurant.AddMenu(menuList[0]);
+            HostRestaurant.AddMenu(menu);
         }
         if (null != go)
         {
@@ -369,15 +369,17 @@ public class Waiter : Person
 	{
 		if (menuList.Count > 0) { //服务员被释放 还有菜单没有做，则主动释放
 			for (int i = 0; i < menuList.Count; i++) {
-                // Menus are handed back unless the waiter was mid-placement; those menus are only
-                // logged, not re-queued.
+                // Menus are handed back; when the waiter was mid-placement they are also logged.
                 if (currentState != EWaiterState.PutDishOntoTable)
                 {
                     this.HostRestaurant.AddMenu(menuList[i]);
                 }
                 else
+                {
                     Debug.LogError("服务员订单错误 " + menuList[i].menuId + "==" + menuList[i].IsGenerated + "==" + menuList[i].IsFinished
                         + "==" + menuList[i].IsCanGiveToCustom);
+                    this.HostRestaurant.AddMenu(menuList[i]);
+                }
 			}
 		}
 	}
