@@ -41,8 +41,10 @@ public class WaiterNew :AbstractPerson {
 
     void OnDisable()
     {
+        OnWorkHandover();
         m_currentMenu = null;
-        m_currentMenuList.Clear();
+        m_currentMenuList = new List<Menu>();
+        IsIdle = true;
     }
 
     public void GotoAndDoMenu(Menu InMenu)
@@ -208,6 +210,8 @@ public class WaiterNew :AbstractPerson {
                 if (m_currentMenuList[i].menuId == id)
                 {
                     m_currentMenuList.RemoveAt(i);
+                    if (i == 0 && plate.activeSelf && m_currentMenuList.Count > 0)
+                        GotoAndSendFoods(m_currentMenuList);
                     break;
                 }
             }
