@@ -890,8 +890,8 @@ public class raltavioCommonFunction
 		{
 			if (InCount == TableData.TABLE_SEAT_NUM_TWO)
 			{
-				_Vector3.Add(new Point(InX, InY - 1));
-				_Vector3.Add(new Point(InX + InLength - 1, InY - 1));
+				_Vector3.Add(new Point(InX, InY));
+				_Vector3.Add(new Point(InX + InLength - 1, InY));
 			}
 			else
 			{
