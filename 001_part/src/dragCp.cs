@@ -64,8 +64,8 @@ public class dragCp : MonoBehaviour
         mTrans.GetComponent<UIDragScrollView>().enabled = true;
         mTrans.GetComponent<BoxCollider>().enabled = true;
         cp1.gameObject.SetActive(false);
-        // hoveredObject must be non-null at drop, since CompareTag is called on it.
-        if (UICamera.hoveredObject.CompareTag("CpKeng"))
+        // hoveredObject is null when nothing is under the pointer at drop; the card then just returns home.
+        if (null != UICamera.hoveredObject && UICamera.hoveredObject.CompareTag("CpKeng"))
         {
             // Inventory to empty slot: copy the card into the slot, take one from both inventory
             // views, and add one to the placed count.
@@ -95,7 +95,7 @@ public class dragCp : MonoBehaviour
             }
 
         }
-        else
+        else if (null != UICamera.hoveredObject)
         {
             //调整位置销毁两个
             if (UICamera.hoveredObject.transform.parent.parent.CompareTag("CpKeng"))
