@@ -81,12 +81,15 @@ public class raltavioGameObjectFriend : raltavioGameObjectPlayer, System.ICompar
                     return;
                 }
                 
+                if (this.FriendGameObjectScript != null)
+                    GameObject.DestroyImmediate(this.FriendGameObjectScript.gameObject);
+
                 // FSexID 1 selects the Nan loader and every other value the Nv loader.
                 GameObject go = FSexID == 1 ? RoleCustomizationNan.instance.LoadFBX(string.Empty, FHeadModeID, FBodyModeID, this.HostRestaurant.EmployeeGameObjects.transform)
                 : RoleCustomizationNv.instance.LoadFBX(string.Empty, FHeadModeID, FBodyModeID, this.HostRestaurant.EmployeeGameObjects.transform);
 
                 go.name = "FriendEmployee_" + this.FRoleID;
-                // Kept across scene loads, so the figure lives until FRestID returns to zero.
+                // Kept across scene loads, so the figure lives until FRestID changes again.
                 GameObject.DontDestroyOnLoad(go);
 
                 this.FriendGameObjectScript = go.AddComponent<Players>();

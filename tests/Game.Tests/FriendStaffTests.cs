@@ -109,6 +109,22 @@ public class FriendStaffTests
     }
 
     [Fact]
+    public void AFriendMovedToTheBranchLeavesTheFirstRestaurant()
+    {
+        Scene.Start(OffWork);
+        RoleBuilders();
+        GameWorld.Steps(20);
+        GameWorld.Server.Push("onFriendAdd", Friend(EmployTime(9000), 1));
+        GameWorld.Steps(3, 1f);
+        GameWorld.Server.Push("onFriendAdd", Friend(EmployTime(9000), 2));
+        GameWorld.Steps(3, 1f);
+        raltavioGameObjectPlayer player = raltavioGameGlobal.Singleton.Player;
+        Assert.Null(player.GetRestaurantById(1).EmployeeGameObjects.transform.Find("FriendEmployee_20002"));
+        Assert.NotNull(player.GetRestaurantById(2).EmployeeGameObjects.transform.Find("FriendEmployee_20002"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AHiredFriendWorksInTheRestaurantUnderHisNameTag()
     {
         Scene.Start(OffWork);
