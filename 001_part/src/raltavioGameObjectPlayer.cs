@@ -589,9 +589,8 @@ public class raltavioGameObjectPlayer : raltavioGameObjectBase
             var VList = ItemDataManager.GetSinglenton().GetData(Convert.ToInt32(VCookbookId));
             int VCookBookType = VList.AttributeId;
             int VRestId = CookBookDataManager.GetSinglenton().GetData(VCookBookType).Production;
-            // The indexer throws KeyNotFoundException for a restaurant the player does not own,
-            // before the null check is reached.
-            if (this.Restaurants[VRestId] != null)
+            // Cookbooks for a restaurant the player does not own yet are skipped.
+            if (this.Restaurants.ContainsKey(VRestId) && this.Restaurants[VRestId] != null)
             {
                 this.Restaurants[VRestId].SC_SyncCookbook(Convert.ToInt32(VCookbookId), VCookbook);
             }
