@@ -28,9 +28,11 @@ public class RoleCustomizationNan : MonoBehaviour
     AssetBundleRequest boneNameRequest;
     AssetBundleRequest materialRequest;
     /// <summary>
-    /// Bone names collected from every part; finalBones is built from these in this order.
+    /// Bone names collected from every part, in part order; partBones holds each part's own.
     /// </summary>
     List<string> bs = new List<string>();
+    // The bone names of each part, keyed by the part name.
+    Dictionary<string, List<string>> partBones = new Dictionary<string, List<string>>();
     List<string> currentB = new List<string>();
     List<string> currentM = new List<string>();
     Dictionary<string, WWW> wwws = new Dictionary<string, WWW>();
@@ -228,6 +230,7 @@ public class RoleCustomizationNan : MonoBehaviour
             boneNameRequest = assetBundlei.LoadAsync("bonenames", typeof(StringHolder));
             StringHolder holder = boneNameRequest.asset as StringHolder;
             bs.AddRange(holder.content);
+            partBones[currentB[i]] = new List<string>(holder.content);
         }
         TT(target);
     }
@@ -279,9 +282,8 @@ public class RoleCustomizationNan : MonoBehaviour
             combineInstances.Add(ci);
             finalMaterials.AddRange(smr.materials);
 
-            // For every part the full bone list is matched again, so finalBones repeats it once
-            // per part.
-            foreach (string tempBoneName in bs)
+            // Each part adds its own bones, so finalBones lines up with the combined bind poses.
+            foreach (string tempBoneName in partBones[kv.Key])
             {
                 foreach (Transform t in ts)
                 {
