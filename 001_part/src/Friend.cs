@@ -1,490 +1,397 @@
+using UnityEngine;
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 using System.Collections;
-
-public enum EFriendState
-{
-    /// <summary>
-    /// 好友还没出现
-    /// </summary>
-    None,
-
-    /// <summary>
-    /// 通过GoTo方法请求好友出现
-    /// </summary>
-    CanGo,
-     
-    
-    /// <summary>
-    /// 好友出现了
-    /// </summary>
-    Visit,
-}
+using SimpleJson;
 
 /// <summary>
-/// 修改FriendFoodMatchData要先改这个枚举 并且按顺序给id
+/// Friends panel: builds the sorted friend list and handles player search, mail and visits. Replies
+/// are routed by m_request, and islocked keeps only one request in flight.
 /// </summary>
-public enum EFriendFoodMachRID
-{
-    /// <summary>
-    /// The numeric values of these members are used as array indexes in FriendFoodMatchData, so
-    /// their order matters.
-    /// </summary>
-    RoleId,
-    RestaurantId,
-    bgsId,
-     /// <summary>
-    /// 加热源
-    /// </summary>
-    RID_0,
-    /// <summary>
-    /// 厨师技能
-    /// </summary>
-    RID_1,
-    /// <summary>
-    /// 干货食材
-    /// </summary>
-    RID_14,
-    /// <summary>
-    /// 装饰背景
-    /// </summary>
-    RID_15,
-    /// <summary>
-    /// 灯光照明
-    /// </summary>
-    RID_16,
-}
-public class FriendFoodMatchData
-{
-    private int[] m_foodScore= new int[5] ;
-    private string m_friendName= string.Empty;
-
-    public FriendFoodMatchData()
-    {
-        for (int i = 0; i < 5; ++i)
-        {
-            m_foodScore[i] = 0;
-        }
+public class Friend : INetWork {
+    enum RequestState {
+        Default,
+        Search,
+        SendMsg,
     }
 
-    public void SetIntData(EFriendFoodMach info,int value)
-    {
-        m_foodScore[(int)info] = value;
-    }
-
-    public void SetName(string value)
-    {
-        m_friendName = value;
-    }
-
-    public int GetIntData(EFriendFoodMach info)
-    {
-        return m_foodScore[(int)info];
-    }
-
-    public string GetName()
-    {
-        return m_friendName;
-    }
-}
-
-
-
-//拜访 加好友
-public class AddAndVisit : INetWork
-{
-    public static AddAndVisit singleton;
+    public static Friend instance;
+    public GameObject friendView;
     public GameObject playerInfo;
-    public GameObject friendInfoGobj;
 
-    GameObject roleModel;
-    bool isVisit;             //发送的请求是否为拜访 默认为否
+    private List<raltavioGameObjectFriend> sortedList = new List<raltavioGameObjectFriend>();
+    private SearchPersonData m_searchdata;
+    private int roleID;
+    private bool islocked;
 
-    public int visitID;
-
-    bool islocked = false;
-
-    bool isRankAddFriend = false;
-
-	/// <summary>
-	/// -1000 means no player has been visited yet. The visit handler only removes an earlier
-	/// drawing when this is positive.
-	/// </summary>
-	int lastVisit = -1000;
-
-    void Awake()
-    {
-        singleton = this;
-    }
+    private RequestState m_request;
 
     void Start()
     {
-        isVisit = false;
+        roleID = 0;
+        m_request = RequestState.Default;
+        instance = this;
     }
 
-    public void OpenFriendInfo()
+    void OnEnable()
     {
-        GUIManager.singleton.UISkip(friendInfoGobj, true);
-        friendInfoGobj.transform.FindChild("Tabs").GetChild(0).GetComponent<UIToggle>().value = true;
-    }
-
-    public void CloseFriendInfo()
-    {
-        //新手指引
-        if (TutorialManager.isInTutorialMode)
+        UpdateFriendList(gameObject);
+        // Tutorial task 2028 step 1 needs a friend to visit. With an empty list the tutorial is
+        // left instead of advanced.
+        if (TutorialManager.isInTutorialMode && TutorialManager.singleton.isTheTask(2028, 1))
         {
-            if (TutorialManager.singleton)
+            if (sortedList.Count == 0)
             {
+                MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "好友数量为0，退出指引！", null, null);
                 TutorialManager.singleton.DirectOuttutorial();
-            }
-        }
-        GUIManager.singleton.UISkip(friendInfoGobj, true);
-
-    }
-
-    public void CloseplayerInfo(GameObject gobj)
-    {
-            playerInfo.transform.FindChild("Friend").gameObject.SetActive(false);
-            playerInfo.transform.FindChild("NotFriend").gameObject.SetActive(false);
-            GUIManager.singleton.UISkip(playerInfo, true);
-        
-
-    }
-
-
-    //isRankAdd:是否是排行榜加好友
-    public void AddFriend(GameObject gobj = null, int roleId = 0, bool isRankAdd = false)
-    {
-        // One request at a time: the lock is cleared 10 s later by ResetLockState, on failure, or
-        // on an early validation return.
-        if (islocked)
-        {
-            return;
-        }
-        islocked = true;
-
-        if (isRankAdd)
-        {
-            isRankAddFriend = true;
-        }
-
-        // The unlock timer starts before the checks below, so a rejected add (full list, already a
-        // friend, self) still blocks new requests for 10 s.
-        StartCoroutine(ResetLockState(10));
-
-        // The cap is checked with equality, so a count already above 100 passes this check.
-        if (raltavioGameGlobal.Singleton.Friends.Count == 100)
-        {
-            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "好友数量已经达到上限了！");
-            return;
-        }
-
-        int addid = 0;
-        if (roleId == 0)
-        {
-            // The "Find" button stands for the searched player. Any other object's name must parse
-            // as a role id, or Convert throws FormatException.
-            if (gobj.name.Equals("Find"))
-            {
-                if (gobj.activeInHierarchy)
-                {
-                    addid = SystemDataManager.searchPlayer.GetIntInfo(ESearch.roleID);
-                }
-                else
-                {
-                    return;
-                }
             }
             else
             {
-                addid = System.Convert.ToInt32(gobj.name);
+                TutorialManager.singleton.NextTutorialStep();
             }
         }
-        else
-        {
-            addid = roleId;
-        }
-
-        if (raltavioGameGlobal.Singleton.Friends.ContainsKey(addid))
-        {
-            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "该玩家已经是你的好友了！");
-            return;
-        }
-
-        if (addid == raltavioGameGlobal.Singleton.Player.RoleID)
-        {
-            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "不能加自己为好友！！");
-            return;
-        }
-
-
-        //向服务器发生请求
-        isVisit = false;
-
-        SimpleJson.JsonObject requestData = new SimpleJson.JsonObject();
-        requestData.Add("friendID", addid);
-        GameManager.singleton.UploadData("fs.handler.addFriend", requestData, this);
     }
 
-
-    //拜访方法
-    //roleID:玩家id
-    //gobj:点击的UI对象
-    public void Visit(GameObject gobj = null, int roleID = 0)
+    public void UpdateFriendList(GameObject gobj)
     {
-        if (islocked)
-        {
-            return;
-        }
-        islocked = true;
-
-        if (CarsShow.singleton != null)
-        {
-            CarsShow.singleton.DeleteCars();
-        }
-        StartCoroutine(ResetLockState(10));
-        isVisit = true;
-
-        int id = 0;
-        if (roleID == 0)
-        {
-            // The clicked object or its parent carries the role id as its name. If neither parses,
-            // the exception propagates while the lock stays set.
-            try
-            {
-                id = System.Convert.ToInt32(gobj.name);
-            }
-            catch
-            {
-                id = System.Convert.ToInt32(gobj.transform.parent.name);
-            }
-        }
-        else
-        {
-            id = roleID;
-        }
-
-        // Revisiting the same player is refused only while the main UI is hidden, i.e. while still
-        // inside the visit view.
-        if (id == visitID && !GUIManager.singleton.MainUIGo.activeSelf)
-        {
-            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "您已经在拜访该玩家了！！！");
-            islocked = false;
-            // StopCoroutine with a fresh IEnumerator does not stop the running timer, so that
-            // timer still clears the lock later.
-            StopCoroutine(ResetLockState(10));
-            isVisit = false;
-            return;
-        }
-
-        if (id == raltavioGameGlobal.Singleton.Player.RoleID)
-        {
-            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "您不能拜访自己！！！");
-            islocked = false;
-            StopCoroutine(ResetLockState(10));
-            isVisit = false;
-            return;
-        }
-
-        // visitID is set before the reply arrives. The success handler uses it as the name of the
-        // drawn object to remove on the next visit.
-        visitID = id;
-
-        SimpleJson.JsonObject visitData = new SimpleJson.JsonObject();
-        visitData.Add("visitID", id);
-        GameManager.singleton.UploadData("fs.handler.visitPlayer", visitData, this);
-
+        StartCoroutine(CreatFriendList());
     }
 
-    public override void ReturnSuccess(SimpleJson.JsonObject data)
+    IEnumerator CreatFriendList()
     {
-        StopCoroutine(ResetLockState(10));
-        // Completing an add or a visit advances tutorial task 2013 when it is at step 4.
-        if (TutorialManager.isInTutorialMode && TutorialManager.singleton.isTheTask(2013, 4))
+        SortFriend();
+        // Destroy takes effect at the end of the frame. The old items still exist until then,
+        // which is why the grid is sorted only after the yield below.
+        foreach (Transform child in friendView.transform)
+        {//清空上次的数据
+            Destroy(child.gameObject);
+        }
+        if (sortedList.Count > 0)
+        {
+            object friendItem = Resources.Load("Friend/friendItem");
+            for (int i = 0; i < sortedList.Count; ++i)
+            {
+                GameObject friend = Instantiate((GameObject)friendItem) as GameObject;
+                friend.transform.parent = friendView.transform;
+                friend.transform.localPosition = Vector3.zero;
+                friend.transform.localScale = Vector3.one;
+                // The item is named by FRoleID. Button handlers read their parent's name as the
+                // role id.
+                friend.name = sortedList[i].FRoleID.ToString();
+                friend.transform.FindChild("Name").GetComponent<UILabel>().text = sortedList[i].FRoleName;
+                friend.transform.FindChild("RestName").GetComponent<UILabel>().text = sortedList[i].FRestaurantName;
+                friend.transform.FindChild("CloseNum").GetComponent<UILabel>().text = sortedList[i].FCloseNum.ToString();
+                //写入头像
+                friend.transform.FindChild("Head").GetComponent<UISprite>().spriteName = PlayerHead.GetSlt().GetFHead(sortedList[i].FHeadID); ;
+
+                UIEventListener.Get(friend.transform.FindChild("Button_Message").gameObject).onClick = OpenSendMessage;
+                friend.transform.FindChild("Button_Message").gameObject.AddComponent<UIDragScrollView>().scrollView = friendView.transform.parent.GetComponent<UIScrollView>();
+
+                UIEventListener.Get(friend.transform.FindChild("Button_Visit").gameObject).onClick = VisitPlayer;
+                friend.transform.FindChild("Button_Visit").gameObject.AddComponent<UIDragScrollView>().scrollView = friendView.transform.parent.GetComponent<UIScrollView>();
+
+                // The tutorial hand points only at the first (closest) friend's visit button.
+                if (i == 0 && TutorialManager.isInTutorialMode && TutorialManager.singleton.isTheTask(2028, 1))
+                {
+                    // play the hand --- 操作好友2
+                    GameObject handRes = Resources.Load("TaskGuid/14001") as GameObject;
+                    GameObject hand = GameObject.Instantiate(handRes) as GameObject;
+                    hand.transform.parent = friend.transform.FindChild("Button_Visit");
+                    hand.transform.localPosition = new Vector3(0, 0, 0);
+                    hand.transform.localScale = new Vector3(1, 1, 1);
+                    hand.transform.localRotation = Quaternion.identity;
+                    hand.name = "HandHelp";
+                    hand.AddComponent<UIPanel>().depth = 0;
+                    Debuger.Log("hand skip");
+                    GUIManager.singleton.UISkip(hand, false);
+                    TutorialManager.singleton.lastHand = hand;
+                }
+
+                int star = sortedList[i].FLevelNum;
+                for (int j = 1; j <= 5; ++j)
+                {
+                    if (j <= star)
+                    {
+                        friend.transform.FindChild("Star").FindChild(j.ToString()).gameObject.SetActive(true);
+                    }
+                    else
+                    {
+                        friend.transform.FindChild("Star").FindChild(j.ToString()).gameObject.SetActive(false);
+                    }
+                }
+                UIEventListener.Get(friend.transform.FindChild("Head").gameObject).onClick = LookPlayer;
+                friend.transform.FindChild("Head").gameObject.AddComponent<UIDragScrollView>().scrollView = friendView.transform.parent.GetComponent<UIScrollView>();
+            }
+            friendItem = null;
+        }
+        transform.FindChild("Label_Num").GetComponent<UILabel>().text = sortedList.Count.ToString();
+        // Wait one frame so new items are registered and old ones gone before the grid sorts and
+        // the scroll view resets.
+        yield return null;
+
+        friendView.GetComponent<UIBetterGrid>().SortBasedOnScrollMovement();
+        friendView.transform.parent.GetComponent<UIScrollView>().ResetPosition();
+    }
+
+    private void VisitPlayer(GameObject gobj)
+    {
+        if (TutorialManager.isInTutorialMode && TutorialManager.singleton.isTheTask(2028, 2))
         {
             TutorialManager.singleton.NextTutorialStep();
         }
+        AddAndVisit.singleton.Visit(gobj, 0);
+    }
 
-        //好友操作返回
-        if (!isVisit)
+    IEnumerator LoadVisitMe()
+    {
+        yield return null;
+    }
+
+    public void LookPlayer(GameObject gobj)
+    {
+        GUIManager.singleton.UISkip(playerInfo);
+        StartCoroutine(LoadFriendDetail(gobj));
+    }
+
+    private IEnumerator LoadFriendDetail(GameObject item)
+    {
+        // A parent named "Odd" or "Even" is not a role id, so such clicks load no details.
+        if (!item.transform.parent.name.Equals("Odd") && !item.transform.parent.name.Equals("Even"))
         {
-
-            if (isRankAddFriend)
+            raltavioGameObjectFriend friend;
+            if (raltavioGameGlobal.Singleton.Friends.TryGetValue(Convert.ToInt32(item.transform.parent.name), out friend))
             {
-                //排行榜界面上 增加好友成功后 要将排行榜数据同步
-                RankManager.singleton.AddFriSucess();
-                isRankAddFriend = false;
-            }
+                Transform detail = playerInfo.transform;
+                detail.FindChild("Name").GetComponent<UILabel>().text = friend.FRoleName;
+                detail.FindChild("Head").GetComponent<UISprite>().spriteName =
+                    PlayerHead.GetSlt().GetFHead(friend.FHeadID);
+                detail.FindChild("Friend").gameObject.SetActive(true);
+                detail.FindChild("NotFriend").gameObject.SetActive(false);
 
-            Transform friend = friendInfoGobj.transform.FindChild("ShowFriend");
-            //协作界面解决 搜索界面
-            Transform searchPlayer = friend.FindChild("Panel_SearchPlayer");
-
-            if (searchPlayer.gameObject.activeInHierarchy)
-            {
-                searchPlayer.FindChild("Find").gameObject.SetActive(false);
-                searchPlayer.FindChild("Input_PlayerName").GetComponent<UIInput>().value = string.Empty;
-                GUIManager.singleton.UISkip(searchPlayer.gameObject, true);
-            }
-
-            //玩家信息界面处理 界面变化
-            if (playerInfo.activeSelf)
-            {
-                playerInfo.transform.FindChild("NotFriend").gameObject.SetActive(false);
-                playerInfo.transform.FindChild("Friend").gameObject.SetActive(true);
-            }
-
-            //邮件界面处理成功后操作
-            Transform email = GameObject.Find("UISystem").transform.FindChild("Email");
-
-            if (email.gameObject.activeSelf)
-            {
-
-                MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "添加成功！");
-                email.FindChild("Info/Button_Add").gameObject.SetActive(false);
-            }
-            //拜访界面处理 
-
-            GameObject visitUI = GameObject.Find("UISystem").transform.FindChild("VisitUI").gameObject;
-            if (visitUI.activeSelf)
-            {
-                visitUI.transform.FindChild("RestInfo/Button_AddFriend").gameObject.SetActive(false);
-
-
-            }
-        }
-        else              //拜访返回
-        {
-			EventTipsControll.singleton.UnLoadTip(EventTipsControll.EventTipType.Praise);
-			EventTipsControll.singleton.UnLoadTip(EventTipsControll.EventTipType.thief);
-			EventTipsControll.singleton.UnLoadTip(EventTipsControll.EventTipType.clean);
-            SystemDataManager.bFriend = true;
-			// Destroy the previously visited player's drawn object, found by its role-id name,
-			// before drawing the new one.
-			if (lastVisit > 0)
-			{
-				Transform trans = raltavioDrawGameObject.Singleton.transform.Find(lastVisit.ToString());
-				if (trans!=null)
-					UnityEngine.Object.Destroy(trans.gameObject);
-			}
-			lastVisit = visitID;
-            // SetVisitData is called here and again inside DrawPlayer, so the visit player is
-            // built from the JSON twice and only the second result is drawn.
-            raltavioGameObjectPlayer bgop = SetVisitData(data);
-            
-            if (bgop!=null)
-            {
-                raltavioDrawGameObject.Singleton.DrawPlayer(SetVisitData(data));
-                raltavioGameObjectRestaurant bgor = bgop.GetNowRestaurant();
-                if (bgor != null)
-                {
-                    LightMapManager.singleton.LoadLightMapFromResource(bgor.RestaurantID, bgor.LevelNum, bgor.KitchenId, bgor.CashierId, bgor.WallId);
-                }
+                playerInfo.name = friend.FRoleID.ToString();
+                int headid = friend.FHeadModeID;
+                int bodyid = friend.FBodyModeID;
+                StartCoroutine(TranslateTo2D.GetSinglenton().LoadRoleModel(playerInfo, friend.FSexID, headid, bodyid));
             }
             else
             {
-                Debuger.LogError("bgop is null");
-                // On bad data the method returns before the final lock check, so the lock is
-                // released only by the 10 s timer.
-                return;
+                Debuger.LogError("raltavioGameGlobal.Singleton.Friends don't have the key -> " + item.transform.parent.name);
             }
-            
-
-
-            //播放拜访的动画
-            if (friendInfoGobj.activeSelf)
-            {
-                if (playerInfo.activeSelf)
-                {
-                    GUIManager.singleton.UISkip(playerInfo, true);
-                }
-                GUIManager.singleton.UISkip(friendInfoGobj, true);
-            }
-            GUIManager.singleton.IsAllMainUIDisplay(false);
-
-            GameObject npc = GameObject.Find("NPC");
-            if (npc != null)
-            {
-                npc.SetActive(false);
-            }
-
-            GameObject visitUI = GameObject.Find("UISystem").transform.FindChild("VisitUI").gameObject;
-
-            if (!visitUI.activeSelf)
-            {
-                GUIManager.singleton.UISkip(visitUI, false, false, false);
-            }
-
-            visitUI.GetComponent<VisitPlayer>().SetWorkDown(false);
-            visitUI.GetComponent<VisitPlayer>().CloseWork();
-            visitUI.GetComponent<VisitPlayer>().LoadInfomation();
         }
-
-        // Once handled, unlock after 2 s. The 10 s timer started with the request is still running
-        // and also clears the lock.
-        if (islocked)
-            StartCoroutine(ResetLockState(2));
-    }
-
-    public override void ReturnFail() //访问玩家失败
-    {
-        MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "请求失败，请重试！！");
-        if (islocked)
-            islocked = false;
+        yield return null;
     }
 
     /// <summary>
-    /// 访问数据是剧情玩家
+    /// 数组排序规则：先按亲密度排序，如果亲密度相同的话，
+    /// 然后再按照等级降序排列
     /// </summary>
-    /// <returns>The visit data.</returns>
-    /// <param name="data">拜访返回的数据.</param>
-    private raltavioGameObjectPlayer SetVisitData(SimpleJson.JsonObject data)
+    private void SortFriend()
     {
-
-        Debuger.Log(data);
-
-        raltavioGameObjectPlayer rtn_player = null;
-
-        object restaurantData;
-        object roleData;
-        object employeeData;
-        object cookbookData;
-        
-        
-        // All four keys must be present, or null is returned and the caller logs and aborts the
-        // visit.
-        if (data.TryGetValue("roleInfo", out roleData) && data.TryGetValue("employeeList", out employeeData) && data.TryGetValue("cookbookList", out cookbookData) && data.TryGetValue("restaurantList", out restaurantData))
-
+        sortedList.Clear();
+        foreach (KeyValuePair<int, raltavioGameObjectFriend> friend in raltavioGameGlobal.Singleton.Friends)
         {
-            Debug.LogError(roleData.ToString());
-            rtn_player = raltavioGameGlobal.Singleton.InitVisitPlayer(roleData as SimpleJson.JsonArray);
-            rtn_player.SC_CreateRestaurant(restaurantData as SimpleJson.JsonArray );
-            rtn_player.SC_CreateEmployees(employeeData as SimpleJson.JsonArray);
-            rtn_player.SC_CreateCookbook(cookbookData as SimpleJson.JsonArray);
-            // When the visited player is a friend, refresh the cached name, head and model from
-            // the fresh data.
-            if (raltavioGameGlobal.Singleton.Friends.ContainsKey(rtn_player.RoleID))
+            sortedList.Add(friend.Value);
+        }
+        //bubble sort
+        for (int i = 0; i < sortedList.Count; ++i)
+        {
+            for (int j = 0; j < sortedList.Count - i - 1; ++j)
             {
-                raltavioGameGlobal.Singleton.Friends[rtn_player.RoleID].OnNetSyncOne((int)raltavioGameObjectFriend.ESQL.NAME, rtn_player.RoleName);
-                raltavioGameGlobal.Singleton.Friends[rtn_player.RoleID].OnNetSyncOne((int)raltavioGameObjectFriend.ESQL.HEADID, rtn_player.HeadID);
-                raltavioGameGlobal.Singleton.Friends[rtn_player.RoleID].OnNetSyncOne((int)raltavioGameObjectFriend.ESQL.HEADMODEID, rtn_player.HeadModeID);
-                raltavioGameGlobal.Singleton.Friends[rtn_player.RoleID].OnNetSyncOne((int)raltavioGameObjectFriend.ESQL.MODELID, rtn_player.ModeID);
+                if (sortedList[j].FCloseNum < sortedList[j + 1].FCloseNum)
+                {
+                    raltavioGameObjectFriend temp = sortedList[j + 1];
+                    sortedList[j + 1] = sortedList[j];
+                    sortedList[j] = temp;
+                }
+                else if (sortedList[j].FCloseNum == sortedList[j + 1].FCloseNum)
+                {
+                    if (sortedList[j].FLevelNum < sortedList[j + 1].FLevelNum)
+                    {
+                        raltavioGameObjectFriend temp = sortedList[j + 1];
+                        sortedList[j + 1] = sortedList[j];
+                        sortedList[j] = temp;
+                    }
+                }
             }
-            
+        }
+    }
+
+    /// <summary>
+    /// 搜索好友
+    /// </summary>
+    /// <param name="name"></param>
+    public void SearchPlayer(UIInput name)
+    {
+        // The lock is released by ResetLockState after 2 seconds, or by a server reply.
+        if (islocked)
+        {
+            return;
+        }
+        islocked = true;
+        StartCoroutine(ResetLockState());
+        // With an empty name the lock stays held until the 2 second timer ends.
+        if (name.value.Length == 0)
+        {
+            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "请输入玩家名称！！！！", null, null);
+            return;
+        }
+        m_request = RequestState.Search;
+        JsonObject param = new JsonObject();
+        param.Add("friendName", name.value);
+        GameManager.singleton.UploadData("fs.handler.findFriendByName", param, this);
+    }
+
+    /// <summary>
+    /// 关闭搜索页面
+    /// </summary>
+    public void CloseFind()
+    {
+        Transform search = transform.FindChild("Panel_SearchPlayer");
+        search.FindChild("Find").gameObject.SetActive(false);
+        search.FindChild("Input_PlayerName").GetComponent<UIInput>().value = string.Empty;
+        GUIManager.singleton.UISkip(search.gameObject);
+    }
+
+    /// <summary>
+    /// 打开应邀界面
+    /// </summary>
+    /// <param name="friend"></param>
+    public void OpenSendMessage(GameObject friend)
+    {
+        Transform sendmessage = transform.FindChild("Panel_Message");
+        // The item id is kept for SendEmail. CloseMessage sets it back to 0.
+        roleID = Convert.ToInt32(friend.transform.parent.name);
+        sendmessage.transform.FindChild("Label_FriendName").GetComponent<UILabel>().text =
+            "TO:" + friend.transform.parent.FindChild("Name").GetComponent<UILabel>().text;
+        GUIManager.singleton.UISkip(sendmessage.gameObject);
+    }
+
+    /// <summary>
+    /// 关闭邀约页面
+    /// </summary>
+    public void CloseMessage(GameObject panel)
+    {
+        roleID = 0;
+        panel.transform.FindChild("Input_Message").GetComponent<UIInput>().value = string.Empty;
+        panel.transform.FindChild("Label_FriendName").GetComponent<UILabel>().text = string.Empty;
+        GUIManager.singleton.UISkip(panel);
+    }
+
+    public void SendEmail(UIInput msg)
+    {
+        if (islocked)
+        {
+            return;
+        }
+        // An empty message releases the lock at once instead of waiting for the timer.
+        islocked = true;
+        if (msg.value.Length > 0)
+        {
+            islocked = true;
+            StartCoroutine(ResetLockState());
+            m_request = RequestState.SendMsg;
+            JsonObject param = new JsonObject();
+            param.Add("roleID", roleID);
+            param.Add("msg", msg.value);
+            GameManager.singleton.UploadData("fs.handler.sendMail", param, this);
         }
         else
         {
-            Debuger.LogError("数据错误！ " + data);
+            islocked = false;
+            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "消息不能为空！！！！！", null, null);
         }
-
-        return rtn_player;
-        
     }
 
-    IEnumerator ResetLockState(int num = 10)
+    public override void ReturnSuccess(JsonObject data)
     {
-        yield return new WaitForSeconds(num);
+        StopCoroutine(ResetLockState());
+        // m_request tells which of the two requests this reply belongs to.
+        if (m_request == RequestState.Search)
+        {
+            SearchData(data);
+        }
+        else if (m_request == RequestState.SendMsg)
+        {
+            GameObject.Find("Panel_Message").transform.FindChild("Input_Message").GetComponent<UIInput>().value = string.Empty;
+            GUIManager.singleton.UISkip(GameObject.Find("Panel_Message"));
+            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "消息发送成功！！！！！", null, null);
+            m_request = RequestState.Default;
+        }
+        islocked = false;
+    }
+
+    public override void ReturnFail()
+    {
+        StopCoroutine(ResetLockState());
+        islocked = false;
+        if (m_request == RequestState.Search)
+        {
+            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "没有找到这个玩家！", null, null);
+        }
+        else if (m_request == RequestState.SendMsg)
+        {
+            MessageBox.singleton.Show(EMessageBox.DialogBox, 0, "信息内容含有屏蔽字!", null, null);
+        }
+        m_request = RequestState.Default;
+    }
+
+    /// <summary>
+    /// 搜索过来的数据，返回json数据，后台返回数据不是格式化数据
+    /// </summary>
+    /// <param name="data"></param>
+    private void SearchData(JsonObject data)
+    {
+        object info;
+        SearchPersonData searchdata = new SearchPersonData();
+        if (data.TryGetValue("info", out info))
+        {
+            JsonArray infomation = (JsonArray)info;
+            // "info" is a positional array: indices 0 to 7 follow ESearch. roleName and
+            // restaurantName are strings, the rest ints, so the array needs at least 8 entries.
+            for (ESearch index = ESearch.roleID; (int)index < 8; ++index)
+            {
+                if (index == ESearch.roleName || index == ESearch.restaurantName)
+                {
+                    searchdata.SetStrInfo(index, Convert.ToString(infomation[(int)index]));
+                }
+                else
+                {
+                    searchdata.SetIntInfo(index, Convert.ToInt32(infomation[(int)index]));
+                }
+            }
+            // The result is also stored in SystemDataManager so other screens can read the found
+            // player.
+            SystemDataManager.searchPlayer = searchdata;
+            m_searchdata = SystemDataManager.searchPlayer;
+            Transform search = transform.FindChild("Panel_SearchPlayer").FindChild("Find");
+            search.gameObject.SetActive(true);
+            search.FindChild("Name").GetComponent<UILabel>().text = m_searchdata.GetStrInfo(ESearch.roleName);
+            search.FindChild("RestName").GetComponent<UILabel>().text = m_searchdata.GetStrInfo(ESearch.restaurantName);
+            search.FindChild("Head").GetComponent<UISprite>().spriteName =
+                PlayerHead.GetSlt().GetFHead(m_searchdata.GetIntInfo(ESearch.headID));
+            int star = m_searchdata.GetIntInfo(ESearch.levelNum);
+            Transform stars = search.FindChild("Star");
+            for (int i = 1; i <= 5; ++i)
+            {
+                if (i <= star)
+                {
+                    stars.FindChild(i.ToString()).gameObject.SetActive(true);
+                }
+                else
+                {
+                    stars.FindChild(i.ToString()).gameObject.SetActive(false);
+                }
+            }
+        }
+        else
+        {
+            Debuger.Log("数据解析错误：" + data);
+        }
+    }
+
+    IEnumerator ResetLockState()
+    {
+        yield return new WaitForSeconds(2f);
         islocked = false;
     }
 }
