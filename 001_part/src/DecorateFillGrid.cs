@@ -82,7 +82,6 @@ public class DecorateFillGrid : MonoBehaviour
 
     #region public
 
-    static Dictionary<string, int> ic;
     #endregion
     #region life cycle
     /// <summary>

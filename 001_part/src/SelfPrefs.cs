@@ -313,6 +313,4 @@ public class SelfPrefs {
         streamWriter.Close();
         streamWriter.Dispose();
     }
-
-    private static Dictionary<string, int> oi;
 }

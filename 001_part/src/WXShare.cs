@@ -14,10 +14,7 @@ public class WXShare : MonoBehaviour
     private static extern void _shareWXToFriend(string str);
     [System.Runtime.InteropServices.DllImport("__Internal", EntryPoint = "_shareWXToTimeLine")]
     private static extern void _shareWXToTimeLine(string str);
-    /// <summary>
-    /// Neither this dictionary nor the two native imports above is used by this class.
-    /// </summary>
-    private static Dictionary<string, int> oh;
+    // The two native imports above are not used by this class.
     public enum ShareType
     {
         Cookbook = 1,
