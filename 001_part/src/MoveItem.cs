@@ -26,9 +26,9 @@ public class MoveItem : CanBeDragObject
 
     void OnLevelWasLoaded()
     {
-        // Scene references are only looked up in level 1. In other levels cc, dfg and ms stay
+        // Scene references are only looked up in the UI scene. In other levels cc, dfg and ms stay
         // unset, and the handlers below dereference them.
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == (int)ScenesLevel.UI)
         {
             cc = Camera.main.gameObject.GetComponent<CameraControll>();
             
@@ -60,7 +60,7 @@ public class MoveItem : CanBeDragObject
 	void Awake () 
     {
         // Same lookups as OnLevelWasLoaded, for an item created after the level has loaded.
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == (int)ScenesLevel.UI)
         {
             cc = Camera.main.gameObject.GetComponent<CameraControll>();
             Transform fg = GameObject.Find("UI Root/Camera/Panel").transform.Find("UISystem/Decorate/FurnitureGoods/Table");

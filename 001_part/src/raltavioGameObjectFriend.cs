@@ -58,9 +58,9 @@ public class raltavioGameObjectFriend : raltavioGameObjectPlayer, System.ICompar
         {
             this.HostRestaurant = raltavioGameGlobal.Singleton.Player.GetRestaurantById(this.FRestID);
 
-            // Figures are only built when scene index 1 is loaded; in any other scene only
+            // Figures are only built when the UI scene is loaded; in any other scene only
             // HostRestaurant is updated.
-            if (Application.loadedLevel == 1)
+            if (Application.loadedLevel == (int)ScenesLevel.UI)
             {
 
                 if (this.HostRestaurant == null)

@@ -583,7 +583,7 @@ public class raltavioGameObjectPlayer : raltavioGameObjectBase
         for (int i = 0; i < InCookbookDatas.Count; i++)
         {
             JsonArray VCookbook = (JsonArray)InCookbookDatas[i];
-            var VCookbookId = VCookbook[(int)ECookBook.CookbookID.GetHashCode()];
+            var VCookbookId = VCookbook[ECookBook.CookbookID.GetHashCode()];
             // The cookbook id is an item id; its AttributeId leads to the cookbook row whose
             // Production names the owning restaurant.
             var VList = ItemDataManager.GetSinglenton().GetData(Convert.ToInt32(VCookbookId));
