@@ -826,35 +826,34 @@ public class raltavioCommonFunction
 
 	public List<Point> GetSeatInfor(MyDirection InDirection, int InWidth, int InLength, int InX, int InY, int InCount)
 	{
-		List<Point> _Vector3 = null;
-		_Vector3 = new List<Point>();
+		List<Point> _Points = new List<Point>();
 
 		if (InDirection == MyDirection.right)
 		{
-			_Vector3.Add(new Point(TableData.TABLE_SEAT_INDEX_ONE, (int)MyDirection.right));
-			_Vector3.Add(new Point(TableData.TABLE_SEAT_INDEX_TWO, (int)MyDirection.left));
+			_Points.Add(new Point(TableData.TABLE_SEAT_INDEX_ONE, (int)MyDirection.right));
+			_Points.Add(new Point(TableData.TABLE_SEAT_INDEX_TWO, (int)MyDirection.left));
 
 			if (InCount == TableData.TABLE_SEAT_NUM_FOUR)
 			{
-				_Vector3.Add(new Point(TableData.TABLE_SEAT_INDEX_THREE, (int)MyDirection.right));
-				_Vector3.Add(new Point(TableData.TABLE_SEAT_INDEX_FOUR, (int)MyDirection.left));
+				_Points.Add(new Point(TableData.TABLE_SEAT_INDEX_THREE, (int)MyDirection.right));
+				_Points.Add(new Point(TableData.TABLE_SEAT_INDEX_FOUR, (int)MyDirection.left));
 			}
 		}
 		else
 		{
 			// The facings 2 and 3 are cast values of MyDirection, and seats alternate between them
 			// as on the right-facing branch.
-			_Vector3.Add(new Point(TableData.TABLE_SEAT_INDEX_ONE, 2));
-			_Vector3.Add(new Point(TableData.TABLE_SEAT_INDEX_TWO, 3));
+			_Points.Add(new Point(TableData.TABLE_SEAT_INDEX_ONE, 2));
+			_Points.Add(new Point(TableData.TABLE_SEAT_INDEX_TWO, 3));
 
 			if (InCount == TableData.TABLE_SEAT_NUM_FOUR)
 			{
-				_Vector3.Add(new Point(TableData.TABLE_SEAT_INDEX_THREE, 2));
-				_Vector3.Add(new Point(TableData.TABLE_SEAT_INDEX_FOUR, 3));
+				_Points.Add(new Point(TableData.TABLE_SEAT_INDEX_THREE, 2));
+				_Points.Add(new Point(TableData.TABLE_SEAT_INDEX_FOUR, 3));
 			}
 		}
 
-		return _Vector3;
+		return _Points;
 	}
 
 	/// <summary>
@@ -868,8 +867,7 @@ public class raltavioCommonFunction
 	/// <param name="InCount"></param>
 	public List<Point> GetTheSideOfSeatPos(MyDirection InDirection, int InX, int InY, int InWidth, int InLength, int InCount)
 	{
-		List<Point> _Vector3 = null;
-		_Vector3 = new List<Point>();
+		List<Point> _Points = new List<Point>();
 
 		// Facing right, the side cells are the column just left of x and, for four seats, the
 		// column just past the width. Example: (5,3) with Width 2 and Length 2 gives
@@ -877,32 +875,32 @@ public class raltavioCommonFunction
 		if (InDirection == MyDirection.right)
 		{
 
-			_Vector3.Add(new Point(InX - 1, InY));
-			_Vector3.Add(new Point(InX - 1, InY + InLength - 1));
+			_Points.Add(new Point(InX - 1, InY));
+			_Points.Add(new Point(InX - 1, InY + InLength - 1));
 
 			if (InCount == TableData.TABLE_SEAT_NUM_FOUR)
 			{
-				_Vector3.Add(new Point(InX + InWidth, InY));
-				_Vector3.Add(new Point(InX + InWidth, InY + InLength - 1));
+				_Points.Add(new Point(InX + InWidth, InY));
+				_Points.Add(new Point(InX + InWidth, InY + InLength - 1));
 			}
 		}
 		else
 		{
 			if (InCount == TableData.TABLE_SEAT_NUM_TWO)
 			{
-				_Vector3.Add(new Point(InX, InY));
-				_Vector3.Add(new Point(InX + InLength - 1, InY));
+				_Points.Add(new Point(InX, InY));
+				_Points.Add(new Point(InX + InLength - 1, InY));
 			}
 			else
 			{
-				_Vector3.Add(new Point(InX, InY));
-				_Vector3.Add(new Point(InX + InLength - 1, InY));
-				_Vector3.Add(new Point(InX, InY - InWidth - 1));
-				_Vector3.Add(new Point(InX + InLength - 1, InY - InWidth - 1));
+				_Points.Add(new Point(InX, InY));
+				_Points.Add(new Point(InX + InLength - 1, InY));
+				_Points.Add(new Point(InX, InY - InWidth - 1));
+				_Points.Add(new Point(InX + InLength - 1, InY - InWidth - 1));
 			}
 		}
 
-		return _Vector3;
+		return _Points;
 	}
 
 	/// <summary>
@@ -917,33 +915,32 @@ public class raltavioCommonFunction
 	/// <returns></returns>
 	public List<Point> GetSeatPos(MyDirection InDirection, int InX, int InY, int InWidth, int InLength, int InCount)
 	{
-		List<Point> _Vector3 = null;
-		_Vector3 = new List<Point>();
+		List<Point> _Points = new List<Point>();
 
 		// These are the table's corner cells where a chair meets it. Facing left, the rows are y-1
 		// and y-Width, and cells run along x for Length.
 		if (InDirection == MyDirection.right)
 		{
-			_Vector3.Add(new Point(InX, InY));
-			_Vector3.Add(new Point(InX, InY + InLength - 1));
+			_Points.Add(new Point(InX, InY));
+			_Points.Add(new Point(InX, InY + InLength - 1));
 			if (InCount == TableData.TABLE_SEAT_NUM_FOUR)
 			{
-				_Vector3.Add(new Point(InX + InWidth - 1, InY));
-				_Vector3.Add(new Point(InX + InWidth - 1, InY + InLength - 1));
+				_Points.Add(new Point(InX + InWidth - 1, InY));
+				_Points.Add(new Point(InX + InWidth - 1, InY + InLength - 1));
 			}
 		}
 		else
 		{
-			_Vector3.Add(new Point(InX, InY - 1));
-			_Vector3.Add(new Point(InX + InLength - 1, InY - 1));
+			_Points.Add(new Point(InX, InY - 1));
+			_Points.Add(new Point(InX + InLength - 1, InY - 1));
 			if (InCount == TableData.TABLE_SEAT_NUM_FOUR)
 			{
-				_Vector3.Add(new Point(InX, InY - InWidth));
-				_Vector3.Add(new Point(InX + InLength - 1, InY - InWidth));
+				_Points.Add(new Point(InX, InY - InWidth));
+				_Points.Add(new Point(InX + InLength - 1, InY - InWidth));
 			}
 		}
 
-		return _Vector3;
+		return _Points;
 	}
 }
 #endregion
