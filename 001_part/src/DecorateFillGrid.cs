@@ -671,7 +671,7 @@ public class DecorateFillGrid : MonoBehaviour
 
 
         string restaurantType = Item.HostRestaurant.RestaurantGoName;
-        int level = (int)raltavioDrawGameObject.Singleton.CurrentRestaurant.LevelNum;
+        int level = raltavioDrawGameObject.Singleton.CurrentRestaurant.LevelNum;
         // Prefab path example: level 2 and tempid 3001 load "Item/Chufang/2/3001".
         if (type == 3)//厨房
         {

@@ -56,10 +56,10 @@ public class DelFriend : INetWork
                     friend.transform.localScale = Vector3.one;
 
                     friend.name = sortedList[i].FRoleID.ToString();
-                    ((UILabel)friend.transform.FindChild("Name").GetComponent<UILabel>()).text = sortedList[i].FRoleName;
-                    ((UILabel)friend.transform.FindChild("RestName").GetComponent<UILabel>()).text = sortedList[i].FRestaurantName;
-                    ((UILabel)friend.transform.FindChild("CloseNum").GetComponent<UILabel>()).text = sortedList[i].FCloseNum.ToString();
-                    ((UISprite)friend.transform.FindChild("Head").GetComponent<UISprite>()).spriteName = PlayerHead.GetSlt().GetFHead(sortedList[i].FHeadID);
+                    friend.transform.FindChild("Name").GetComponent<UILabel>().text = sortedList[i].FRoleName;
+                    friend.transform.FindChild("RestName").GetComponent<UILabel>().text = sortedList[i].FRestaurantName;
+                    friend.transform.FindChild("CloseNum").GetComponent<UILabel>().text = sortedList[i].FCloseNum.ToString();
+                    friend.transform.FindChild("Head").GetComponent<UISprite>().spriteName = PlayerHead.GetSlt().GetFHead(sortedList[i].FHeadID);
 
                     int star = sortedList[i].FLevelNum;
                     // Shows the first FLevelNum of the 5 star icons. Levels above 5 light all

@@ -181,9 +181,9 @@ public class FoodContest : INetWork
 
             // Splits the remaining seconds into h:m:s without zero padding. Example: 3725 shows as
             // "1:2:5".
-            hour = (int)lastTime / 3600;
-            minite = (int)(lastTime % 3600) / 60;
-            seconds = (int)lastTime % 60;
+            hour = lastTime / 3600;
+            minite = (lastTime % 3600) / 60;
+            seconds = lastTime % 60;
             cdprocess.transform.Find("Label").GetComponent<UILabel>().text = "下次比赛时间" + hour.ToString() + ":" + minite.ToString() + ":" + seconds.ToString();
             yield return new WaitForSeconds(1f);
             // lastTime never goes below zero, even if the loop keeps polling after the count

@@ -209,7 +209,7 @@ public class MakeSure : MonoBehaviour
                     // In the up direction the piece covers height rows down from y and width
                     // columns right from x. For example, with x=3, y=5 and size 2x1, the cells are
                     // (5,3) and (5,4).
-                    if (dfg.tempItemData[currentDrag.uuid].Direction == (MyDirection)0)//将地图占用数据发送给生成数据，上传数据库需要
+                    if (dfg.tempItemData[currentDrag.uuid].Direction == MyDirection.up)//将地图占用数据发送给生成数据，上传数据库需要
                     {
                         for (int i = 0; i < currentDrag.height; i++)
                         {
@@ -284,7 +284,7 @@ public class MakeSure : MonoBehaviour
                     direction = MyDirection.left;
                 }
                 dfg.tempItemData[currentDrag.uuid].Direction = direction;
-                if (dfg.tempItemData[currentDrag.uuid].Direction == (MyDirection)0)
+                if (dfg.tempItemData[currentDrag.uuid].Direction == MyDirection.up)
                 {
                     for (int i = 0; i < currentDrag.height; i++)
                     {
@@ -312,7 +312,7 @@ public class MakeSure : MonoBehaviour
                 Point oPoint = new Point(dfg.tempItemData[currentDrag.uuid].x,dfg.tempItemData[currentDrag.uuid].y);
                 Vector3 point = Map.MapToWorldPosition(oPoint);
                 currentDrag.transform.position = point;
-                if (dfg.tempItemData[currentDrag.uuid].Direction == (MyDirection)0)
+                if (dfg.tempItemData[currentDrag.uuid].Direction == MyDirection.up)
                 {
                     currentDrag.transform.eulerAngles = Vector3.zero;
                 }
@@ -323,7 +323,7 @@ public class MakeSure : MonoBehaviour
                 // This re-runs the fit test at the restored pose so the piece's own state matches
                 // its position again.
                 currentDrag.TestObjectCanPutOn2();
-                if (dfg.tempItemData[currentDrag.uuid].Direction == (MyDirection)0)
+                if (dfg.tempItemData[currentDrag.uuid].Direction == MyDirection.up)
                 {
                     for (int i = 0; i < currentDrag.height; i++)
                     {
@@ -525,7 +525,7 @@ public class MakeSure : MonoBehaviour
 
             // Cells are freed with state 0, using the same layout as when they were marked, before
             // the data is removed. They can't be found once the data is gone.
-            if (dfg.tempItemData.ContainsKey(currentDrag.uuid) && dfg.tempItemData[currentDrag.uuid].Direction == (MyDirection)0)
+            if (dfg.tempItemData.ContainsKey(currentDrag.uuid) && dfg.tempItemData[currentDrag.uuid].Direction == MyDirection.up)
             {
                 for (int i = 0; i < currentDrag.height; i++)
                 {

@@ -74,7 +74,7 @@ public class PartyManager : INetWork
         Init();
         // This walks Party1 through Party5 inclusive. The enum values are used directly as the
         // suffix of the "Item/PartyN" node names.
-        for (PartyType i = PartyType.Party1; i < PartyType.Party5 + 1; i = (PartyType)(i + 1))
+        for (PartyType i = PartyType.Party1; i < PartyType.Party5 + 1; i = i + 1)
             LoadParty(i);
     }
 	

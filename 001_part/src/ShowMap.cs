@@ -92,7 +92,7 @@ public class ShowMap : MonoBehaviour {
 				foreach (MapPoint mp in kvp.Value) {
 					// The cube sits at (-x - 0.6, 0.5, y + 0.5): x is negated to match vi, and the
 					// offsets push it into the cell; e.g. point (3,4) draws at (-3.6, 0.5, 4.5).
-					Gizmos.DrawCube(new Vector3(-(float)mp.point.x - 0.6f, 0.5f, (float)mp.point.y + 0.5f), new Vector3(0.1f, 0.5f, 0.1f));
+					Gizmos.DrawCube(new Vector3(-mp.point.x - 0.6f, 0.5f, mp.point.y + 0.5f), new Vector3(0.1f, 0.5f, 0.1f));
 				}
 			}
 		}

@@ -205,7 +205,7 @@ public class TimeManager : MonoBehaviour {
 		}
 
 		// Player.GameTime holds the saved game seconds counted from gameStartTime.
-		timeData = TimeConstValue.gameStartTime.AddSeconds((double)(raltavioGameGlobal.Singleton.Player.GameTime));
+		timeData = TimeConstValue.gameStartTime.AddSeconds(raltavioGameGlobal.Singleton.Player.GameTime);
 		month = timeData.Month;
 		day = timeData.Day;
 		hour = timeData.Hour;

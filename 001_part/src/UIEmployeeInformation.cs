@@ -226,7 +226,7 @@ public class UIEmployeeInformation : INetWork
         SetLabel(addPowerCost, InEmployee.AddPowerCost);
         // The bar width is 0.6 pixels per stamina point. For example, PowerMax 150 gives 6*150/10
         // = 90.
-        powerSliderBgk.width =(int)( 6 * InEmployee.Data.PowerMax / 10);
+        powerSliderBgk.width = 6 * InEmployee.Data.PowerMax / 10;
         powerSliderFgk.width = powerSliderBgk.width;
         // Power / 10 uses integer division, so the fill moves in 10-point steps. For example,
         // Power 47 with PowerMax 100 gives 4 * 0.1 = 0.4.
@@ -314,7 +314,7 @@ public class UIEmployeeInformation : INetWork
     /// <param name="InOldValue"></param>
     private void _UpdatePower_WhenUpdatePower(raltavioGameObjectBase InGameObject, string InPropertyName, System.Object InValue, System.Object InOldValue)
     {
-        powerSliderBgk.width = (int)(6 * EmployeeRaltavioData.Data.PowerMax / 10);
+        powerSliderBgk.width = 6 * EmployeeRaltavioData.Data.PowerMax / 10;
         powerSliderFgk.width = powerSliderBgk.width;
         powerSlider.value = Mathf.RoundToInt(EmployeeRaltavioData.Power / 10) * (10f / EmployeeRaltavioData.Data.PowerMax);
         SetLabel(addPowerCost, EmployeeRaltavioData.AddPowerCost);

@@ -16,11 +16,11 @@ public class bgoItemNew : raltavioGameObjectBase
 
 		//注册本身的PropertyChanged处理函数
 		//1：注册 家具 观察事件 
-		HostRestaurant.RegisterPropertyChanged("LevelNum", (DelPropertyChanged)_UpdataItemData_WhenLevelNumChanged);
+		HostRestaurant.RegisterPropertyChanged("LevelNum", _UpdataItemData_WhenLevelNumChanged);
 		//2：注册 Facilities 观察事件
-		HostRestaurant.RegisterPropertyChanged("FacilitiesList", (DelPropertyChanged)_UpdataFacilitiesList_WhenItChanged);
+		HostRestaurant.RegisterPropertyChanged("FacilitiesList", _UpdataFacilitiesList_WhenItChanged);
 		//3：注册 MapList 观察事件
-		HostRestaurant.RegisterPropertyChanged("MapList", (DelPropertyChanged)_UpdateMaplist_WhenItChanged);
+		HostRestaurant.RegisterPropertyChanged("MapList", _UpdateMaplist_WhenItChanged);
         //初始化数据		
         if (NewFurnitureObject())
         {

@@ -177,7 +177,7 @@ public class raltavioGameObjectCookbook : raltavioGameObjectBase
             // Worked example: Color 10, Odour 20, Taste 30 at Star 2 gives 60 × 0.4 × 2^0.1 ≈
             // 25.72, rounded up to 26. At Star 1 the power term is 1, so 60 gives exactly 24. At
             // Star 0 it is 0, so the price is 0.
-            result = Mathf.CeilToInt((this.Color + this.Odour + this.Taste) * 0.4f * Mathf.Pow((float)Data.Star, 0.1f));
+            result = Mathf.CeilToInt((this.Color + this.Odour + this.Taste) * 0.4f * Mathf.Pow(Data.Star, 0.1f));
             return result;
         }
     }
