@@ -281,18 +281,18 @@ public class WXInvite : MonoBehaviour {
             //6是钻石，7是金币，其余是道具
             if (curAwardsData.Awards[i][0] == 6)
             {
-                if (awards.transform.Find("Middle/Diamond/Num").gameObject.GetComponent<UILabel>() != null)
+                if (diamondNum != null)
                 {
-                    awards.transform.Find("Middle/Diamond/Num").gameObject.GetComponent<UILabel>().text = curAwardsData.Awards[i][1].ToString();
+                    diamondNum.text = curAwardsData.Awards[i][1].ToString();
                 }
                 else
                     Debuger.LogError("微信奖励数据为空，请检查");
             }
             else if(curAwardsData.Awards[i][0]==7)
             {
-                if (awards.transform.Find("Middle/Gold/Num").gameObject.GetComponent<UILabel>() != null) 
+                if (goldNum != null) 
                 {
-                    awards.transform.Find("Middle/Gold/Num").gameObject.GetComponent<UILabel>().text = curAwardsData.Awards[i][1].ToString();
+                    goldNum.text = curAwardsData.Awards[i][1].ToString();
                 }
                 else 
                     Debuger.LogError("微信奖励数据为空，请检查");
