@@ -27,10 +27,6 @@ public class RoleCustomizationNan : MonoBehaviour
     AssetBundleRequest abr2;
     AssetBundleRequest boneNameRequest;
     AssetBundleRequest materialRequest;
-    /// <summary>
-    /// Bone names collected from every part, in part order; partBones holds each part's own.
-    /// </summary>
-    List<string> bs = new List<string>();
     // The bone names of each part, keyed by the part name.
     Dictionary<string, List<string>> partBones = new Dictionary<string, List<string>>();
     List<string> currentB = new List<string>();
@@ -207,7 +203,7 @@ public class RoleCustomizationNan : MonoBehaviour
     /// </summary>
     public void tt(GameObject target, params string[] paras)
     {
-        bs.Clear();
+        partBones.Clear();
         currentB.Clear();
         currentB.Add(paras[0]);
         currentB.Add(lianBundle[0]);
@@ -229,7 +225,6 @@ public class RoleCustomizationNan : MonoBehaviour
             parts[i].name = currentB[i];
             boneNameRequest = assetBundlei.LoadAsync("bonenames", typeof(StringHolder));
             StringHolder holder = boneNameRequest.asset as StringHolder;
-            bs.AddRange(holder.content);
             partBones[currentB[i]] = new List<string>(holder.content);
         }
         TT(target);

@@ -36,9 +36,6 @@ public class RoleCustomizationNv : MonoBehaviour {
 	
 	public List<string> bodyBundle;
 	
-	//record every bundle in the scene,you can delete these bundles after load the sceen else you can't  delete them becauce of the reference of textures 
-	List<string> bs = new List<string>();
-	
 	//record the bone names of each part, keyed by the part name
 	Dictionary<string, List<string>> partBones = new Dictionary<string, List<string>>();
 	
@@ -311,7 +308,7 @@ public class RoleCustomizationNv : MonoBehaviour {
 	public void tt(GameObject target,params string[] paras)
 	{
 		// Bone names are rebuilt on every call, so only the three current parts contribute.
-		bs.Clear();
+		partBones.Clear();
 
 		currentB.Clear();
 		
@@ -355,9 +352,7 @@ public class RoleCustomizationNv : MonoBehaviour {
 			
 			StringHolder sh = (StringHolder)boneNameRequest.asset;
 			
-			// Each part's "bonenames" StringHolder adds its names in part order.
-			bs.AddRange(sh.content);
-			
+			// Each part's "bonenames" StringHolder holds that part's bones.
 			partBones[currentB[i]] = new List<string>(sh.content);
 		}
 		
