@@ -121,9 +121,10 @@ public class CustomerGroup : MonoBehaviour
     }
 
     /// <summary>
-    /// Model 1-6 as in CustomerVisit: 1-2 B1 (2), 3 B2 (3), 4 B3 (3), 5 B4 (2.5), 6 B5 (2.5).
+    /// Model 1-6, for the street's guests and CustomerVisit's: 1-2 B1 (2), 3 B2 (3), 4 B3 (3),
+    /// 5 B4 (2.5), 6 B5 (2.5); any other model is a friend, F (2.5).
     /// </summary>
-    private static void SetKind(CustomerAlone InCus, int InModel)
+    internal static void SetKind(CustomerAlone InCus, int InModel)
     {
         switch (InModel)
         {

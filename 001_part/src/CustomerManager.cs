@@ -723,40 +723,14 @@ public class CustomerVisit : MonoBehaviour
             go.transform.parent = restaurant.CusManager.gameObject.transform;
 
             // Random.Range with ints excludes the upper bound, so ran is 1 to 6, matching prefabs
-            // "Customer/1" to "Customer/6" and the cases below.
+            // "Customer/1" to "Customer/6" and the kinds CustomerGroup.SetKind gives.
             int ran = UnityEngine.Random.Range(1, 7);
             string cusPath = "Customer/" + ran.ToString();
 
             GameObject cusGo = Instantiate(Resources.Load(cusPath), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             cusGo.transform.parent = go.transform;
             CustomerAlone cus = cusGo.AddComponent<CustomerAlone>();
-            switch (ran)
-            {
-                case 1:
-                case 2:
-                    cus.cusType = "B1";
-                    cus.speed = 2f;
-                    break;
-    
-                case 3:
-                    cus.cusType = "B2";
-                    cus.speed = 3f;
-                    break;
-                case 4:
-                    cus.cusType = "B3";
-                    cus.speed = 3f;
-                    break;
-                case 5:
-                    cus.cusType = "B4";
-                    cus.speed = 2.5f;
-                    break;
-                case 6:
-                    cus.cusType = "B5";
-                    cus.speed = 2.5f;
-                    break;
-                default:
-                    break;
-            }
+            CustomerGroup.SetKind(cus, ran);
 
             cus.GetItemsAlready();
             cus.restaurant = restaurant;
