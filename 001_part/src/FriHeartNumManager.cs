@@ -216,8 +216,8 @@ public class FriHeartNumManager : INetWork
         object o_prize = null;
         object o_num = null;
         object o_id = null;
-        // Gold is required. Without it no panel is shown and isClicked stays set until ResetState
-        // clears it.
+        // Gold is required. Without it no panel is shown, the sale state set by the click is turned
+        // back, and isClicked stays set until ResetState clears it.
         if (data.TryGetValue("gold", out o_gold))
         {
             goldNum = Convert.ToInt32(o_gold);
@@ -228,6 +228,7 @@ public class FriHeartNumManager : INetWork
         else
         {
             Debuger.LogError("促销返回的数据有错，data = " + data);
+            UIGoldAddNumControll.singleton.ChangeSaleState();
             return;
         }
         // A reply without a prize wins no item.

@@ -6,10 +6,9 @@ public class GetUIGoldNum : MonoBehaviour
 
     private void Awake()
     {
-        // Init is called before the null check below, so that check does not cover this call.
-        ClientMoneyCount.singleton.Init(SystemDataManager.m_DayMoney);//配置表每天的初始金币值
         if (ClientMoneyCount.singleton != null)
         {
+            ClientMoneyCount.singleton.Init(SystemDataManager.m_DayMoney);//配置表每天的初始金币值
             CurrentUIGoldNum = ClientMoneyCount.singleton.GetCurrentUIGold(raltavioGameGlobal.Singleton.Player.RoleGold);
             
                 ClientMoneyCount.singleton.ChangeGoldUINum();

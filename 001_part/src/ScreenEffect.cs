@@ -25,7 +25,7 @@ public class ScreenEffect : MonoBehaviour
         }
 
         // An unsupported shader still yields a material, but the effect is switched off so Blit is
-        // never run with it.
+        // never run with that material.
         if (screenEffect.isSupported == false)
         {
             effectOn = false;
@@ -34,9 +34,12 @@ public class ScreenEffect : MonoBehaviour
 
     void OnRenderImage(RenderTexture source, RenderTexture destination) 
     {
-        // With the effect off nothing is blitted to the destination here.
+        // With the effect off the scene is copied to the destination unchanged.
         if (effectOn == false)
+        {
+            Graphics.Blit(source, destination);
             return;
+        }
         Graphics.Blit(source, destination, mat);
     }
 }

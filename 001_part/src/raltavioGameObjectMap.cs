@@ -99,7 +99,8 @@ public class raltavioGameObjectMap : raltavioGameObjectBase
         // Order matters here. KitchenStartX/Y must exist before InitKitchenData converts stove
         // points. ChangeMap must mark furniture before InitIdleData derives CSRMapData. Both grids
         // must be built before the path finders are created over them, and the finders must exist
-        // before any path is calculated.
+        // before any path is calculated. The cashier queue is moved off furniture before the path
+        // from its head to the gate is found.
         FindGameObject();
         //调整地图信息
         ChangeMap(HostRestaurant.Item);//避免在升级时导致空引用
@@ -111,8 +112,8 @@ public class raltavioGameObjectMap : raltavioGameObjectBase
         m_CSRPathFinding = new PathFinding(this, ref CSRMapData);
         m_CookPathFinding = new PathFinding(this, ref kitchenData);
         CalculatePath(HostRestaurant.Item, m_CSRPathFinding);
-        CalculateCashierToGatePath();
         UpdateCashierQueueWhenMapChanged();
+        CalculateCashierToGatePath();
         System.GC.Collect();//清除内碎片
     }
     private void FindGameObject()

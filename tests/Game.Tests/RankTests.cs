@@ -135,14 +135,22 @@ public class RankTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>A refused promotion (the day's were used) says so and leaves the gold labels shown.</summary>
+    /// <summary>A refused promotion (the day's were used) says so and leaves the gold labels shown; so does a
+    /// reply that tells no gold.</summary>
     [Fact]
     public void ARefusedPromotionSaysSoAndLeavesTheGoldLabels()
     {
         Screens s = Start();
+        GameWorld.Server.Reply(RequestRoute.Promotion, GameWorld.Json("{\"code\": 200}"));
+        GameWorld.Click(s.meterButton);
+        GameWorld.Steps(1);
+        Assert.False(UIGoldAddNumControll.singleton.isSalingState);
+
+        GameWorld.Steps(4, 1f);
         GameWorld.Server.Reply(RequestRoute.Promotion, GameWorld.Json("{\"code\": 500}"));
         GameWorld.Click(s.meterButton);
         GameWorld.Steps(1);
+        Assert.Equal(2, GameWorld.Server.RequestsTo(RequestRoute.Promotion).Count);
         Assert.Equal("今日促销次数已经达到上限！", Text(s.dialog, "Label"));
         Assert.False(UIGoldAddNumControll.singleton.isSalingState);
         Assert.Empty(Engine.Errors);
