@@ -135,8 +135,8 @@ public class RankTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>A refused promotion (the day's were used) says so and leaves the gold labels shown; so does a
-    /// reply that tells no gold.</summary>
+    /// <summary>A refused promotion (the day's were used) says so; it, like a reply that tells no gold, leaves the
+    /// gold labels shown.</summary>
     [Fact]
     public void ARefusedPromotionSaysSoAndLeavesTheGoldLabels()
     {
